@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System;
+
+public class TrackingParameter
+{
+	public string Name
+	{
+		get;
+		set;
+	}
+
+	public string Value
+	{
+		get;
+		set;
+	}
+
+	public TrackingParameter(string name, string value)
+	{
+		Name = name;
+		Value = value;
+	}
+	public override string ToString()
+	{
+		return string.Format("{0}={1}", Name == null ? string.Empty : Uri.EscapeUriString(Name), Value == null ? string.Empty : Uri.EscapeUriString(Value));
+	}
+
+	public static string Build(List<TrackingParameter> parameters = null)
+	{
+		var result = new string[parameters == null ? 3 : parameters.Count + 3];
+		result [0] = new TrackingParameter ("PackageId", EnvironmentInfo.PackageName).ToString ();
+		result [1] = new TrackingParameter ("ServerId", "1").ToString ();
+
+		if (parameters != null)
+		{
+			for (var i = 0; i < parameters.Count; i++)
+			{
+				result[i + 3] = parameters[i].ToString();
+			}
+		}
+		string str = String.Join("&", result);
+		return str;
+	}
+}
