@@ -93,7 +93,7 @@ namespace Assets.Scripts
 
             CommonSetting.Instance.LaunchCount++;
 
-            HomePage.Instance.Show();
+            HomePage.Instance.Show(true);
 
             TipsPhysicalValuePop.Instance.Close();
 

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;
-using Assets.Scripts.Component.Language;
 using Assets.Game.Util;
-using Assets.Scripts.Component.Role;
-using Assets.Scripts.Component.Action;
 using Assets.Scripts.Component.Page;
 
 namespace Assets.Scripts.Data

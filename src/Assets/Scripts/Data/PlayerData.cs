@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;
-using Assets.Scripts.Component.Language;
 using Assets.Game.Util;
 using Assets.Scripts.Component.Page;
 

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Component.Alert;
 using Assets.Scripts.Util;
 using Assets.Scripts.Data;
 using Assets.Scripts.Component.Element;

@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using DG.Tweening;
 using Assets.Scripts.Component.Element;
 using Assets.Scripts.Util;
-using Assets.Scripts.Component.CoreGame;
 
 namespace Assets.Scripts.Component.Page
 {

@@ -62,10 +62,7 @@ namespace Assets.Scripts.Component.Page
         private int lightningNum = 0;
         private GameObject propLightningGo;
 
-        private int GRID_X_SIZE = 10;
-        private int GRID_Y_SIZE = 60;
 
-        private GameObject[][] ExsitBubble;
 
         private List<GameObject> nearBombNeighbors = new List<GameObject>();//磁铁，闪电获得邻近的气泡
 
@@ -94,7 +91,6 @@ namespace Assets.Scripts.Component.Page
         private List<GameObject> RemoveList = new List<GameObject>();
         private List<GameObject> FallList = new List<GameObject>();
         private List<GameObject> fallKindNeighbors = new List<GameObject>();
-        GameObject newBubble;
 
         private bool electricEffectStart = false;// 闪电特效启动
         private float eleEffectLastTime = 0.0f;// 闪电特效持续时间

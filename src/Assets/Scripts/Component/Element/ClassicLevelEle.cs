@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Data;
 using Assets.Scripts.Util;
+using Assets.Scripts.Component.Popup;
 using DG.Tweening;
 using UnityEngine;
 

@@ -7,7 +7,7 @@ using Assets.Scripts.Component.Element;
 
 namespace Assets.Scripts.Component.Page 
 {
-	public class BaseGamePage : PageBase 
+	public partial class BaseGamePage : PageBase 
 	{
 	    public static BaseGamePage Current;
 		

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Component.Element;
 using Assets.Scripts.Component.Popup;
-using Assets.Scripts.Component.Prefab;
 using Assets.Scripts.Data;
-using Assets.Scripts.Manager;
 using Assets.Scripts.Util;
 using DG.Tweening;
-using GameData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -1494,14 +1491,14 @@ namespace Assets.Scripts.Component.Page
                         GameOverPuzzlePage.Instance.Intial(CurSceneData.SceneName,
                             CurSceneData.SceneSerial,
                             CurSceneLevelData.LevelSerial, false);
-                        GameOverPuzzlePage.Instance.Show();
+                        GameOverPuzzlePage.Instance.Show(true);
                     }
                     else
                     {
                         GameOverPuzzlePage.Instance.Intial(CurSceneData.SceneName,
                             CurSceneData.SceneSerial,
                             CurSceneLevelData.LevelSerial, true);
-                        GameOverPuzzlePage.Instance.Show();
+                        GameOverPuzzlePage.Instance.Show(true);
                     }
                 }
             }

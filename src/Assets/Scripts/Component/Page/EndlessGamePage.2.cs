@@ -1,5 +1,4 @@
 using Assets.Scripts.Component.Element;
-using Assets.Scripts.Component.View;
 using Assets.Scripts.Data;
 using Assets.Scripts.Util;
 using DG.Tweening;

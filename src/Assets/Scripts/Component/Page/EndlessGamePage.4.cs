@@ -1,3 +1,4 @@
+using Assets.Scripts.Util;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;

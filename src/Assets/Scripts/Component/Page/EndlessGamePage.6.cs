@@ -1,10 +1,6 @@
 using Assets.Scripts.Component.Element;
 using Assets.Scripts.Component.Popup;
-using Assets.Scripts.Component.Shop;
 using Assets.Scripts.Data;
-using Assets.Scripts.Sound;
-using Assets.Scripts.UI.Effect;
-using Gameframework;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -12,8 +12,6 @@ namespace Assets.Scripts.Component.Page
     {
         #region Layout
         //水平，垂直数目
-        private int GRID_X_SIZE = 10;
-        private int GRID_Y_SIZE = 30;
         //下沉系数
         private float downSpeed = 3.6f;
         private static EndlessGamePage _instance;
@@ -34,7 +32,6 @@ namespace Assets.Scripts.Component.Page
 
         #region Bubble Data
         //泡泡数组
-        private GameObject[][] ExsitBubble;
         //附近泡泡的邻居（包括空位置）
         private List<GameObject> nearBombNeighbors = new List<GameObject>();
         //一条线上的所有逃跑泡泡（必须都是同种颜色)
@@ -82,7 +79,6 @@ namespace Assets.Scripts.Component.Page
         private GameObject checkBubble;
         private List<GameObject> sameKindNeighbors;
         private List<GameObject> fallKindNeighbors;
-        private GameObject newBubble;
         #endregion
 
         #region Kind Team
@@ -154,6 +150,7 @@ namespace Assets.Scripts.Component.Page
 
         public EndlessGamePage()
         {
+            GRID_Y_SIZE = EndlessGameConfig.GRID_Y_SIZE;
         }
 
         public static EndlessGamePage Instance

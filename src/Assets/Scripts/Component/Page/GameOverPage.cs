@@ -105,11 +105,11 @@ namespace Assets.Scripts.Component.Page
 			GameObject tmpgo = nameLabel.gameObject;
 
 			btnMenu = gameObject.AddGo("btnMenu", "").AddComponent<ButtonEle>();
-			btnMenu.Initialize (MarkType.Down, new Vector2 (-120, -184), Res.SpriteGet("gameover", "btn_menu"),receiveLongPressed:true);
+			btnMenu.Initialize (12, new Vector2 (-120, -184), Res.SpriteGet("gameover", "btn_menu"));
 			btnMenu.OnRelease += OnMenuBackRelease;
 
 			btnReplay = gameObject.AddGo("btnReplay", "").AddComponent<ButtonEle>();
-			btnReplay.Initialize (MarkType.Down, new Vector2 (120, -184), Res.SpriteGet("gameover", "btn_replay"),receiveLongPressed:true);
+			btnReplay.Initialize (12, new Vector2 (120, -184), Res.SpriteGet("gameover", "btn_replay"));
 			btnReplay.OnRelease += OnReplayRelease;
 
 			UI2DSprite _newRecordGo = gameObject.AddUISprite ("newRecordGo", "gameover", "newrecord", 10, new Vector2 (0, 0),true);

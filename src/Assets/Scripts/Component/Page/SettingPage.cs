@@ -1,8 +1,6 @@
 using System;
 using Assets.Scripts.Component.Element;
-using Assets.Scripts.Component.Scene;
 using Assets.Scripts.Data;
-using Assets.Scripts.Net;
 using Assets.Scripts.Util;
 using UnityEngine;
 using Object = UnityEngine.Object;

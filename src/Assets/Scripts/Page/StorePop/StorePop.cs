@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.Component.Element;
 using Assets.Scripts.Component.Effect;
-using Assets.Scripts.Component.Entity;
 using Assets.Scripts.Component.Page;
 using Assets.Scripts.Component.Popup;
 using Assets.Scripts.Data;

@@ -1,18 +1,5 @@
-using Assets.Scripts.Common.Game;
-using Assets.Scripts.Common.Manager;
-using Assets.Scripts.Component.Animation.ButtomLine;
-using Assets.Scripts.Component.Animation.Bubble;
-using Assets.Scripts.Component.Animation.Frame;
-using Assets.Scripts.Component.Animation.TopLine;
-using Assets.Scripts.Component.Avatar;
 using Assets.Scripts.Component.Element;
-using Assets.Scripts.Component.Launcher;
-using Assets.Scripts.Component.Pacakge;
-using Assets.Scripts.Component.Panel;
 using Assets.Scripts.Component.Popup;
-using Assets.Scripts.Component.Tool;
-using Assets.Scripts.Component.UI;
-using Assets.Scripts.Component.Util;
 using Assets.Scripts.Data;
 using DG.Tweening;
 using System;
@@ -21,11 +8,16 @@ using UnityEngine;
 
 namespace Assets.Scripts.Component.Page
 {
-    public partial class ClassicGamePage : BaseGamePage
+    public partial class BaseGamePage
     {
+        protected int GRID_X_SIZE = ClassicGameConfig.GRID_X_SIZE;
+        protected int GRID_Y_SIZE = ClassicGameConfig.GRID_Y_SIZE;
+        protected GameObject[][] ExsitBubble;
+        protected GameObject newBubble;
+
         #region 气球呼吸效果
 
-        private void BrethEffects(int index, float delayBreathTime)
+        protected void BrethEffects(int index, float delayBreathTime)
         {
             if (PlayingData.Instance.gameState == GameState.GameOver) return;
 
@@ -42,11 +34,11 @@ namespace Assets.Scripts.Component.Page
                     ExsitBubble[gridX][gridY].GetComponent<BubbleEle>().ChangeState(BubbleState.Breth);
                 }
 
-                if (gridX > 0 && gridX < BaseGamePage.GRID_Y_SIZE - 1)
+                if (gridX > 0 && gridX < GRID_Y_SIZE - 1)
                 {
                     if (gridX % 2 == 0)
                     {
-                        if (gridY > 0 && gridY < BaseGamePage.GRID_X_SIZE - 1)
+                        if (gridY > 0 && gridY < GRID_X_SIZE - 1)
                         {
                             if (ExsitBubble[gridX - 1][gridY - 1] != null && ExsitBubble[gridX - 1][gridY - 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
                             {
@@ -83,7 +75,7 @@ namespace Assets.Scripts.Component.Page
 
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 1)
+                            if (gridX < GRID_Y_SIZE - 1)
                             {
                                 if (ExsitBubble[gridX + 1][gridY - 1] != null && ExsitBubble[gridX + 1][gridY - 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
                                 {
@@ -130,7 +122,7 @@ namespace Assets.Scripts.Component.Page
                                 }
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 2)
+                            if (gridX < GRID_Y_SIZE - 2)
                             {
                                 if ((ExsitBubble[gridX + 1][gridY] != null) || (ExsitBubble[gridX + 1][gridY - 1] != null))
                                 {
@@ -257,7 +249,7 @@ namespace Assets.Scripts.Component.Page
                                 }
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 2)
+                            if (gridX < GRID_Y_SIZE - 2)
                             {
                                 if (ExsitBubble[gridX + 1][gridY] != null && ExsitBubble[gridX + 2][gridY] != null && ExsitBubble[gridX + 2][gridY].GetComponent<BubbleEle>().state != BubbleState.Breth)
                                 {
@@ -321,7 +313,7 @@ namespace Assets.Scripts.Component.Page
                                 ExsitBubble[gridX][gridY - 1].GetComponent<BubbleEle>().firstSpeed = 0.6f;
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 1 && ExsitBubble[gridX + 1][gridY - 1] != null && ExsitBubble[gridX + 1][gridY - 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
+                            if (gridX < GRID_Y_SIZE - 1 && ExsitBubble[gridX + 1][gridY - 1] != null && ExsitBubble[gridX + 1][gridY - 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
                             {
                                 ExsitBubble[gridX + 1][gridY - 1].GetComponent<BubbleEle>().BrethAngle = 120d / 180 * Math.PI;
                                 ExsitBubble[gridX + 1][gridY - 1].GetComponent<BubbleEle>().ChangeState(BubbleState.Breth);
@@ -345,7 +337,7 @@ namespace Assets.Scripts.Component.Page
                                 }
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 2)
+                            if (gridX < GRID_Y_SIZE - 2)
                             {
                                 if ((ExsitBubble[gridX + 1][gridY - 1] != null) && (ExsitBubble[gridX + 2][gridY] != null))
                                 {
@@ -397,7 +389,7 @@ namespace Assets.Scripts.Component.Page
                     }
                     else
                     {
-                        if (gridY > 0 && gridY < BaseGamePage.GRID_X_SIZE - 2)
+                        if (gridY > 0 && gridY < GRID_X_SIZE - 2)
                         {
                             if (ExsitBubble[gridX - 1][gridY + 1] != null && ExsitBubble[gridX - 1][gridY + 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
                             {
@@ -431,7 +423,7 @@ namespace Assets.Scripts.Component.Page
                                 ExsitBubble[gridX][gridY + 1].GetComponent<BubbleEle>().firstSpeed = 0.6f;
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 1)
+                            if (gridX < GRID_Y_SIZE - 1)
                             {
                                 if (ExsitBubble[gridX + 1][gridY + 1] != null && ExsitBubble[gridX + 1][gridY + 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
                                 {
@@ -476,7 +468,7 @@ namespace Assets.Scripts.Component.Page
                                 }
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 2)
+                            if (gridX < GRID_Y_SIZE - 2)
                             {
                                 if ((ExsitBubble[gridX + 1][gridY] != null) || (ExsitBubble[gridX + 1][gridY + 1] != null))
                                 {
@@ -587,7 +579,7 @@ namespace Assets.Scripts.Component.Page
                                 ExsitBubble[gridX][gridY + 1].GetComponent<BubbleEle>().delayBreathTime = delayBreathTime;
                                 ExsitBubble[gridX][gridY + 1].GetComponent<BubbleEle>().firstSpeed = 0.6f;
                             }
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 1)
+                            if (gridX < GRID_Y_SIZE - 1)
                             {
                                 if (ExsitBubble[gridX + 1][gridY] != null && ExsitBubble[gridX + 1][gridY].GetComponent<BubbleEle>().state != BubbleState.Breth)
                                 {
@@ -624,7 +616,7 @@ namespace Assets.Scripts.Component.Page
                                 }
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 2)
+                            if (gridX < GRID_Y_SIZE - 2)
                             {
                                 if ((ExsitBubble[gridX + 1][gridY + 1] != null) || (ExsitBubble[gridX + 1][gridY] != null))
                                 {
@@ -696,7 +688,7 @@ namespace Assets.Scripts.Component.Page
                             }
 
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 1)
+                            if (gridX < GRID_Y_SIZE - 1)
                             {
                                 if (ExsitBubble[gridX + 1][gridY] != null && ExsitBubble[gridX + 1][gridY].GetComponent<BubbleEle>().state != BubbleState.Breth)
                                 {
@@ -733,7 +725,7 @@ namespace Assets.Scripts.Component.Page
                                 }
                             }
 
-                            if (gridX < BaseGamePage.GRID_Y_SIZE - 2)
+                            if (gridX < GRID_Y_SIZE - 2)
                             {
                                 if ((ExsitBubble[gridX + 1][gridY] != null) || (ExsitBubble[gridX + 1][gridY - 1] != null))
                                 {

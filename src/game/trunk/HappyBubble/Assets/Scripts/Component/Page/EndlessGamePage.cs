@@ -1,6 +1,8 @@
+using Assets.Scripts.Util;
+
 namespace Assets.Scripts.Component.Page
 {
-    public class EndlessGamePage : BaseGamePage
+    public partial class EndlessGamePage : BaseGamePage
     {
         #region Unity
 

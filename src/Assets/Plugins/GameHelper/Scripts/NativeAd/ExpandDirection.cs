@@ -1,0 +1,10 @@
+/// <summary>
+/// Direction in which the AdChoices icon expands.
+/// </summary>
+public enum ExpandDirection
+{
+    TopToLeft,
+    TopToRight,
+    BottomToLeft,
+    BottomToRight
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Native ad network.
+/// </summary>
+public enum NativeType
+{
+    Facebook,
+    Admob
+}

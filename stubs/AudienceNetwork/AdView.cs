@@ -1,0 +1,44 @@
+// Stand-in for the Facebook Audience Network Unity SDK (AudienceNetwork): no network; loads succeed at once with a blank banner.
+using GoogleMobileAds.Api;
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public class AdView
+    {
+        public FBAdViewBridgeCallback AdViewDidLoad;
+        public FBAdViewBridgeErrorCallback AdViewDidFailWithError;
+
+        public AdView(string placementId, AdSize size)
+        {
+        }
+
+        public void Register(GameObject gameObject)
+        {
+        }
+
+        public void LoadAd()
+        {
+            if (AdStandIn.FailLoads)
+            {
+                if (AdViewDidFailWithError != null)
+                {
+                    AdViewDidFailWithError(AdStandIn.FailMessage);
+                }
+            }
+            else if (AdViewDidLoad != null)
+            {
+                AdViewDidLoad();
+            }
+        }
+
+        public bool Show(double x, double y, double width, double height)
+        {
+            return true;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,52 @@
+// Stand-in for the customised Google Mobile Ads Unity plug-in (GoogleMobileAds.Api): no network; loads succeed with a blank native ad.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class NativeExpressView
+    {
+        private bool ready;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public NativeExpressView(string adUnitId, AdSize adSize, AdPositionSupplement position, int offsetX, int offsetY, bool visible)
+        {
+        }
+
+        // The caller subscribes after LoadAd, so the result is raised at the end of the frame.
+        public void LoadAd(AdRequest request)
+        {
+            bool fail = AdStandIn.FailLoads;
+            AdStandIn.NextFrame(() =>
+            {
+                if (fail)
+                {
+                    if (OnAdFailedToLoad != null)
+                    {
+                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = AdStandIn.FailMessage });
+                    }
+                    return;
+                }
+                ready = true;
+                if (OnAdLoaded != null)
+                {
+                    OnAdLoaded(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        public bool IsReady()
+        {
+            return ready;
+        }
+
+        public void Show()
+        {
+        }
+
+        public void Destroy()
+        {
+        }
+    }
+}
