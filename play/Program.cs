@@ -7,9 +7,9 @@ using Assets.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
-    const float Frame = 1f / 60f;
+    public const float Frame = 1f / 60f;
 
     static int Main()
     {
@@ -133,26 +133,40 @@ static class Program
         return new[] { x, y };
     }
 
-    // An active object by its path from a root object, e.g. "UI Root/HomePage/bg/btnPuzzle".
-    static GameObject At(string path)
+    // An active object by its path from a root object, e.g. "UI Root/HomePage/bg/btnPuzzle";
+    // "Item#2" is the second active child named Item, as tree shows it.
+    public static GameObject At(string path)
     {
-        int slash = path.IndexOf('/');
-        GameObject root = GameObject.Find(slash < 0 ? path : path.Substring(0, slash));
-        if (root == null || root.transform.parent != null || slash < 0)
-            return root != null && root.transform.parent == null ? root : null;
-        Transform t = root.transform.Find(path.Substring(slash + 1));
-        return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+        string[] parts = path.Split('/');
+        GameObject root = GameObject.Find(parts[0]);
+        if (root == null || root.transform.parent != null)
+            return null;
+        Transform t = root.transform;
+        for (int i = 1; i < parts.Length && t != null; i++)
+        {
+            int hash = parts[i].LastIndexOf('#'), n = 1;
+            string name = hash > 0 && int.TryParse(parts[i].Substring(hash + 1), out n) ? parts[i].Substring(0, hash) : parts[i];
+            Transform found = null;
+            for (int c = 0; c < t.childCount && found == null; c++)
+            {
+                Transform child = t.GetChild(c);
+                if (child.name == name && child.gameObject.activeInHierarchy && --n == 0)
+                    found = child;
+            }
+            t = found;
+        }
+        return t == null ? null : t.gameObject;
     }
 
     // A click as NGUI delivers it: press and release on the object (or on the first object below it that takes presses);
-    // a uGUI Button runs its onClick.
-    static void Click(string path)
+    // a uGUI Button runs its onClick. Then one frame runs.
+    public static bool Click(string path)
     {
         GameObject go = At(path);
         if (go == null)
         {
             Console.WriteLine("no active object " + path);
-            return;
+            return false;
         }
         var button = go.GetComponent<Button>();
         if (button != null)
@@ -163,11 +177,12 @@ static class Program
             if (trigger == null || !UICamera.Click(trigger.gameObject))
             {
                 Console.WriteLine(path + " does not take clicks now");
-                return;
+                return false;
             }
         }
         Console.WriteLine("clicked " + path);
         Engine.Step(Frame);
+        return true;
     }
 
     static void Tree(string path)
@@ -196,6 +211,19 @@ static class Program
         if (!t.gameObject.activeInHierarchy)
             return;
         text.Append(' ', depth * 2).Append(t.name);
+        int same = 0, index = 0;
+        for (int i = 0; t.parent != null && i < t.parent.childCount; i++)
+        {
+            Transform sibling = t.parent.GetChild(i);
+            if (sibling.name == t.name && sibling.gameObject.activeInHierarchy)
+            {
+                same++;
+                if (sibling == t)
+                    index = same;
+            }
+        }
+        if (same > 1)
+            text.Append('#').Append(index);
         var label = t.GetComponent<UILabel>();
         if (label != null)
             text.Append(" \"").Append((label.text ?? string.Empty).Replace("\r", "").Replace("\n", "\\n")).Append('"');
