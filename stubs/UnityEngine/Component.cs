@@ -59,7 +59,11 @@ namespace UnityEngine
                 enabledField = value;
                 var behaviour = this as MonoBehaviour;
                 if (behaviour != null && behaviour.awoken && gameObject.activeInHierarchy)
+                {
+                    if (value)
+                        Engine.Enabled(behaviour);
                     behaviour.Send(value ? "OnEnable" : "OnDisable");
+                }
             }
         }
     }
@@ -115,6 +119,7 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> Messages = new Dictionary<string, MethodInfo>();
         internal bool awoken;
         internal bool started;
+        internal int enabledPass;
 
         internal override void Activate(bool active)
         {
@@ -126,7 +131,10 @@ namespace UnityEngine
                     Send("Awake");
                 }
                 if (enabledField && gameObject.activeInHierarchy)
+                {
+                    Engine.Enabled(this);
                     Send("OnEnable");
+                }
             }
             else
             {

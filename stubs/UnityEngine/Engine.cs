@@ -11,6 +11,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        static int updatePass;
 
         // Runs after Update and the coroutines each frame, with the scaled and the unscaled delta time (DOTween, UICamera).
         internal static event Action<float, float> LateTick;
@@ -34,9 +35,10 @@ namespace UnityEngine
                     behaviour.Send("Start");
                 }
             }
+            updatePass++;
             foreach (var behaviour in behaviours.ToArray())
             {
-                if (behaviour.started && Running(behaviour))
+                if (behaviour.started && behaviour.enabledPass != updatePass && Running(behaviour))
                     behaviour.Send("Update");
             }
             foreach (var coroutine in coroutines.ToArray())
@@ -67,6 +69,17 @@ namespace UnityEngine
                 if (!pending.Key.destroyed)
                     pending.Key.DestroyNow();
             }
+        }
+
+        // As Unity's behaviour manager: a behaviour that gets enabled joins the end of the update list, and one enabled
+        // during the Update pass gets its first Update in the next frame.
+        internal static void Enabled(MonoBehaviour behaviour)
+        {
+            behaviour.enabledPass = updatePass;
+            if (behaviours.Count > 0 && behaviours[behaviours.Count - 1] == behaviour)
+                return;
+            behaviours.Remove(behaviour);
+            behaviours.Add(behaviour);
         }
 
         static bool Running(MonoBehaviour behaviour)
