@@ -1,18 +1,33 @@
 using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace Util
 {
     /// <summary>
     /// HTTP GET whose callback runs on the main thread through Loom.
-    /// This build has no network: every request fails as it does on an offline device, without opening a connection.
     /// </summary>
     public static class Http
     {
+        private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
         public static void DownloadStringAsync(string url, Action<Exception, string> done)
         {
-            Exception error = new HttpRequestException("No network connection: " + url);
-            Loom.QueueOnMainThread(() => done(error, null));
+            Loom.Initialize();
+            Task.Run(async () =>
+            {
+                Exception error = null;
+                string content = null;
+                try
+                {
+                    content = await Client.GetStringAsync(url);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                Loom.QueueOnMainThread(() => done(error, content));
+            });
         }
     }
 }
