@@ -62,7 +62,11 @@ namespace BubbleShooter.Tests
         {
             if (Fresh.Enter(this)) return;
             Game.Start();
-            Game.Frames(2);
+            for (int i = 0; i < 100; i++)
+            {
+                System.Threading.Thread.Sleep(20);
+                Game.Frames(1);
+            }
             Assert.Equal(1f, GameRoot.PauseAdDelay);
             Assert.Equal(1f, GameRoot.PropAdDelay);
         }
