@@ -351,6 +351,7 @@ namespace Assets.Scripts.Component.Page
             currentKind = GetBubbleKind();
             nextKind = GetBubbleKind();
             angle = Math.PI/2.0;
+            EndlessGameConfig.gameState = GameState.Ready;
          }
 
         /// <summary>
