@@ -102,7 +102,7 @@ namespace UnityEngine
             return clone;
         }
 
-        // Unity copies a component's serialized fields: the public ones (and the engine's own state), not delegates.
+        // Unity copies a component's serialized fields: the public ones (and the engine's own state), not readonly ones or delegates.
         static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
         {
             if (source is Behaviour)
@@ -112,7 +112,7 @@ namespace UnityEngine
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = field.IsPublic || t.Assembly == typeof(Object).Assembly;
-                    if (!serialized || field.IsNotSerialized || typeof(Delegate).IsAssignableFrom(field.FieldType))
+                    if (!serialized || field.IsNotSerialized || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType))
                         continue;
                     field.SetValue(target, Repoint(field.GetValue(source), map));
                 }
