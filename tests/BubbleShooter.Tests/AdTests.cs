@@ -10,19 +10,12 @@ namespace BubbleShooter.Tests
 {
     public class AdTests
     {
-        static void PlayEndless()
-        {
-            Game.Start();
-            UnityEngine.Random.InitState(1);
-            Game.Click("UI Root/HomePage/bg/btnEndless");
-            Game.Click("UI Root/ChosePropertyPop/btnPlay", 70);
-        }
-
         [Fact]
         public void TheMouseStopsTheGameAndCreditsItsCoinsWhenClosed()
         {
             if (Fresh.Enter(this)) return;
-            PlayEndless();
+            Game.Start();
+            EndlessTests.PlayEndless();
             Game.Frames(600);
             Assert.Contains("sound Sounds/mousecall", Game.Printed);
             Game.Click("Canvas/Mouse");
@@ -44,17 +37,13 @@ namespace BubbleShooter.Tests
         public void AFailedNativeAdOnTheResultFallsBackToTheInterstitial()
         {
             if (Fresh.Enter(this)) return;
-            PlayEndless();
+            Game.Start();
+            EndlessTests.PlayEndless();
+            // The interstitial loaded at start; once shown (and closed at once by the stand-in) AdHelper makes a new one.
             FieldInfo interstitial = typeof(AdHelper).GetField("_currentInterstitial", BindingFlags.NonPublic | BindingFlags.Instance);
             object loaded = interstitial.GetValue(AdHelper.Init);
             AdStandIn.FailLoads = true;
-            for (int i = 0; i < 20 && EndlessGameConfig.gameState == GameState.Playing; i++)
-            {
-                Engine.Press(240, 700);
-                Engine.Release(240, 700);
-                Game.Frames(40);
-            }
-            Game.Frames(120);
+            EndlessTests.ShootUntilOver();
             Assert.Same(GameOverPage.Instance, PageBase.CurPage);
             Assert.Contains("#### NativeFailed : " + AdStandIn.FailMessage, Game.Printed);
             Assert.Null(GameObject.Find("AdControllerNative(Clone)"));

@@ -7,8 +7,16 @@ namespace BubbleShooter.Tests
 {
     public class EndlessTests
     {
-        // Shoots straight up (the seeded board gives the same game each run) until a bubble passes the line.
-        static void ShootUntilOver()
+        // Home, Endless, Play, and Ready Go: a seeded board, so each run plays the same game.
+        internal static void PlayEndless()
+        {
+            UnityEngine.Random.InitState(1);
+            Game.Click("UI Root/HomePage/bg/btnEndless");
+            Game.Click("UI Root/ChosePropertyPop/btnPlay", 70);
+        }
+
+        // Shoots straight up until a bubble passes the line, then lets the board fall to the result.
+        internal static void ShootUntilOver()
         {
             for (int i = 0; i < 20 && EndlessGameConfig.gameState == GameState.Playing; i++)
             {
@@ -30,9 +38,7 @@ namespace BubbleShooter.Tests
         {
             if (Fresh.Enter(this)) return;
             Game.Start();
-            UnityEngine.Random.InitState(1);
-            Game.Click("UI Root/HomePage/bg/btnEndless");
-            Game.Click("UI Root/ChosePropertyPop/btnPlay", 70);
+            PlayEndless();
             Assert.Equal(GameState.Playing, EndlessGameConfig.gameState);
             Assert.False(Game.Shown("UI Root/EndlessGamePage/frontContainer/ReadyGo"));
             Assert.True(EndlessGamePage.Instance.gameObjContainer.transform.localPosition.y < 810);
