@@ -174,15 +174,16 @@ namespace UnityEngine
         // Sends OnEnable/Awake (or OnDisable) down the subtree whose activeInHierarchy has just changed.
         internal void ActiveChanged(bool active)
         {
-            if (!gameObject.activeSelf)
-                return;
             foreach (var component in gameObject.components.ToArray())
             {
                 if (component.gameObject == gameObject)
                     component.Activate(active);
             }
             foreach (var child in children.ToArray())
-                child.ActiveChanged(active);
+            {
+                if (child.gameObject.activeSelf)
+                    child.ActiveChanged(active);
+            }
         }
 
         // Wakes a new clone's tree, as Instantiate does.

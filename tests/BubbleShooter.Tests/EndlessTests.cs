@@ -45,6 +45,7 @@ namespace BubbleShooter.Tests
 
             ShootUntilOver();
             Assert.Same(GameOverPage.Instance, PageBase.CurPage);
+            Assert.False(GameConfig.IsPlayShow);
             int record = PlayerData.Instance.HighScore;
             Assert.True(record > 0);
             Assert.Equal(record.ToString(), Label("score2DSprite/scoreNumberEle/numberLabel"));
