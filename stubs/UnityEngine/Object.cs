@@ -72,7 +72,7 @@ namespace UnityEngine
             clone.name = go.name + "(Clone)";
             foreach (var pair in map)
             {
-                if (pair.Key is Component)
+                if (pair.Key is Component && !(pair.Key is Transform))
                     CopyFields((Component)pair.Key, (Component)pair.Value, map);
             }
             clone.transform.Activate();
