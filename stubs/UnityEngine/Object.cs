@@ -103,11 +103,12 @@ namespace UnityEngine
         }
 
         // Unity copies a component's serialized fields: the public ones (and the engine's own state), not delegates.
+        // A Transform keeps its own place in the tree: CloneTree has already copied its local values.
         static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
         {
             if (source is Behaviour)
                 ((Behaviour)target).enabledField = ((Behaviour)source).enabledField;
-            for (Type t = source.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            for (Type t = source.GetType(); t != null && t != typeof(Component) && t != typeof(Transform); t = t.BaseType)
             {
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
