@@ -2,6 +2,7 @@
 // The host (play/ or a test) feeds Input, then calls Step for each frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -34,7 +35,8 @@ namespace UnityEngine
                     behaviour.Send("Start");
                 }
             }
-            foreach (var behaviour in behaviours.ToArray())
+            // As in Unity, a behaviour enabled during this frame's Updates gets its first Update in the next frame.
+            foreach (var behaviour in behaviours.Where(b => b.started && Running(b)).ToArray())
             {
                 if (behaviour.started && Running(behaviour))
                     behaviour.Send("Update");
