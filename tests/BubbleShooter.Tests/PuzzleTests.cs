@@ -56,9 +56,20 @@ namespace BubbleShooter.Tests
                 PauseToMenu();
             }
             Assert.Equal(0, PlayerData.Instance.PhysicalValues);
-            PlayLevel(1);
-            Assert.True(Game.Shown("UI Root/TipsPhysicalValuePop"));
+            // With a bomb chosen only 60 coins are free: "Sure" opens the store instead.
+            Game.Click(Level(1), 30);
+            Game.Click(Prop(1), 1);
+            Game.Click(Play, 10);
             Assert.False(Game.Shown("UI Root/ClassicGamePage"));
+            Game.Click("UI Root/TipsPhysicalValuePop/Container/BuyMore/bg/btnBuy/_buttonGo", 10);
+            Assert.True(Game.Shown("UI Root/StorePop"));
+            Assert.Equal(0, PlayerData.Instance.PhysicalValues);
+            Game.Escape(10);
+            Game.Click("UI Root/TipsPhysicalValuePop/Container/BuyMore/bg/Close/btnClose/_buttonGo", 10);
+            Game.Click(Level(1), 30);
+            // The bomb is still chosen (the counts stay from the last opening); its "x" clears it.
+            Game.Click(Props + "topMask/topPanel/item#1/PropUp/removeGo/_buttonGo", 1);
+            Game.Click(Play, 10);
             Game.Click("UI Root/TipsPhysicalValuePop/Container/BuyMore/bg/btnBuy/_buttonGo", 10);
             Assert.False(Game.Shown("UI Root/TipsPhysicalValuePop"));
             Assert.Equal(5, PlayerData.Instance.PhysicalValues);
@@ -227,6 +238,8 @@ namespace BubbleShooter.Tests
             Game.Click("UI Root/TipsPop/Container/bg/Close/btnClose/_buttonGo", 300 + 200);
             Assert.Equal("levelfailed", Sprite(Result + "bgTitle").Split('/').Last());
             Assert.Equal(0, PlayerData.Instance.Coins);
+            Game.Click(Result + "btnMenu/_buttonGo", 10);
+            Assert.True(Game.Shown("UI Root/ChooseClassicLevelPage"));
         }
 
         [Fact]
