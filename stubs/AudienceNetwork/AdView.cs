@@ -19,17 +19,7 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            if (AdStandIn.FailLoads)
-            {
-                if (AdViewDidFailWithError != null)
-                {
-                    AdViewDidFailWithError(AdStandIn.FailMessage);
-                }
-            }
-            else if (AdViewDidLoad != null)
-            {
-                AdViewDidLoad();
-            }
+            AdStandIn.Load(() => AdViewDidLoad?.Invoke(), error => AdViewDidFailWithError?.Invoke(error));
         }
 
         public bool Show(double x, double y, double width, double height)

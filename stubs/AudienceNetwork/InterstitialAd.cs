@@ -20,17 +20,7 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            if (AdStandIn.FailLoads)
-            {
-                if (InterstitialAdDidFailWithError != null)
-                {
-                    InterstitialAdDidFailWithError(AdStandIn.FailMessage);
-                }
-            }
-            else if (InterstitialAdDidLoad != null)
-            {
-                InterstitialAdDidLoad();
-            }
+            AdStandIn.Load(() => InterstitialAdDidLoad?.Invoke(), error => InterstitialAdDidFailWithError?.Invoke(error));
         }
 
         // The blank ad is shown and closed at once.

@@ -45,17 +45,7 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            if (AdStandIn.FailLoads)
-            {
-                if (NativeAdDidFailWithError != null)
-                {
-                    NativeAdDidFailWithError(AdStandIn.FailMessage);
-                }
-            }
-            else if (NativeAdDidLoad != null)
-            {
-                NativeAdDidLoad();
-            }
+            AdStandIn.Load(() => NativeAdDidLoad?.Invoke(), error => NativeAdDidFailWithError?.Invoke(error));
         }
 
         public IEnumerator LoadIconImage(string url)

@@ -19,6 +19,19 @@ namespace GoogleMobileAds.Api
             Engine.LateTick += (deltaTime, unscaledDeltaTime) => RunPending();
         }
 
+        // A load: the loaded callback, or the failed one when a test made loads fail.
+        internal static void Load(Action loaded, Action<string> failed)
+        {
+            if (FailLoads)
+            {
+                failed(FailMessage);
+            }
+            else
+            {
+                loaded();
+            }
+        }
+
         internal static void NextFrame(Action action)
         {
             pending.Add(action);

@@ -16,17 +16,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (AdStandIn.FailLoads)
-            {
-                if (AdFailedToLoad != null)
-                {
-                    AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = AdStandIn.FailMessage });
-                }
-            }
-            else if (AdLoaded != null)
-            {
-                AdLoaded(this, EventArgs.Empty);
-            }
+            AdStandIn.Load(() => AdLoaded?.Invoke(this, EventArgs.Empty), error => AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error }));
         }
 
         // The blank ad opens and is closed at once.
