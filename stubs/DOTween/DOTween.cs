@@ -123,37 +123,6 @@ namespace DG.Tweening
     {
     }
 
-    // A tween between a start value taken when it begins and an end value.
-    internal sealed class ValueTween<T> : Tweener
-    {
-        readonly Func<T> _get;
-        readonly Action<T> _set;
-        readonly Func<T, float, T> _at;
-        readonly Func<T, float> _distance;
-        T _start;
-
-        internal ValueTween(object target, Func<T> get, Action<T> set, Func<T, float, T> at, Func<T, float> distance, float duration)
-        {
-            this.target = target;
-            this.duration = duration;
-            _get = get;
-            _set = set;
-            _at = at;
-            _distance = distance;
-        }
-
-        internal override float Begin()
-        {
-            _start = _get();
-            return _distance(_start);
-        }
-
-        internal override void Apply(float t)
-        {
-            _set(_at(_start, Eased(t)));
-        }
-    }
-
     public static class DOTween
     {
         static readonly List<Tween> Tweens = new List<Tween>();
@@ -172,9 +141,8 @@ namespace DG.Tweening
 
         public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            var tween = new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration);
-            Add(tween);
-            return tween;
+            return Add(new TweenerCore<float, float, FloatOptions>(null, () => getter(), v => setter(v),
+                (start, t) => start + (endValue - start) * t, start => Math.Abs(endValue - start), duration));
         }
 
         internal static T Add<T>(T tween) where T : Tween
@@ -281,30 +249,34 @@ namespace DG.Tweening.Core
 
     public delegate void DOSetter<in T>(T pNewValue);
 
+    // A tween between a start value taken when it begins and an end value: DOTween.To's result, and every shortcut's.
     public class TweenerCore<T1, T2, TPlugOptions> : Tweener
     {
-        readonly DOGetter<float> _getter;
-        readonly DOSetter<float> _setter;
-        readonly float _end;
-        float _start;
+        readonly Func<T1> _get;
+        readonly Action<T1> _set;
+        readonly Func<T1, float, T1> _at;
+        readonly Func<T1, float> _distance;
+        T1 _start;
 
-        internal TweenerCore(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        internal TweenerCore(object target, Func<T1> get, Action<T1> set, Func<T1, float, T1> at, Func<T1, float> distance, float duration)
         {
-            _getter = getter;
-            _setter = setter;
-            _end = endValue;
+            this.target = target;
             this.duration = duration;
+            _get = get;
+            _set = set;
+            _at = at;
+            _distance = distance;
         }
 
         internal override float Begin()
         {
-            _start = _getter();
-            return Math.Abs(_end - _start);
+            _start = _get();
+            return _distance(_start);
         }
 
         internal override void Apply(float t)
         {
-            _setter(_start + (_end - _start) * Eased(t));
+            _set(_at(_start, Eased(t)));
         }
     }
 }

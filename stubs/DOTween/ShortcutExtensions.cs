@@ -1,5 +1,7 @@
 // Stand-in for DOTween's shortcuts on Transform, RectTransform and Image.
 using System;
+using DG.Tweening.Core;
+using DG.Tweening.Plugins.Options;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,7 +11,7 @@ namespace DG.Tweening
     {
         static Tweener Move(Transform target, Func<Vector3, Vector3> end, float duration)
         {
-            return DOTween.Add(new ValueTween<Vector3>(target, () => target.localPosition, v => target.localPosition = v,
+            return DOTween.Add(new TweenerCore<Vector3, Vector3, FloatOptions>(target, () => target.localPosition, v => target.localPosition = v,
                 (start, t) => Vector3.Lerp(start, end(start), t), start => Length(end(start) - start), duration));
         }
 
@@ -40,13 +42,13 @@ namespace DG.Tweening
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            return DOTween.Add(new ValueTween<Vector3>(target, () => target.localEulerAngles, v => target.localEulerAngles = v,
+            return DOTween.Add(new TweenerCore<Vector3, Vector3, FloatOptions>(target, () => target.localEulerAngles, v => target.localEulerAngles = v,
                 (start, t) => Vector3.Lerp(start, endValue, t), start => Length(endValue - start), duration));
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Add(new ValueTween<Vector3>(target, () => target.localScale, v => target.localScale = v,
+            return DOTween.Add(new TweenerCore<Vector3, Vector3, FloatOptions>(target, () => target.localScale, v => target.localScale = v,
                 (start, t) => Vector3.Lerp(start, endValue, t), start => Length(endValue - start), duration));
         }
 
@@ -58,7 +60,7 @@ namespace DG.Tweening
         // Shakes the scale by punch, vibrato times, fading out, and ends where it began.
         public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
         {
-            return DOTween.Add(new ValueTween<Vector3>(target, () => target.localScale, v => target.localScale = v,
+            return DOTween.Add(new TweenerCore<Vector3, Vector3, FloatOptions>(target, () => target.localScale, v => target.localScale = v,
                 (start, t) => t >= 1 ? start : start + punch * ((float)Math.Sin(t * vibrato * Math.PI) * (1 - t)), start => 0, duration).SetEase(Ease.InSine));
         }
     }
@@ -67,7 +69,7 @@ namespace DG.Tweening
     {
         static Tweener Anchor(RectTransform target, Func<Vector2, Vector2> end, float duration)
         {
-            return DOTween.Add(new ValueTween<Vector2>(target, () => target.anchoredPosition, v => target.anchoredPosition = v,
+            return DOTween.Add(new TweenerCore<Vector2, Vector2, FloatOptions>(target, () => target.anchoredPosition, v => target.anchoredPosition = v,
                 (start, t) => start + (end(start) - start) * t, start => Vector2.Distance(start, end(start)), duration));
         }
 
@@ -83,7 +85,7 @@ namespace DG.Tweening
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {
-            return DOTween.Add(new ValueTween<float>(target, () => target.fillAmount, v => target.fillAmount = v,
+            return DOTween.Add(new TweenerCore<float, float, FloatOptions>(target, () => target.fillAmount, v => target.fillAmount = v,
                 (start, t) => start + (endValue - start) * t, start => Math.Abs(endValue - start), duration));
         }
     }
