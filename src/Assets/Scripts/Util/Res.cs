@@ -49,8 +49,6 @@ namespace Assets.Scripts.Util
             "Scene_1_Level_Data", "Scene_2_Level_Data", "Scene_3_Level_Data", "Scene_4_Level_Data", "Scene_5_Level_Data"
         };
 
-        private static readonly Dictionary<string, Sprite> Sprites = new Dictionary<string, Sprite>();
-
         private static readonly Dictionary<string, Dictionary<string, string>> Words = new Dictionary<string, Dictionary<string, string>>();
 
         /// <summary>
@@ -90,7 +88,6 @@ namespace Assets.Scripts.Util
 
             Arial = Resources.Load<Font>("Fonts/Arial");
 
-            Sprites.Clear();
             Words.Clear();
         }
 
@@ -101,14 +98,7 @@ namespace Assets.Scripts.Util
         /// </summary>
         public static Sprite SpriteGet(this string atlas, string name, bool flag = false)
         {
-            string path = "Atlas/" + atlas + "/" + name;
-            Sprite sprite;
-            if (!Sprites.TryGetValue(path, out sprite) || sprite == null)
-            {
-                sprite = Resources.Load<Sprite>(path);
-                Sprites[path] = sprite;
-            }
-            return sprite;
+            return Resources.Load<Sprite>("Atlas/" + atlas + "/" + name);
         }
 
         /// <summary>
