@@ -71,7 +71,7 @@ namespace Assets.Scripts.Component.Page
 
             for (int i = 0; i < GRID_X_SIZE; i++)
             {
-                tem[i] = Vector2.Distance(new Vector2(-197 + i * 44, 0), new Vector2(localPositionNext.x, 0));
+                tem[i] = ExsitBubble[0][i] != null ? float.MaxValue : Vector2.Distance(new Vector2(-197 + i * 44, 0), new Vector2(localPositionNext.x, 0));
             }
 
             int index = -1;
