@@ -79,6 +79,7 @@ namespace Assets.Scripts.Component.Page
                     {
                         RemoveList.RemoveAt(i);
                         Destroy(RemoveSprite);
+                        i--;
                     }
                 }
 
@@ -252,6 +253,7 @@ namespace Assets.Scripts.Component.Page
                     {
                         Destroy(FallList[i], 1f);
                         FallList.RemoveAt(i);
+                        i--;
                     }
 
                 }
@@ -263,7 +265,7 @@ namespace Assets.Scripts.Component.Page
             List<GameObject> RemoveList = new List<GameObject>();
             int i = bombSprite.GetComponent<BubbleEle>().newGridX;
             int j = bombSprite.GetComponent<BubbleEle>().gridY;
-            if (bombSprite.GetComponent<BubbleEle>().newGridX > 0 && bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE)
+            if (bombSprite.GetComponent<BubbleEle>().newGridX > 0 && bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE - 1)
             {
                 if (bombSprite.GetComponent<BubbleEle>().gridY > 0 && bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE)
                 {

@@ -70,6 +70,7 @@ namespace Assets.Scripts.Component.Page
 					if (CurBubble.GetComponent<BubbleEle>().state == BubbleState.Disappar && !CurBubble.activeSelf) { 
 						RemoveList.RemoveAt(i);
 						GameObject.Destroy(CurBubble);
+						i--;
 					}
 				}
 			} 
@@ -170,6 +171,7 @@ namespace Assets.Scripts.Component.Page
 					if (!FallList[i].gameObject.activeSelf) {
 						GameObject.Destroy(FallList[i], 1);
 						FallList.RemoveAt(i);
+						i--;
 							
 					}
 				}
