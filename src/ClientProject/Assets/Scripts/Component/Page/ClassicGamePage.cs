@@ -627,7 +627,7 @@ namespace Assets.Scripts.Component.Page
                                         ExsitBubble[gridX + 2][gridY].GetComponent<BubbleEle>().delayBreathTime = delayBreathTime;
                                     }
                                 }
-                                if (ExsitBubble[gridX - 1][gridY + 1] != null && ExsitBubble[gridX + 2][gridY + 1] != null && ExsitBubble[gridX + 2][gridY + 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
+                                if (ExsitBubble[gridX + 1][gridY + 1] != null && ExsitBubble[gridX + 2][gridY + 1] != null && ExsitBubble[gridX + 2][gridY + 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
                                 {
                                     ExsitBubble[gridX + 2][gridY + 1].GetComponent<BubbleEle>().BrethAngle = 60d / 180 * Math.PI;
                                     ExsitBubble[gridX + 2][gridY + 1].GetComponent<BubbleEle>().ChangeState(BubbleState.Breth);
@@ -708,7 +708,7 @@ namespace Assets.Scripts.Component.Page
 
                             if (gridX >= 2)
                             {
-                                if ((ExsitBubble[gridX - 1][gridY] != null) || (ExsitBubble[gridX - 1][gridY + 1] != null))
+                                if ((ExsitBubble[gridX - 1][gridY] != null) || (gridY <= GRID_X_SIZE - 2 && ExsitBubble[gridX - 1][gridY + 1] != null))
                                 {
                                     if (ExsitBubble[gridX - 2][gridY] != null && ExsitBubble[gridX - 2][gridY].GetComponent<BubbleEle>().state != BubbleState.Breth)
                                     {
@@ -839,7 +839,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[gridX + 1][gridY + 1] != null && ExsitBubble[gridX + 1][gridY + 1].GetComponent<BubbleEle>().state != BubbleState.Breth)
                             {
-                                ExsitBubble[gridX + 1][gridY + 1].GetComponent<BubbleEle>().BrethAngle = 150d / 180 * Math.PI;
+                                ExsitBubble[gridX + 1][gridY + 1].GetComponent<BubbleEle>().BrethAngle = 30d / 180 * Math.PI;
                                 ExsitBubble[gridX + 1][gridY + 1].GetComponent<BubbleEle>().ChangeState(BubbleState.Breth);
                                 ExsitBubble[gridX + 1][gridY + 1].GetComponent<BubbleEle>().delayBreathTime = delayBreathTime;
                             }
