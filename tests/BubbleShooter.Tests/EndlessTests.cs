@@ -1,3 +1,4 @@
+using System.Reflection;
 using Assets.Scripts.Component.Page;
 using Assets.Scripts.Data;
 using UnityEngine;
@@ -64,6 +65,22 @@ namespace BubbleShooter.Tests
 
             Game.Click("UI Root/GameOverPage/btnMenu");
             Assert.Same(HomePage.Instance, PageBase.CurPage);
+        }
+
+        [Fact]
+        public void EveryTwentyShotsTheBoardSinksFasterPastSix()
+        {
+            if (Fresh.Enter(this)) return;
+            Game.Start();
+            PlayEndless();
+            var page = EndlessGamePage.Instance;
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            for (int step = 0; step < 6; step++)
+            {
+                typeof(EndlessGamePage).GetField("shootNum", flags).SetValue(page, 20);
+                typeof(EndlessGamePage).GetMethod("UpDifficult", flags).Invoke(page, null);
+            }
+            Assert.Equal(6.3f, (float)typeof(EndlessGamePage).GetField("downSpeed", flags).GetValue(page), 3);
         }
     }
 }

@@ -32,6 +32,7 @@ namespace Assets.Scripts.Component.Page
                 if (downSpeed < 6)
                 {
                     if (downSpeed + 6 * 0.1 < 6) downSpeed += 6 * 0.1f;
+                    else downSpeed = 6;
                 }
                 else
                 {
