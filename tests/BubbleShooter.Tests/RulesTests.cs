@@ -107,6 +107,13 @@ namespace BubbleShooter.Tests
         }
 
         [Fact]
+        public void YellowIsANormalBubbleAndNoBubbleIsNot()
+        {
+            Assert.True(BubbleKind.Yellow.IsNormal());
+            Assert.False(BubbleKind.Null.IsNormal());
+        }
+
+        [Fact]
         public void StarsFollowTheScoreAndOnlyNewStarsOfAPassPayCoins()
         {
             if (Fresh.Enter(this)) return;

@@ -210,7 +210,7 @@ namespace Assets.Scripts.Component.Element
         public static bool IsNormal(this BubbleKind kind)
         {
             if (kind == BubbleKind.Red
-                || kind == BubbleKind.Null
+                || kind == BubbleKind.Yellow
                 || kind == BubbleKind.Green
                 || kind == BubbleKind.Purple
                 || kind == BubbleKind.Dark
