@@ -86,7 +86,10 @@ namespace Assets.Scripts.Component.Element
             {
                 for (int i = 0; i < ParticleEles.Count; i++)
                 {
-                    Destroy(ParticleEles[i]);
+                    if (ParticleEles[i] != null)
+                    {
+                        Destroy(ParticleEles[i].gameObject);
+                    }
                 }
 
                 ParticleEles.Clear();
@@ -119,7 +122,7 @@ namespace Assets.Scripts.Component.Element
                 particleEle.Initialize(Sprite, pos);
             }
 
-            if (Sprites != null)
+            if (Sprites != null && Sprites.Count > 0)
             {
                 particleEle.Initialize(Sprites[Random.Range(0, Sprites.Count)], pos);
             }
