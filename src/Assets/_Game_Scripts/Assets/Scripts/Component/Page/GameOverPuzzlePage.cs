@@ -407,6 +407,8 @@ namespace Assets.Scripts.Component.Page
                 bgTitle.sprite2D = Res.SpriteGet("gameover","youwin");
             }
 
+            newRecordGo.gameObject.SetActive(false);
+
             if (!IsPass)
             {
                 star12DSpritebg.transform.localPosition = star1Position + new Vector3(0, -10);
@@ -463,8 +465,6 @@ namespace Assets.Scripts.Component.Page
                     NewRecordEffect();
                 }
             }
-
-            newRecordGo.gameObject.SetActive(false);
 
             if (!IsPass)
             {
