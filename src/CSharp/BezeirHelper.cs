@@ -16,10 +16,10 @@ namespace Assets.Scripts.Util
         /// <param name="n"></param>
         /// <param name="m"></param>
         /// <returns></returns>
-        private static int BBB(int n, int m)
+        private static double BBB(int n, int m)
         {
-            int j = 1;
-            int q = 1;
+            double j = 1;
+            double q = 1;
             for (int i = 0; i < n; i++)
             {
                 j *= (m - i);

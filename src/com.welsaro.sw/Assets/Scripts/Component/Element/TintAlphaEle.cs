@@ -26,6 +26,7 @@ namespace Assets.Scripts.Component.Element
                     if (uiGo.activeSelf)
                     {
                         uiGo.SetActive(false);
+                        uiSprite.alpha = 1;
                     }
                 }
             }
