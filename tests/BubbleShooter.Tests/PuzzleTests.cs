@@ -102,6 +102,11 @@ namespace BubbleShooter.Tests
             PhysicalValueBonusData.Instance.PhysicalValueBonusDataTime = DateTime.Now.AddMinutes(-95);
             Game.Frames(70);
             Assert.Equal(5, PlayerData.Instance.PhysicalValues);
+            // Only full half hours count: 50 minutes give one heart.
+            PlayerData.Instance.PhysicalValues = 1;
+            PhysicalValueBonusData.Instance.PhysicalValueBonusDataTime = DateTime.Now.AddMinutes(-50);
+            Game.Frames(70);
+            Assert.Equal(2, PlayerData.Instance.PhysicalValues);
         }
 
         [Fact]

@@ -82,7 +82,7 @@ namespace Assets.Scripts.Data
                 timePass = DateTime.Now - PhysicalValueBonusDataTime;
                 PhysicalValueBonusDataTime = DateTime.Now;
 
-                PhysicalValuesAdd = Convert.ToInt32(timePass.TotalMinutes / 30.0);
+                PhysicalValuesAdd = (int)(timePass.TotalMinutes / 30.0);
                 if (PhysicalValuesAdd < 0)
                 {
                     PhysicalValuesAdd = 0;
