@@ -63,6 +63,15 @@ namespace BubbleShooter.Tests
             Assert.True(Game.Shown(Earth + "Item#2/earthItem/Scene_1"));
             Assert.True(Game.Shown(Earth + "Item#3/earthItem/Scene_Lock"));
             Assert.False(ClassicGameData.Instance.SceneDataGet(2).IsLocked);
+
+            // The next level of scene 1 tells of scene 2 once, on the one background of scene 2.
+            Game.Click(Earth + "Item#1/earthItem/Scene_1/_buttonGo", 120);
+            Game.Click(Player.Level(1), 30);
+            Game.Click(Player.Play, 70);
+            Assert.Equal("unlock_scene_2", Player.Sprite("UI Root/TipsNewScenePop/Container/bg").Split('/')[^1]);
+            Assert.False(Game.Shown("UI Root/TipsNewScenePop/Container/bg#2"));
+            Game.Click("UI Root/TipsNewScenePop/Container/bg/btnYes/_buttonGo", 10);
+            Assert.False(Game.Shown("UI Root/TipsNewScenePop"));
         }
     }
 }

@@ -54,25 +54,25 @@ namespace Assets.Scripts.Component.Popup
             switch (CurSceneSerial)
             {
                 case 1:
-                    bg = Container.gameObject.AddUISprite("bg", "choose_level", "unlock_scene_2");
+                    bg.sprite2D = Res.SpriteGet("choose_level", "unlock_scene_2");
                     this.contentLabel.text = Res.WordsGet("words_2", "TipsCongratulations1");
                     this.contentLabel.text += "\n" + Res.WordsGet("words_2", "TipsCongratulations2");
                     this.contentLabel.text += "[u]" + Res.WordsGet("words_1", "TITLE_SCENE_2") + "[/u]";
                     break;
                 case 2:
-                    bg = Container.gameObject.AddUISprite("bg", "choose_level", "unlock_scene_3");
+                    bg.sprite2D = Res.SpriteGet("choose_level", "unlock_scene_3");
                     this.contentLabel.text = Res.WordsGet("words_2", "TipsCongratulations1");
                     this.contentLabel.text += "\n" + Res.WordsGet("words_2", "TipsCongratulations2");
                     this.contentLabel.text += "[u]" + Res.WordsGet("words_1", "TITLE_SCENE_3") + "[/u]";
                     break;
                 case 3:
-                    bg = Container.gameObject.AddUISprite("bg", "choose_level", "unlock_scene_4");
+                    bg.sprite2D = Res.SpriteGet("choose_level", "unlock_scene_4");
                     this.contentLabel.text = Res.WordsGet("words_2", "TipsCongratulations1");
                     this.contentLabel.text += "\n" + Res.WordsGet("words_2", "TipsCongratulations2");
                     this.contentLabel.text += "[u]" + Res.WordsGet("words_1", "TITLE_SCENE_4") + "[/u]";
                     break;
                 case 4:
-                    bg = Container.gameObject.AddUISprite("bg", "choose_level", "unlock_scene_5");
+                    bg.sprite2D = Res.SpriteGet("choose_level", "unlock_scene_5");
                     this.contentLabel.text = Res.WordsGet("words_2", "TipsCongratulations1");
                     this.contentLabel.text += "\n" + Res.WordsGet("words_2", "TipsCongratulations2");
                     this.contentLabel.text += "[u]" + Res.WordsGet("words_1", "TITLE_SCENE_5") + "[/u]";
