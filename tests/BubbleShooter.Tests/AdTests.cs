@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Assets.Scripts.Component.Page;
 using Assets.Scripts.Data;
@@ -48,6 +49,49 @@ namespace BubbleShooter.Tests
             Assert.Contains("#### NativeFailed : " + AdStandIn.FailMessage, Game.Printed);
             Assert.Null(GameObject.Find("AdControllerNative(Clone)"));
             Assert.NotSame(loaded, interstitial.GetValue(AdHelper.Init));
+        }
+
+        // A native banner as a scene sets it up: three games of our own to show until the ad loads. Built inactive, so
+        // that Awake finds its parts.
+        static AdBannerNative Banner()
+        {
+            var go = new GameObject("AdBannerNative");
+            go.SetActive(false);
+            var native = go.AddComponent<ADFbNative>();
+            native.HideObjectIfError = new Transform[0];
+            native.ShowObjectIfError = new Transform[0];
+            var banner = go.AddComponent<AdBannerNative>();
+            banner.icon = new GameObject("icon").AddComponent<Image>();
+            banner.title = new GameObject("title").AddComponent<Text>();
+            banner.btn = new GameObject("btn").AddComponent<Button>();
+            banner.ad = new GameObject("ad");
+            banner.farm = new GameObject("farm");
+            banner.recommondSpritesAndroid = new List<Sprite>();
+            banner.recommondNameAndroid = new List<string> { "Farm", "Zoo", "Sea" };
+            banner.recommondUrlAndroid = new List<string> { "https://games.example/farm", "https://games.example/zoo", "https://games.example/sea" };
+            foreach (string name in banner.recommondNameAndroid)
+                banner.recommondSpritesAndroid.Add(Resources.Load<Sprite>("Atlas/Games/" + name));
+            foreach (var part in new[] { banner.icon.gameObject, banner.title.gameObject, banner.btn.gameObject, banner.ad, banner.farm })
+                part.transform.SetParent(go.transform, false);
+            return banner;
+        }
+
+        [Fact]
+        public void TheNativeBannerShowsOneOfItsGames()
+        {
+            if (Fresh.Enter(this)) return;
+            Game.Start();
+            UnityEngine.Random.InitState(1);
+            AdBannerNative banner = Banner();
+            for (int i = 0; i < 300; i++)
+            {
+                banner.gameObject.SetActive(true);
+                Assert.Empty(Engine.Errors);
+                Assert.Equal(banner.recommondNameAndroid[banner.index], banner.title.text);
+                Assert.Same(banner.recommondSpritesAndroid[banner.index], banner.icon.sprite);
+                banner.gameObject.SetActive(false);
+            }
+            Game.Frames(1);
         }
     }
 }

@@ -37,7 +37,7 @@ public class AdBannerNative : MonoBehaviour
     void OnEnable()
     {
         int pos = Random.Range(0, 100);
-        index = pos / (100 / recommondSpritesAndroid.Count);
+        index = pos * recommondSpritesAndroid.Count / 100;
 
         icon.sprite = recommondSpritesAndroid[index];
         title.text = recommondNameAndroid[index];
