@@ -77,12 +77,23 @@ namespace BubbleShooter.Tests
         }
 
         [Fact]
-        public void TheNativeBannerShowsOneOfItsGames()
+        public void TheNativeBannerShowsOneOfItsGamesUntilTheAdLoads()
         {
             if (Fresh.Enter(this)) return;
             Game.Start();
             UnityEngine.Random.InitState(1);
             AdBannerNative banner = Banner();
+            // Hidden while its ad loads and shown again, it loads the ad anew.
+            banner.gameObject.SetActive(true);
+            Game.Frames(2);
+            banner.gameObject.SetActive(false);
+            banner.gameObject.SetActive(true);
+            Assert.True(banner.farm.activeSelf);
+            Game.Frames(30);
+            Assert.True(banner.ad.activeSelf);
+            Assert.False(banner.farm.activeSelf);
+            banner.gameObject.SetActive(false);
+
             for (int i = 0; i < 300; i++)
             {
                 banner.gameObject.SetActive(true);

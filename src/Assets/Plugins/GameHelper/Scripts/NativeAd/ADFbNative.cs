@@ -76,10 +76,13 @@ public class ADFbNative : MonoBehaviour
 
     private void OnDisable()
     {
-        StopCoroutine(loadNative(0));
+        if (isEnable)
+            StopCoroutine(loading);
+        isEnable = false;
     }
 
     string fbId;
+    Coroutine loading;
     public void LoadFbNative()
     {
         if (!isInit)
@@ -123,11 +126,11 @@ public class ADFbNative : MonoBehaviour
             hideFacebookNative();
             hideAdmobNative();
             isLoaded = false;
-            StartCoroutine(loadNative(1.0f));
+            loading = StartCoroutine(loadNative(1.0f));
         }
         else
         {
-            StartCoroutine(loadNative(0.1f));
+            loading = StartCoroutine(loadNative(0.1f));
         }
     }
 
