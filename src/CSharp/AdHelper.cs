@@ -283,6 +283,8 @@ public class AdHelper : MonoBehaviour
 		}	
 		OnLog("#### AdHelper request banner.");
 		_bannerLoading = true;
+		if (_currentBanner != null)
+			UnSubscribeEvents(_currentBanner);
 		_currentBanner = new BannerView(AdmobBannerUnitId, AdSize.Banner, AdPosition.Bottom);
 		SubscribeEvents(_currentBanner);
 		AdRequest request = new AdRequest.Builder().Build();

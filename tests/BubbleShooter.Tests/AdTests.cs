@@ -51,6 +51,21 @@ namespace BubbleShooter.Tests
             Assert.NotSame(loaded, interstitial.GetValue(AdHelper.Init));
         }
 
+        [Fact]
+        public void EachMinuteANewBannerTakesTheOldOnesPlace()
+        {
+            if (Fresh.Enter(this)) return;
+            Game.Start();
+            FieldInfo current = typeof(AdHelper).GetField("_currentBanner", BindingFlags.NonPublic | BindingFlags.Instance);
+            Game.Frames(61 * 60);
+            var first = (BannerView)current.GetValue(AdHelper.Init);
+            Assert.NotNull(first);
+            Game.Frames(60 * 60);
+            Assert.NotSame(first, current.GetValue(AdHelper.Init));
+            // The old banner is let go: AdHelper no longer listens to it.
+            Assert.Null(typeof(BannerView).GetField("AdLoaded", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(first));
+        }
+
         // A native banner as a scene sets it up: three games of our own to show until the ad loads. Built inactive, so
         // that Awake finds its parts.
         static AdBannerNative Banner()
