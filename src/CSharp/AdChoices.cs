@@ -110,7 +110,7 @@ public class AdChoices : MonoBehaviour
                     if (isexpand)
                     {                       
                         StopCoroutine(coroutine);
-                        rect.DOAnchorPosX(rect_Pos_Offest.x, 0.5f).SetUpdate(true);
+                        rect.DOAnchorPosX(direction == ExpandDirection.TopToLeft || direction == ExpandDirection.BottomToLeft ? -rect_Pos_Offest.x : rect_Pos_Offest.x, 0.5f).SetUpdate(true);
                         im_mask.DOFillAmount(0f, 0.5f).SetUpdate(true).OnComplete(() => {
                             im_mask.gameObject.SetActive(false);
                         });              
@@ -122,7 +122,7 @@ public class AdChoices : MonoBehaviour
                         switch (direction)
                         {
                             case ExpandDirection.TopToLeft:
-                                rect.DOAnchorPosX( -mask_sizedelta_x + rect_Pos_Offest.x, 0.5f).SetUpdate(true);                             
+                                rect.DOAnchorPosX( -mask_sizedelta_x - rect_Pos_Offest.x, 0.5f).SetUpdate(true);                             
                                 im_mask.DOFillAmount(1f, 0.5f).SetUpdate(true);
                                 isexpand = true;
                                 break;
@@ -132,7 +132,7 @@ public class AdChoices : MonoBehaviour
                                 isexpand = true;
                                 break;
                             case ExpandDirection.BottomToLeft:
-                                rect.DOAnchorPosX( -mask_sizedelta_x + rect_Pos_Offest.x, 0.5f).SetUpdate(true);                            
+                                rect.DOAnchorPosX( -mask_sizedelta_x - rect_Pos_Offest.x, 0.5f).SetUpdate(true);                            
                                 im_mask.DOFillAmount(1f, 0.5f).SetUpdate(true);
                                 isexpand = true;
                                 break;

@@ -242,19 +242,22 @@ namespace UnityEngine
             }
         }
 
+        // As Unity: the pivot sits inset plus its share of the size in from that edge of the parent.
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
         {
             bool horizontal = edge == Edge.Left || edge == Edge.Right;
-            float sign = edge == Edge.Left || edge == Edge.Bottom ? 1 : -1;
+            bool start = edge == Edge.Left || edge == Edge.Bottom;
+            float share = horizontal ? pivot.x : pivot.y;
+            float position = start ? inset + size * share : -inset - size * (1 - share);
             if (horizontal)
             {
                 _sizeDelta.x = size;
-                anchoredPosition = new Vector2(sign * (inset + size / 2), anchoredPosition.y);
+                anchoredPosition = new Vector2(position, anchoredPosition.y);
             }
             else
             {
                 _sizeDelta.y = size;
-                anchoredPosition = new Vector2(anchoredPosition.x, sign * (inset + size / 2));
+                anchoredPosition = new Vector2(anchoredPosition.x, position);
             }
         }
     }

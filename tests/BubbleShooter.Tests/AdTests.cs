@@ -66,6 +66,36 @@ namespace BubbleShooter.Tests
             Assert.Null(typeof(BannerView).GetField("AdLoaded", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(first));
         }
 
+        // The AdChoices mark of a native ad, in the top right corner 10 px from the edge: a tap opens it to the left,
+        // another (or 2.5 s) closes it back to its corner.
+        [Fact]
+        public void TheAdChoicesMarkOpensLeftAndClosesBackToItsCorner()
+        {
+            if (Fresh.Enter(this)) return;
+            Game.Start();
+            var go = new GameObject("AdChoices");
+            go.SetActive(false);
+            var rect = go.AddComponent<RectTransform>();
+            rect.sizeDelta = new Vector2(20, 20);
+            foreach (string part in new[] { "bg", "icon", "mask" })
+                new GameObject(part).transform.SetParent(go.transform, false);
+            var mask = go.transform.Find("mask").gameObject;
+            mask.AddComponent<RectTransform>().sizeDelta = new Vector2(80, 20);
+            mask.AddComponent<Image>();
+            var choices = go.AddComponent<AdChoices>();
+            choices.direction = ExpandDirection.TopToLeft;
+            choices.rect_Pos_Offest = new Vector2(10, 10);
+            go.SetActive(true);
+            Game.Frames(1);
+            Assert.Equal(-10f, rect.anchoredPosition.x);
+            choices.OnClick(0);
+            Game.Frames(60);
+            Assert.Equal(-90f, rect.anchoredPosition.x);
+            choices.OnClick(0);
+            Game.Frames(60);
+            Assert.Equal(-10f, rect.anchoredPosition.x);
+        }
+
         // A native banner as a scene sets it up: three games of our own to show until the ad loads. Built inactive, so
         // that Awake finds its parts.
         static AdBannerNative Banner()
