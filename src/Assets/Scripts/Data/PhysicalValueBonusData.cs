@@ -80,7 +80,7 @@ namespace Assets.Scripts.Data
             else //大于30分钟，则对时间做计算叠加
             {
                 timePass = DateTime.Now - PhysicalValueBonusDataTime;
-                PhysicalValueBonusDataTime = DateTime.Now;
+                PhysicalValueBonusDataTime = DateTime.Now.AddMinutes(-(timePass.TotalMinutes % 30.0));
 
                 PhysicalValuesAdd = (int)(timePass.TotalMinutes / 30.0);
                 if (PhysicalValuesAdd < 0)
