@@ -286,6 +286,7 @@ namespace Assets.Scripts.Component.Page
         {
             if (VungleScript.Init.Playable)
             {
+                VungleScript.Init.onAdFinishedEvent -= Vungle_onAdFinishedEvent;
                 VungleScript.Init.onAdFinishedEvent += Vungle_onAdFinishedEvent;
                 Loom.QueueOnMainThread(VungleScript.Init.PlayAd);
             }
