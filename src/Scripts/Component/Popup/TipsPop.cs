@@ -131,7 +131,11 @@ namespace Assets.Scripts.Component.Popup
         {
             base.Close();
             if (ConfirmAction != null)
-                ConfirmAction();
+            {
+                Action confirm = ConfirmAction;
+                Close();
+                confirm();
+            }
             else
             {
                 StorePop.Instance.Show(false);
