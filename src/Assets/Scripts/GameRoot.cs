@@ -106,9 +106,9 @@ namespace Assets.Scripts
                 if (arr.Length != 4)
                     return;
 
-                if (int.TryParse(arr[0], out PauseAdInterval))
+                if (int.TryParse(arr[0], out int pauseInterval))
                 {
-                    PauseAdInterval = Math.Min(PauseAdInterval, 3);
+                    PauseAdInterval = Math.Min(pauseInterval, 3);
                 }
 
                 int delay = 0;
@@ -118,9 +118,9 @@ namespace Assets.Scripts
                     PauseAdDelay = Math.Min(delay, 2000) / (float)1000;
                 }
 
-                if (int.TryParse(arr[2], out PropAdInterval))
+                if (int.TryParse(arr[2], out int propInterval))
                 {
-                    PropAdInterval = Math.Min(PropAdInterval, 9);
+                    PropAdInterval = Math.Min(propInterval, 9);
                 }
 
                 if (int.TryParse(arr[3], out delay))
