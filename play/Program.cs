@@ -146,6 +146,8 @@ public static class Program
         {
             int hash = parts[i].LastIndexOf('#'), n = 1;
             string name = hash > 0 && int.TryParse(parts[i].Substring(hash + 1), out n) ? parts[i].Substring(0, hash) : parts[i];
+            if (name == parts[i])
+                n = 1;
             Transform found = null;
             for (int c = 0; c < t.childCount && found == null; c++)
             {
