@@ -27,7 +27,7 @@ public class TrackingParameter
 
 	public static string Build(List<TrackingParameter> parameters = null)
 	{
-		var result = new string[parameters == null ? 3 : parameters.Count + 3];
+		var result = new string[parameters == null ? 2 : parameters.Count + 2];
 		result [0] = new TrackingParameter ("PackageId", EnvironmentInfo.PackageName).ToString ();
 		result [1] = new TrackingParameter ("ServerId", "1").ToString ();
 
@@ -35,7 +35,7 @@ public class TrackingParameter
 		{
 			for (var i = 0; i < parameters.Count; i++)
 			{
-				result[i + 3] = parameters[i].ToString();
+				result[i + 2] = parameters[i].ToString();
 			}
 		}
 		string str = String.Join("&", result);
