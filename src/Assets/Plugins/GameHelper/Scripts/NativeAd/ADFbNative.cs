@@ -167,6 +167,7 @@ public class ADFbNative : MonoBehaviour
         {
             GameObject _gameObject = TargetGameObject == null ? this.gameObject : this.TargetGameObject;
 
+            hideFacebookNative();
             fb_NativeAd = new NativeAd(fbId);
 
             var btns = new List<Button>();
