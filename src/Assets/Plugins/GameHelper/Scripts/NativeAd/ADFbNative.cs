@@ -191,6 +191,7 @@ public class ADFbNative : MonoBehaviour
             OnLog("#### Native ad loading exception : " + ex.Message);
             hideFacebookNative();
             hideAdmobNative();
+            nativeAdDidFailWithError(ex.Message);
         }
 
         yield return StartCoroutine(Init.WaitForRealSeconds(time * 2));
