@@ -120,7 +120,7 @@ public class AdHelper : MonoBehaviour
 
 	private bool DisposeBanner()
 	{
-		if (IsFbBannerLoaded || IsFbBannerVisible)
+		if (fb_BannerAd != null)
 		{
 			fb_BannerAd.Dispose();
 			fb_BannerAd = null;
