@@ -1,8 +1,9 @@
-// Stand-in for the Google Mobile Ads Unity plug-in (GoogleMobileAds.Api): banner positions.
+// Stand-in for the Google Mobile Ads Unity plug-in (GoogleMobileAds.Api): ad positions.
 namespace GoogleMobileAds.Api
 {
     public enum AdPosition
     {
-        Bottom
+        Bottom,
+        Center
     }
 }

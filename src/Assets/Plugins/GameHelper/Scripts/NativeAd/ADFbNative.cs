@@ -60,10 +60,10 @@ public class ADFbNative : MonoBehaviour
     public Button callToActionButton2;
 
     #region Admob Object
-    GoogleMobileAds.Api.NativeExpressView nativeExpressView;
+    GoogleMobileAds.Api.NativeExpressAdView nativeExpressView;
     string abId;
     int abOffsetY;
-    GoogleMobileAds.Api.AdPositionSupplement abPos;
+    GoogleMobileAds.Api.AdPosition abPos;
     bool isAutoShow;
     #endregion
     #endregion
@@ -100,7 +100,7 @@ public class ADFbNative : MonoBehaviour
                     abOffsetY = 30 * Screen.height / 800 * -1;
                     if (abOffsetY > -30)
                         abOffsetY = -30;
-                    abPos = GoogleMobileAds.Api.AdPositionSupplement.Center;
+                    abPos = GoogleMobileAds.Api.AdPosition.Center;
                     isAutoShow = false;
                     requestAdmobNative();
                     break;
@@ -292,7 +292,7 @@ public class ADFbNative : MonoBehaviour
             .Build();
 
         request.TestDevices.Add("YOUR_TEST_DEVICE_ID");
-        nativeExpressView = new GoogleMobileAds.Api.NativeExpressView(abId, size, abPos, 0, abOffsetY, true);
+        nativeExpressView = new GoogleMobileAds.Api.NativeExpressAdView(abId, size, abPos, 0, abOffsetY, true);
         nativeExpressView.LoadAd(request);
 
         nativeExpressView.OnAdLoaded += nativeExpressView_OnAdLoaded;

@@ -1,16 +1,16 @@
-// Stand-in for the customised Google Mobile Ads Unity plug-in (GoogleMobileAds.Api): no network; loads succeed with a blank native ad.
+// Stand-in for the Google Mobile Ads Unity plug-in (GoogleMobileAds.Api), as customised for the game (offsets and visibility at creation): no network; loads succeed with a blank native ad.
 using System;
 
 namespace GoogleMobileAds.Api
 {
-    public class NativeExpressView
+    public class NativeExpressAdView
     {
         private bool ready;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public NativeExpressView(string adUnitId, AdSize adSize, AdPositionSupplement position, int offsetX, int offsetY, bool visible)
+        public NativeExpressAdView(string adUnitId, AdSize adSize, AdPosition position, int offsetX, int offsetY, bool visible)
         {
         }
 
