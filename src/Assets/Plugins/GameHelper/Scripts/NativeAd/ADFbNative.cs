@@ -165,7 +165,7 @@ public class ADFbNative : MonoBehaviour
         OnLog("#### Native ad start loading : " + Type);
         try
         {
-            GameObject _gameObject = TargetGameObject == null ? this.gameObject : this.TargetGameObject;
+            GameObject impressionTarget = TargetGameObject == null ? this.gameObject : this.TargetGameObject;
 
             hideFacebookNative();
             fb_NativeAd = new NativeAd(fbId);
@@ -178,7 +178,7 @@ public class ADFbNative : MonoBehaviour
             if (callToActionButton2 != null)
                 btns.Add(callToActionButton2);
 
-            fb_NativeAd.RegisterGameObjectForImpression(_gameObject, btns.ToArray());
+            fb_NativeAd.RegisterGameObjectForImpression(impressionTarget, btns.ToArray());
             
             fb_NativeAd.NativeAdDidLoad += nativeAdDidLoad;
             fb_NativeAd.NativeAdDidFailWithError += nativeAdDidFailWithError;
@@ -282,11 +282,11 @@ public class ADFbNative : MonoBehaviour
         //当前如果已有实例，应清除
         hideAdmobNative();
 
-        string sss = null;
-        string[] ssss = sss != null ? sss.Split('x') : null;
-        print("Screen.height : " + Screen.height + " Screen.dpi : " + Screen.dpi + "  GetResolution : " + sss);
+        string resolution = null;
+        string[] resolutionParts = resolution != null ? resolution.Split('x') : null;
+        print("Screen.height : " + Screen.height + " Screen.dpi : " + Screen.dpi + "  GetResolution : " + resolution);
         GoogleMobileAds.Api.AdSize size = new GoogleMobileAds.Api.AdSize(340, 300);
-        if (ssss != null && ssss.Length > 4 && ssss[4] == "2560")
+        if (resolutionParts != null && resolutionParts.Length > 4 && resolutionParts[4] == "2560")
             size = new GoogleMobileAds.Api.AdSize(400, 350);
         var request = new GoogleMobileAds.Api.AdRequest.Builder()
             .Build();
