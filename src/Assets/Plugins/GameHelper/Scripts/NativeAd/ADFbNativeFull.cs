@@ -24,17 +24,17 @@ public class ADFbNativeFull : MonoBehaviour
 
         transform.localScale = Vector3.one;
         
-        Transform qc = transform.Find("bg");
-        bg_FbNative = qc.Find("bg1");
+        Transform bg = transform.Find("bg");
+        bg_FbNative = bg.Find("bg1");
 
-        float posY = qc.localPosition.y;
-        qc.localPosition = new Vector3(0, -800);
-        qc.DOLocalMoveY(posY, 0.6f).SetEase(Ease.OutBack).SetUpdate(true);
+        float posY = bg.localPosition.y;
+        bg.localPosition = new Vector3(0, -800);
+        bg.DOLocalMoveY(posY, 0.6f).SetEase(Ease.OutBack).SetUpdate(true);
 		
-        btn_frash = qc.Find("btn_frash");
-        btn_close_small = qc.Find("bg1/mask/btn_close1");
+        btn_frash = bg.Find("btn_frash");
+        btn_close_small = bg.Find("bg1/mask/btn_close1");
         btn_close_small.gameObject.SetActive(false);
-        btn_close = qc.Find("btn_close");
+        btn_close = bg.Find("btn_close");
         btn_close.gameObject.SetActive(false);
       
 
@@ -45,7 +45,7 @@ public class ADFbNativeFull : MonoBehaviour
 
     
 
-    void NativeFailed(NativeType nativeType, string s)
+    void NativeFailed(NativeType nativeType, string error)
     {
         bg_FbNative.gameObject.SetActive(true);
         btn_close.gameObject.SetActive(true);

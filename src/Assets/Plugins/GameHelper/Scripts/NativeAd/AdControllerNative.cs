@@ -63,7 +63,7 @@ public class AdControllerNative : MonoBehaviour
         }
     }
 
-    private void NativeFailed(NativeType nativeType, string s)
+    private void NativeFailed(NativeType nativeType, string error)
     {
         OnClick(0);
     }
