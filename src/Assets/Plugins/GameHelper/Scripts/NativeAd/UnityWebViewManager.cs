@@ -16,9 +16,9 @@ public class UnityWebViewManager : MonoBehaviour
     {
         Instance = this;
 
-        GameObject gb = new GameObject();
-        gb.name = "UnityWebView";
-        webViewObject = gb.AddComponent<WebViewObject>();
+        GameObject webViewGameObject = new GameObject();
+        webViewGameObject.name = "UnityWebView";
+        webViewObject = webViewGameObject.AddComponent<WebViewObject>();
 
         webViewObject.Init(msg =>
         {
@@ -95,10 +95,10 @@ public class UnityWebViewManager : MonoBehaviour
                 string utmTerm = dict["utmTerm"].ToString();
                 string utmContent = dict["utmContent"].ToString();
                 string utmCampaign = dict["utmCampaign"].ToString();
-                string anidx = dict["anid"].ToString();
+                string anid = dict["anid"].ToString();
                 string url = string.Empty;
 
-                url = "https://play.google.com/store/apps/details?id=" + packageId + "&referrer=utm_source%3D" + utmSource + "%26utm_medium%3D" + utmMedium + "%26utm_term%3D" + utmTerm + "%26utm_content%3D" + utmContent + "%26utm_campaign%3D" + utmCampaign + "%26anid%3D" + anidx;
+                url = "https://play.google.com/store/apps/details?id=" + packageId + "&referrer=utm_source%3D" + utmSource + "%26utm_medium%3D" + utmMedium + "%26utm_term%3D" + utmTerm + "%26utm_content%3D" + utmContent + "%26utm_campaign%3D" + utmCampaign + "%26anid%3D" + anid;
 
                 if (!string.IsNullOrEmpty(url))
                 {
