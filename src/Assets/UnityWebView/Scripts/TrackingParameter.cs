@@ -38,7 +38,6 @@ public class TrackingParameter
 				result[i + 2] = parameters[i].ToString();
 			}
 		}
-		string str = String.Join("&", result);
-		return str;
+		return String.Join("&", result);
 	}
 }
