@@ -60,10 +60,10 @@ public class ADFbNative : MonoBehaviour
     public Button callToActionButton2;
 
     #region Admob Object
-    GoogleMobileAds.Api.NativeExpressView nativeExpressView;
+    GoogleMobileAds.Api.NativeExpressAdView nativeExpressView;
     string abId;
     int abOffsetY;
-    GoogleMobileAds.Api.AdPositionSupplement abPos;
+    GoogleMobileAds.Api.AdPosition abPos;
     bool isAutoShow;
     #endregion
     #endregion
@@ -100,7 +100,7 @@ public class ADFbNative : MonoBehaviour
                     abOffsetY = 30 * Screen.height / 800 * -1;
                     if (abOffsetY > -30)
                         abOffsetY = -30;
-                    abPos = GoogleMobileAds.Api.AdPositionSupplement.Center;
+                    abPos = GoogleMobileAds.Api.AdPosition.Center;
                     isAutoShow = false;
                     requestAdmobNative();
                     break;
@@ -165,7 +165,7 @@ public class ADFbNative : MonoBehaviour
         OnLog("#### Native ad start loading : " + Type);
         try
         {
-            GameObject _gameObject = TargetGameObject == null ? this.gameObject : this.TargetGameObject;
+            GameObject impressionTarget = TargetGameObject == null ? this.gameObject : this.TargetGameObject;
 
             hideFacebookNative();
             fb_NativeAd = new NativeAd(fbId);
@@ -178,7 +178,7 @@ public class ADFbNative : MonoBehaviour
             if (callToActionButton2 != null)
                 btns.Add(callToActionButton2);
 
-            fb_NativeAd.RegisterGameObjectForImpression(_gameObject, btns.ToArray());
+            fb_NativeAd.RegisterGameObjectForImpression(impressionTarget, btns.ToArray());
             
             fb_NativeAd.NativeAdDidLoad += nativeAdDidLoad;
             fb_NativeAd.NativeAdDidFailWithError += nativeAdDidFailWithError;
@@ -282,17 +282,17 @@ public class ADFbNative : MonoBehaviour
         //当前如果已有实例，应清除
         hideAdmobNative();
 
-        string sss = null;
-        string[] ssss = sss != null ? sss.Split('x') : null;
-        print("Screen.height : " + Screen.height + " Screen.dpi : " + Screen.dpi + "  GetResolution : " + sss);
+        string resolution = null;
+        string[] resolutionParts = resolution != null ? resolution.Split('x') : null;
+        print("Screen.height : " + Screen.height + " Screen.dpi : " + Screen.dpi + "  GetResolution : " + resolution);
         GoogleMobileAds.Api.AdSize size = new GoogleMobileAds.Api.AdSize(340, 300);
-        if (ssss != null && ssss.Length > 4 && ssss[4] == "2560")
+        if (resolutionParts != null && resolutionParts.Length > 4 && resolutionParts[4] == "2560")
             size = new GoogleMobileAds.Api.AdSize(400, 350);
         var request = new GoogleMobileAds.Api.AdRequest.Builder()
             .Build();
 
         request.TestDevices.Add("YOUR_TEST_DEVICE_ID");
-        nativeExpressView = new GoogleMobileAds.Api.NativeExpressView(abId, size, abPos, 0, abOffsetY, true);
+        nativeExpressView = new GoogleMobileAds.Api.NativeExpressAdView(abId, size, abPos, 0, abOffsetY, true);
         nativeExpressView.LoadAd(request);
 
         nativeExpressView.OnAdLoaded += nativeExpressView_OnAdLoaded;
