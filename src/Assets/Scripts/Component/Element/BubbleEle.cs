@@ -269,19 +269,19 @@ namespace Assets.Scripts.Component.Element
             }
         }
 
-        public void ResetSpeed(double mvs, double su, double mins)
+        public void ResetSpeed(double inMoveSpeed, double inSpeedUp, double inMinSpeed)
         {
-            moveSpeed = mvs;
-            speedUp = su;
-            minSpeed = mins;
+            moveSpeed = inMoveSpeed;
+            speedUp = inSpeedUp;
+            minSpeed = inMinSpeed;
         }
 
-        public static float AAA(int n, int m, float t)
+        public static float Bernstein(int n, int m, float t)
         {
-            return (float)(BBB(n, m) * Math.Pow(t, n) * Math.Pow((1 - t), (m - n)));
+            return (float)(Binomial(n, m) * Math.Pow(t, n) * Math.Pow((1 - t), (m - n)));
         }
 
-        private static int BBB(int n, int m)
+        private static int Binomial(int n, int m)
         {
             int f1 = 1;
             int f2 = 1;
@@ -643,7 +643,7 @@ namespace Assets.Scripts.Component.Element
                         transform.localPosition = Vector2.zero;
                         for (int i = 0; i < Vector2s.Count; i++)
                         {
-                            Vector2 position = AAA(i, Vector2s.Count - 1, t) * Vector2s[i];
+                            Vector2 position = Bernstein(i, Vector2s.Count - 1, t) * Vector2s[i];
                             transform.localPosition += new Vector3(position.x, position.y, 0);
                         }
                         t += riseTime * AddSpeed;
@@ -673,7 +673,6 @@ namespace Assets.Scripts.Component.Element
         private Vector2 nextMoveLocalPosition;
         public Vector3 GetNextMoveLocalPosition()
         {
-            Vector3 value = Vector3.zero;
             moveTimeTemp = moveTime + Time.deltaTime;
             moveSpeedTemp = moveSpeed;
             xMoveSpeedTemp = xMoveSpeed;
@@ -702,8 +701,7 @@ namespace Assets.Scripts.Component.Element
             }
             X_ShiftTemp = Convert.ToSingle(xMoveSpeedTemp * curDeltaTime);
             Y_ShiftTemp = Convert.ToSingle(yMoveSpeedTemp * curDeltaTime);
-            value = transform.localPosition + new Vector3(X_ShiftTemp, Y_ShiftTemp);
-            return value;
+            return transform.localPosition + new Vector3(X_ShiftTemp, Y_ShiftTemp);
         }
 
         public float fallTimeAlphaDelay = 0.05f;
