@@ -23,10 +23,10 @@ namespace Assets.Scripts.Component.Effect
         private void Update()
         {
             _time = (_time + Time.deltaTime) % Period;
-            float k = 1f;
+            float factor = 1f;
             if (_time < Duration)
-                k += Strength * (1f - _time / Duration) * (float)Math.Sin(_time / Duration * 4f * Math.PI);
-            transform.localScale = _baseScale * k;
+                factor += Strength * (1f - _time / Duration) * (float)Math.Sin(_time / Duration * 4f * Math.PI);
+            transform.localScale = _baseScale * factor;
         }
     }
 }

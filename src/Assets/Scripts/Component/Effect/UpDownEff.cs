@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Assets.Scripts.Component.Effect
 {
     /// <summary>
-    /// Idle sine bob around origin: amplitude b, peak speed a (px/s), starting at origin.y + startOffset moving in dir.
+    /// Idle sine bob of the given amplitude around origin, peakSpeed (px/s) at its fastest, starting at origin.y + startOffset moving in dir.
     /// </summary>
     public class UpDownEff : MonoBehaviour
     {
@@ -13,12 +13,12 @@ namespace Assets.Scripts.Component.Effect
         private float _angularSpeed;
         private float _phase;
 
-        public void Intial(Vector2 origin, float a, float b, float startOffset, int dir = 1)
+        public void Intial(Vector2 origin, float peakSpeed, float amplitude, float startOffset, int dir = 1)
         {
             _origin = origin;
-            _amplitude = b;
-            _angularSpeed = a / b;
-            _phase = (float)Math.Asin(Math.Max(-1f, Math.Min(1f, startOffset / b)));
+            _amplitude = amplitude;
+            _angularSpeed = peakSpeed / amplitude;
+            _phase = (float)Math.Asin(Math.Max(-1f, Math.Min(1f, startOffset / amplitude)));
             if (dir < 0)
                 _phase = (float)Math.PI - _phase;
             Apply();
