@@ -45,7 +45,7 @@ namespace Assets.Scripts.Component.Element
             {
                 UI2DSprite lineV = gameObject.AddUISprite(i.ToString(), "PlayScreen", "xuxian", 22, new Vector2(0, 0));
                 lineV.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
-                GameObject lineObject = (lineV).gameObject;
+                GameObject lineObject = lineV.gameObject;
                 lineObject.transform.localPosition = intialPosition + new Vector3(0, distance * i);
                 linePoint.Add(lineObject);
 

@@ -10,7 +10,7 @@ namespace Assets.Scripts.Component.Element
         /// </summary>
         /// <returns></returns>
         public static List<string> GetToxicCodes() {
-            var retLst = new List<string>() {
+            return new List<string>() {
                 "y",
                 "r",
                 "b",
@@ -21,7 +21,6 @@ namespace Assets.Scripts.Component.Element
                 "x",
                 "z"
             };
-            return retLst;
 
 
         }

@@ -56,7 +56,7 @@ namespace Assets.Scripts.Component.Element
         public void Initialize(Vector3 pos)
         {
             loadingGo = gameObject.AddGo("loadingGo");
-            UI2DSprite loadingUISprite = loadingGo.AddUISprite("UISprite", Res.SpriteGet("TRoot", "loadingIcon"), 120, pos);
+            loadingGo.AddUISprite("UISprite", Res.SpriteGet("TRoot", "loadingIcon"), 120, pos);
         }
 
         #endregion

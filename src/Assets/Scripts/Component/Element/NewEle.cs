@@ -64,7 +64,7 @@ namespace Assets.Scripts.Component.Element
             newLabel.effectStyle = UILabel.Effect.Outline8;
             newLabel.effectColor = Color.white;
             newGo = newLabel.gameObject;
-            PunchScaleShakeEff uiTweenPT = newGo.AddComponent<PunchScaleShakeEff>();
+            newGo.AddComponent<PunchScaleShakeEff>();
             IsNew = false;
         }
 

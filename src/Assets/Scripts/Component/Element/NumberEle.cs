@@ -81,7 +81,7 @@ namespace Assets.Scripts.Component.Element
             {
                 if (curNumber < tarNumber)
                 {
-                    if ((float)(tarNumber - curNumber) / 5f < 1f)
+                    if ((tarNumber - curNumber) / 5f < 1f)
                     {
                         curNumber += 1;
                     }
@@ -92,7 +92,7 @@ namespace Assets.Scripts.Component.Element
                 }
                 else if (curNumber > tarNumber)
                 {
-                    if ((float)(curNumber - tarNumber) / 5f < 1f)
+                    if ((curNumber - tarNumber) / 5f < 1f)
                     {
                         curNumber -= 1;
                     }

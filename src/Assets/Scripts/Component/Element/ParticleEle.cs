@@ -50,7 +50,7 @@ namespace Assets.Scripts.Component.Element
             {
                 if (!curSprite.gameObject.activeSelf)
                 {
-                    curSprite.gameObject.gameObject.SetActive(true);
+                    curSprite.gameObject.SetActive(true);
                 }
 
                 Velocity += Acceleration * Time.deltaTime;
@@ -71,7 +71,7 @@ namespace Assets.Scripts.Component.Element
             {
                 if (curSprite.gameObject.activeSelf)
                 {
-                    curSprite.gameObject.gameObject.SetActive(false);
+                    curSprite.gameObject.SetActive(false);
                 }
             }
 

@@ -43,7 +43,7 @@ namespace Assets.Scripts.Component.Element
         {
             propGo = base.gameObject.AddGo("PropDown");
             propGo.transform.localPosition = new Vector3(0, 10f, 0);
-            UI2DSprite bgSprite = propGo.AddUISprite("UISprite", (Sprite)null, 2, new Vector2(0, -14f));
+            UI2DSprite bgSprite = propGo.AddUISprite("UISprite", null, 2, new Vector2(0, -14f));
             bgSprite.GetComponent<UIWidget>().width = 140;
             bgSprite.GetComponent<UIWidget>().height = 150;
             bgSprite.gameObject.AddComponent<UIDragScrollView>().AddCollider<UIDragScrollView>();

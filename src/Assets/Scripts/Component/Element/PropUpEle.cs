@@ -86,7 +86,7 @@ namespace Assets.Scripts.Component.Element
         public void Initialize(int index)
         {
             propGo = base.gameObject.AddGo("PropUp");
-            UI2DSprite bgSprite = propGo.AddUISprite("UISprite", (Sprite)null, 2, new Vector2(0, 0));
+            UI2DSprite bgSprite = propGo.AddUISprite("UISprite", null, 2, new Vector2(0, 0));
             bgSprite.GetComponent<UIWidget>().width = 150;
             bgSprite.GetComponent<UIWidget>().height = 140;
             bgSprite.gameObject.AddComponent<UIDragScrollView>().AddCollider<UIDragScrollView>();
