@@ -58,16 +58,16 @@ namespace Assets.Scripts.Component.Element
         //获取排序值
         private int getEarthItemEleOrderIndex(int serial)
         {
-            int re = 0;
+            int orderIndex = 0;
             for (int i = 0; i < EarthItemEleOrderIndex.Count;i++ )
             {
                 if (EarthItemEleOrderIndex[i] == serial)
                 {
-                    re = i;
+                    orderIndex = i;
                     break;
                 }
             }
-            return re;
+            return orderIndex;
         }
 
         #endregion
