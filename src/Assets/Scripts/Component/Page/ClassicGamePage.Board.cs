@@ -29,7 +29,7 @@ namespace Assets.Scripts.Component.Page
             {
                 playerSprite.gameObject.SetActive(false);
                 Destroy(playerSprite);
-                playerSprite = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                 BubbleEle playerBubbleEle = playerSprite.GetComponent<BubbleEle>();
                 playerBubbleEle.Initialize(-1, -1, BubbleKind.Special);
                 playerSprite.GetComponent<BubbleEle>().MoveAngle = angle;
@@ -58,7 +58,7 @@ namespace Assets.Scripts.Component.Page
             {
                 playerSprite.gameObject.SetActive(false);
                 Destroy(playerSprite);
-                playerSprite = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                 BubbleEle playerBubbleEle = playerSprite.GetComponent<BubbleEle>();
                 playerBubbleEle.Initialize(-1, -1, BubbleKind.ElectricEffect);
                 playerSprite.GetComponent<BubbleEle>().MoveAngle = angle;
@@ -100,82 +100,82 @@ namespace Assets.Scripts.Component.Page
             string[] arrRow = levelData.Row.Split(new char[] { ';' });
             for (int i = 0; i < arrRow.Length; i++)
             {
-                string str = arrRow[i];
-                if (str == null)
-                    str = string.Empty;
+                string rowText = arrRow[i];
+                if (rowText == null)
+                    rowText = string.Empty;
                 for (int j = 0; j < GRID_X_SIZE; j++)
                 {
-                    if (str != string.Empty)
+                    if (rowText != string.Empty)
                     {
-                        switch (str.Substring(j, 1))
+                        switch (rowText.Substring(j, 1))
                         {
                             case "Y":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Yellow);
                                 break;
                             case "R":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Red);
                                 break;
                             case "B":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Blue);
                                 break;
                             case "G":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Green);
                                 break;
                             case "D":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Dark);
                                 break;
                             case "P":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Purple);
                                 break;
                             case "O":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Orange);
                                 break;
                             case "X":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.LightBlue);
                                 break;
                             case "Z":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.LightRed);
                                 break;
                             case "I":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Money);
                                 break;
                             case "A":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Special);
                                 break;
                             case "E":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.ElectricEffect);
                                 break;
                             case "C":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Air);
                                 break;
                             case "W":
-                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]) as GameObject;
+                                ExsitBubble[i][j] = Instantiate(Res.GameObjects["Bubble"]);
                                 bubbleEle = ExsitBubble[i][j].GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(i, j, BubbleKind.Wood);
                                 break;
@@ -265,23 +265,23 @@ namespace Assets.Scripts.Component.Page
         {
 
             List<BubbleKind> kinds = new List<BubbleKind>();
-            GameObject obj;
+            GameObject bubble;
             bool hasBubble = false;
 
             int hasBubbleCount = 0;
 
             for (int i = GRID_Y_SIZE - 1; i >= 0; i--)
             {
-                bool countFlag = false;
+                bool rowHasBubble = false;
                 for (int j = 0; j < GRID_X_SIZE; j++)
                 {
-                    obj = ExsitBubble[i][j];
-                    if (obj != null)
+                    bubble = ExsitBubble[i][j];
+                    if (bubble != null)
                     {
-                        countFlag = true;
-                        if (obj.transform.localPosition.y + gameObjContainer.transform.localPosition.y > 362)
+                        rowHasBubble = true;
+                        if (bubble.transform.localPosition.y + gameObjContainer.transform.localPosition.y > 362)
                         {
-                            if (obj.transform.localPosition.y + gameObjContainer.transform.localPosition.y >= 400 || (!startLineEffect && !bubbleLyrNeedDown))
+                            if (bubble.transform.localPosition.y + gameObjContainer.transform.localPosition.y >= 400 || (!startLineEffect && !bubbleLyrNeedDown))
                             {
                                 continue;
                             }
@@ -289,14 +289,14 @@ namespace Assets.Scripts.Component.Page
 
                         hasBubble = true;
 
-                        if (obj.GetComponent<BubbleEle>().kind != BubbleKind.ElectricEffect && obj.GetComponent<BubbleEle>().kind != BubbleKind.Bomb && obj.GetComponent<BubbleEle>().kind != BubbleKind.Money && obj.GetComponent<BubbleEle>().kind != BubbleKind.Air && obj.GetComponent<BubbleEle>().kind != BubbleKind.Wood && !kinds.Contains(obj.GetComponent<BubbleEle>().kind))
+                        if (bubble.GetComponent<BubbleEle>().kind != BubbleKind.ElectricEffect && bubble.GetComponent<BubbleEle>().kind != BubbleKind.Bomb && bubble.GetComponent<BubbleEle>().kind != BubbleKind.Money && bubble.GetComponent<BubbleEle>().kind != BubbleKind.Air && bubble.GetComponent<BubbleEle>().kind != BubbleKind.Wood && !kinds.Contains(bubble.GetComponent<BubbleEle>().kind))
                         {
-                            kinds.Add(obj.GetComponent<BubbleEle>().kind);
+                            kinds.Add(bubble.GetComponent<BubbleEle>().kind);
                         }
                     }
 
                 }
-                if (countFlag)
+                if (rowHasBubble)
                 {
                     hasBubbleCount++;
                 }
@@ -334,8 +334,8 @@ namespace Assets.Scripts.Component.Page
                 {
                     if (toHandKind == BubbleKind.Null)
                     {
-                        int i = UnityEngine.Random.Range(0, 9);
-                        switch (i)
+                        int kindIndex = UnityEngine.Random.Range(0, 9);
+                        switch (kindIndex)
                         {
                             case 0:
                                 toHandKind = BubbleKind.Green;
@@ -385,20 +385,20 @@ namespace Assets.Scripts.Component.Page
         /// </summary>
         public List<GameObject> GetSameKindNeighbors(GameObject ABobbleSprite)
         {
-            GameObject obj = ExsitBubble[ABobbleSprite.GetComponent<BubbleEle>().newGridX][ABobbleSprite.GetComponent<BubbleEle>().gridY];
+            GameObject bubble = ExsitBubble[ABobbleSprite.GetComponent<BubbleEle>().newGridX][ABobbleSprite.GetComponent<BubbleEle>().gridY];
             List<GameObject> sameKindNeighbors = new List<GameObject>();
             for (int i = 0; i < GRID_Y_SIZE; i++)
             {
                 for (int j = 0; j < GRID_X_SIZE; j++)
                 {
-                    obj = ExsitBubble[i][j];
-                    if (obj != null)
+                    bubble = ExsitBubble[i][j];
+                    if (bubble != null)
                     {
-                        obj.GetComponent<BubbleEle>().destroyChecked = false;
+                        bubble.GetComponent<BubbleEle>().destroyChecked = false;
                         if (i == ABobbleSprite.GetComponent<BubbleEle>().newGridX && j == ABobbleSprite.GetComponent<BubbleEle>().gridY)
                         {
-                            obj.GetComponent<BubbleEle>().destroyChecked = true;
-                            sameKindNeighbors.Add(obj);
+                            bubble.GetComponent<BubbleEle>().destroyChecked = true;
+                            sameKindNeighbors.Add(bubble);
                         }
                     }
                 }
@@ -411,20 +411,20 @@ namespace Assets.Scripts.Component.Page
         /// </summary>
         private List<GameObject> GetSameKindNeighbors(GameObject ABobbleSprite, BubbleKind kind)
         {
-            GameObject obj = ExsitBubble[ABobbleSprite.GetComponent<BubbleEle>().newGridX][ABobbleSprite.GetComponent<BubbleEle>().gridY];
+            GameObject bubble = ExsitBubble[ABobbleSprite.GetComponent<BubbleEle>().newGridX][ABobbleSprite.GetComponent<BubbleEle>().gridY];
             List<GameObject> sameKindNeighbors = new List<GameObject>();
             for (int i = 0; i < GRID_Y_SIZE; i++)
             {
                 for (int j = 0; j < GRID_X_SIZE; j++)
                 {
-                    obj = ExsitBubble[i][j];
-                    if (obj != null)
+                    bubble = ExsitBubble[i][j];
+                    if (bubble != null)
                     {
-                        obj.GetComponent<BubbleEle>().destroyChecked = false;
+                        bubble.GetComponent<BubbleEle>().destroyChecked = false;
                         if (i == ABobbleSprite.GetComponent<BubbleEle>().newGridX && j == ABobbleSprite.GetComponent<BubbleEle>().gridY)
                         {
-                            obj.GetComponent<BubbleEle>().destroyChecked = true;
-                            sameKindNeighbors.Add(obj);
+                            bubble.GetComponent<BubbleEle>().destroyChecked = true;
+                            sameKindNeighbors.Add(bubble);
                         }
                     }
                 }
@@ -435,28 +435,28 @@ namespace Assets.Scripts.Component.Page
         public void GetSameKindNeighbors(List<GameObject> SameKindNeighbors, int newGridX, int gridY, BubbleKind Kind, int OrderIndex)
         {
             int tempOrderIndex = OrderIndex;
-            List<GameObject> temp = GetNeighbors(newGridX, gridY);
-            for (int i = 0; i < temp.Count; i++)
+            List<GameObject> neighbors = GetNeighbors(newGridX, gridY);
+            for (int i = 0; i < neighbors.Count; i++)
             {
-                GameObject obj = temp[i];
-                if (obj != null && !obj.GetComponent<BubbleEle>().destroyChecked)
+                GameObject neighbor = neighbors[i];
+                if (neighbor != null && !neighbor.GetComponent<BubbleEle>().destroyChecked)
                 {
-                    obj.GetComponent<BubbleEle>().destroyChecked = true;
-                    if (obj.GetComponent<BubbleEle>().kind == Kind)
+                    neighbor.GetComponent<BubbleEle>().destroyChecked = true;
+                    if (neighbor.GetComponent<BubbleEle>().kind == Kind)
                     {
-                        obj.GetComponent<BubbleEle>().orderIndex = OrderIndex;
-                        SameKindNeighbors.Add(obj);
-                        int X = (Int16)obj.GetComponent<BubbleEle>().newGridX;
-                        int Y = (Int16)obj.GetComponent<BubbleEle>().gridY;
+                        neighbor.GetComponent<BubbleEle>().orderIndex = OrderIndex;
+                        SameKindNeighbors.Add(neighbor);
+                        int X = (Int16)neighbor.GetComponent<BubbleEle>().newGridX;
+                        int Y = (Int16)neighbor.GetComponent<BubbleEle>().gridY;
                         OrderIndex++;
-                        GetSameKindNeighbors(SameKindNeighbors, X, Y, obj.GetComponent<BubbleEle>().kind, OrderIndex);
+                        GetSameKindNeighbors(SameKindNeighbors, X, Y, neighbor.GetComponent<BubbleEle>().kind, OrderIndex);
                     }
-                    else if (obj.GetComponent<BubbleEle>().kind == BubbleKind.Special)
+                    else if (neighbor.GetComponent<BubbleEle>().kind == BubbleKind.Special)
                     {
-                        obj.GetComponent<BubbleEle>().orderIndex = OrderIndex;
-                        SameKindNeighbors.Add(obj);
-                        int X = (Int16)obj.GetComponent<BubbleEle>().newGridX;
-                        int Y = (Int16)obj.GetComponent<BubbleEle>().gridY;
+                        neighbor.GetComponent<BubbleEle>().orderIndex = OrderIndex;
+                        SameKindNeighbors.Add(neighbor);
+                        int X = (Int16)neighbor.GetComponent<BubbleEle>().newGridX;
+                        int Y = (Int16)neighbor.GetComponent<BubbleEle>().gridY;
                         tempOrderIndex++;
                         GetSameKindNeighbors(SameKindNeighbors, X, Y, Kind, tempOrderIndex);
                     }
@@ -541,48 +541,48 @@ namespace Assets.Scripts.Component.Page
         /// <returns></returns>
         private int Correctionbits(BubbleEle shootBubble, BubbleEle collBubble)
         {
-            float[] len = new float[6];
-            Vector2[] pos = getNearPos(collBubble.transform.localPosition);
-            for (int i = 0; i < len.Length; i++)
+            float[] distances = new float[6];
+            Vector2[] nearPos = getNearPos(collBubble.transform.localPosition);
+            for (int i = 0; i < distances.Length; i++)
             {
-                len[i] = Vector2.Distance(shootBubble.transform.localPosition, pos[i]);
+                distances[i] = Vector2.Distance(shootBubble.transform.localPosition, nearPos[i]);
             }
-            int ret = -1;
+            int nearest = -1;
             float min = 0;
-            for (int i = 0; i < len.Length; i++)
+            for (int i = 0; i < distances.Length; i++)
             {
                 if (i == 0)
                 {
-                    ret = 0;
-                    min = len[0];
+                    nearest = 0;
+                    min = distances[0];
                 }
-                else if (len[i] < min)
+                else if (distances[i] < min)
                 {
-                    min = len[i];
-                    ret = i;
+                    min = distances[i];
+                    nearest = i;
                 }
             }
-            if (ret == 0 && collBubble.gridY == 0)
+            if (nearest == 0 && collBubble.gridY == 0)
             {
                 if (collBubble.newGridX % 2 == 0)
                 {
-                    ret = 5;
+                    nearest = 5;
                 }
                 else
                 {
-                    ret = 4;
+                    nearest = 4;
                 }
             }
-            else if (ret == 1)
+            else if (nearest == 1)
             {
                 if (collBubble.gridY == 9)
                 {
-                    ret = 4;
+                    nearest = 4;
                 }
                 else if (collBubble.gridY == 8)
-                    ret = 5;
+                    nearest = 5;
             }
-            return ret;
+            return nearest;
         }
 
         /// <summary>
@@ -590,16 +590,16 @@ namespace Assets.Scripts.Component.Page
         /// </summary>
         private List<GameObject> CheckFallBobble()
         {
-            GameObject obj;
+            GameObject bubble;
             List<GameObject> fall = new List<GameObject>();
             for (int i = 0; i < GRID_Y_SIZE; i++)
             {
                 for (int j = 0; j < GRID_X_SIZE; j++)
                 {
-                    obj = ExsitBubble[i][j];
-                    if (obj != null)
+                    bubble = ExsitBubble[i][j];
+                    if (bubble != null)
                     {
-                        obj.GetComponent<BubbleEle>().fallChecked = false;
+                        bubble.GetComponent<BubbleEle>().fallChecked = false;
                     }
                 }
             }
@@ -616,10 +616,10 @@ namespace Assets.Scripts.Component.Page
             {
                 for (int j = 0; j < GRID_X_SIZE; j++)
                 {
-                    obj = ExsitBubble[i][j];
-                    if (obj != null && !obj.GetComponent<BubbleEle>().fallChecked)
+                    bubble = ExsitBubble[i][j];
+                    if (bubble != null && !bubble.GetComponent<BubbleEle>().fallChecked)
                     {
-                        fall.Add(obj);
+                        fall.Add(bubble);
                     }
                 }
             }
@@ -630,8 +630,8 @@ namespace Assets.Scripts.Component.Page
             List<GameObject> neighbors = GetNeighbors(newGridX, gridY);
             for (int i = 0; i < neighbors.Count; i++)
             {
-                GameObject obj = neighbors[i];
-                BubbleEle bubble = obj.GetComponent<BubbleEle>();
+                GameObject neighbor = neighbors[i];
+                BubbleEle bubble = neighbor.GetComponent<BubbleEle>();
                 if (!bubble.fallChecked)
                 {
                     bubble.fallChecked = true;
