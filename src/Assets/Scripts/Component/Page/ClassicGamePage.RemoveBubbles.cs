@@ -12,8 +12,8 @@ namespace Assets.Scripts.Component.Page
     {
         private void RemoveDisBubble()
         {
-            float x = 0;
-            float y = 1f;
+            float lowestX = 0;
+            float lowestY = 1f;
             if (RemoveList.Count > 0)
             {
                 if (!fireIronball && !getRemoveScore)
@@ -30,10 +30,10 @@ namespace Assets.Scripts.Component.Page
                 {
                     GameObject RemoveSprite = RemoveList[i];
 
-                    if (RemoveSprite.transform.position.y < y)
+                    if (RemoveSprite.transform.position.y < lowestY)
                     {
-                        x = RemoveSprite.transform.position.x;
-                        y = RemoveSprite.transform.position.y;
+                        lowestX = RemoveSprite.transform.position.x;
+                        lowestY = RemoveSprite.transform.position.y;
                     }
                 }
                 set_t += Time.deltaTime;
@@ -129,7 +129,7 @@ namespace Assets.Scripts.Component.Page
                 if (ClassicGameConfig.Combo > 0)
                 {
                     var comboUp = frontContainer.gameObject.AddGo("ComboUp").AddComponent<ComboUpEle>();
-                    comboUp.Initialize(new Vector3(x, y));
+                    comboUp.Initialize(new Vector3(lowestX, lowestY));
                     comboUp.Set(ClassicGameConfig.Combo, addScore);
                     if (CommonSetting.Instance.IsSound)
                     {
@@ -262,123 +262,123 @@ namespace Assets.Scripts.Component.Page
         }
         private List<GameObject> RemoveNearBombBubble(GameObject bombSprite)
         {
-            List<GameObject> RemoveList = new List<GameObject>();
-            int i = bombSprite.GetComponent<BubbleEle>().newGridX;
-            int j = bombSprite.GetComponent<BubbleEle>().gridY;
+            List<GameObject> nearBubbles = new List<GameObject>();
+            int row = bombSprite.GetComponent<BubbleEle>().newGridX;
+            int col = bombSprite.GetComponent<BubbleEle>().gridY;
             if (bombSprite.GetComponent<BubbleEle>().newGridX > 0 && bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE - 1)
             {
                 if (bombSprite.GetComponent<BubbleEle>().gridY > 0 && bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE)
                 {
                     if (bombSprite.GetComponent<BubbleEle>().newGridX % 2 == 0)	//偶数行
                     {
-                        RemoveList.Add(ExsitBubble[i - 1][j - 1]);
-                        RemoveList.Add(ExsitBubble[i - 1][j]);
-                        RemoveList.Add(ExsitBubble[i][j - 1]);
+                        nearBubbles.Add(ExsitBubble[row - 1][col - 1]);
+                        nearBubbles.Add(ExsitBubble[row - 1][col]);
+                        nearBubbles.Add(ExsitBubble[row][col - 1]);
                         if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                         {
-                            RemoveList.Add(ExsitBubble[i][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row][col + 1]);
                         }
-                        RemoveList.Add(ExsitBubble[i + 1][j - 1]);
-                        RemoveList.Add(ExsitBubble[i + 1][j]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col - 1]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col]);
 
                         if (bombSprite.GetComponent<BubbleEle>().newGridX > 1)
                         {
-                            RemoveList.Add(ExsitBubble[i - 2][j - 1]);
-                            RemoveList.Add(ExsitBubble[i - 2][j]);
+                            nearBubbles.Add(ExsitBubble[row - 2][col - 1]);
+                            nearBubbles.Add(ExsitBubble[row - 2][col]);
                             if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                             {
-                                RemoveList.Add(ExsitBubble[i - 2][j + 1]);
+                                nearBubbles.Add(ExsitBubble[row - 2][col + 1]);
                             }
                         }
 
                         if (bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE - 2)
                         {
-                            RemoveList.Add(ExsitBubble[i + 2][j - 1]);
-                            RemoveList.Add(ExsitBubble[i + 2][j]);
+                            nearBubbles.Add(ExsitBubble[row + 2][col - 1]);
+                            nearBubbles.Add(ExsitBubble[row + 2][col]);
                             if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                             {
-                                RemoveList.Add(ExsitBubble[i + 2][j + 1]);
+                                nearBubbles.Add(ExsitBubble[row + 2][col + 1]);
                             }
                         }
 
                         if (bombSprite.GetComponent<BubbleEle>().gridY > 1)
                         {
-                            RemoveList.Add(ExsitBubble[i - 1][j - 2]);
-                            RemoveList.Add(ExsitBubble[i][j - 2]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col - 2]);
+                            nearBubbles.Add(ExsitBubble[row][col - 2]);
 
                         }
                         if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 2)
                         {
-                            RemoveList.Add(ExsitBubble[i - 1][j + 2]);
-                            RemoveList.Add(ExsitBubble[i][j + 2]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col + 2]);
+                            nearBubbles.Add(ExsitBubble[row][col + 2]);
 
                         }
                         if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                         {
-                            RemoveList.Add(ExsitBubble[i - 1][j + 1]);
-                            RemoveList.Add(ExsitBubble[i + 1][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col + 1]);
+                            nearBubbles.Add(ExsitBubble[row + 1][col + 1]);
                         }
                     }
                     else
                     {
                         if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                         {
-                            RemoveList.Add(ExsitBubble[i - 1][j]);
-                            RemoveList.Add(ExsitBubble[i - 1][j + 1]);
-                            RemoveList.Add(ExsitBubble[i][j - 1]);
-                            RemoveList.Add(ExsitBubble[i][j + 1]);
-                            RemoveList.Add(ExsitBubble[i + 1][j]);
-                            RemoveList.Add(ExsitBubble[i + 1][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col + 1]);
+                            nearBubbles.Add(ExsitBubble[row][col - 1]);
+                            nearBubbles.Add(ExsitBubble[row][col + 1]);
+                            nearBubbles.Add(ExsitBubble[row + 1][col]);
+                            nearBubbles.Add(ExsitBubble[row + 1][col + 1]);
 
                             if (bombSprite.GetComponent<BubbleEle>().newGridX > 1)
                             {
-                                RemoveList.Add(ExsitBubble[i - 2][j - 1]);
-                                RemoveList.Add(ExsitBubble[i - 2][j]);
-                                RemoveList.Add(ExsitBubble[i - 2][j + 1]);
+                                nearBubbles.Add(ExsitBubble[row - 2][col - 1]);
+                                nearBubbles.Add(ExsitBubble[row - 2][col]);
+                                nearBubbles.Add(ExsitBubble[row - 2][col + 1]);
                             }
 
                             if (bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE - 2)
                             {
-                                RemoveList.Add(ExsitBubble[i + 2][j - 1]);
-                                RemoveList.Add(ExsitBubble[i + 2][j]);
-                                RemoveList.Add(ExsitBubble[i + 2][j + 1]);
+                                nearBubbles.Add(ExsitBubble[row + 2][col - 1]);
+                                nearBubbles.Add(ExsitBubble[row + 2][col]);
+                                nearBubbles.Add(ExsitBubble[row + 2][col + 1]);
                             }
 
 
-                            RemoveList.Add(ExsitBubble[i - 1][j - 1]);
-                            RemoveList.Add(ExsitBubble[i + 1][j - 1]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col - 1]);
+                            nearBubbles.Add(ExsitBubble[row + 1][col - 1]);
                             if (bombSprite.GetComponent<BubbleEle>().gridY > 1)
                             {
-                                RemoveList.Add(ExsitBubble[i][j - 2]);
+                                nearBubbles.Add(ExsitBubble[row][col - 2]);
                             }
                             if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 2)
                             {
-                                RemoveList.Add(ExsitBubble[i - 1][j + 2]);
-                                RemoveList.Add(ExsitBubble[i][j + 2]);
-                                RemoveList.Add(ExsitBubble[i + 1][j + 2]);
+                                nearBubbles.Add(ExsitBubble[row - 1][col + 2]);
+                                nearBubbles.Add(ExsitBubble[row][col + 2]);
+                                nearBubbles.Add(ExsitBubble[row + 1][col + 2]);
                             }
                         }
                         else
                         {
-                            RemoveList.Add(ExsitBubble[i - 1][j]);
-                            RemoveList.Add(ExsitBubble[i - 1][j + 1]);
-                            RemoveList.Add(ExsitBubble[i][j - 1]);
-                            RemoveList.Add(ExsitBubble[i + 1][j]);
-                            RemoveList.Add(ExsitBubble[i + 1][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col + 1]);
+                            nearBubbles.Add(ExsitBubble[row][col - 1]);
+                            nearBubbles.Add(ExsitBubble[row + 1][col]);
+                            nearBubbles.Add(ExsitBubble[row + 1][col + 1]);
                             if (bombSprite.GetComponent<BubbleEle>().newGridX > 1)
                             {
-                                RemoveList.Add(ExsitBubble[i - 2][j - 1]);
-                                RemoveList.Add(ExsitBubble[i - 2][j]);
+                                nearBubbles.Add(ExsitBubble[row - 2][col - 1]);
+                                nearBubbles.Add(ExsitBubble[row - 2][col]);
                             }
 
                             if (bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE - 2)
                             {
-                                RemoveList.Add(ExsitBubble[i + 2][j - 1]);
-                                RemoveList.Add(ExsitBubble[i + 2][j]);
+                                nearBubbles.Add(ExsitBubble[row + 2][col - 1]);
+                                nearBubbles.Add(ExsitBubble[row + 2][col]);
                             }
-                            RemoveList.Add(ExsitBubble[i][j - 2]);
-                            RemoveList.Add(ExsitBubble[i - 1][j - 1]);
-                            RemoveList.Add(ExsitBubble[i + 1][j - 1]);
+                            nearBubbles.Add(ExsitBubble[row][col - 2]);
+                            nearBubbles.Add(ExsitBubble[row - 1][col - 1]);
+                            nearBubbles.Add(ExsitBubble[row + 1][col - 1]);
                         }
                     }
                 }
@@ -386,44 +386,44 @@ namespace Assets.Scripts.Component.Page
                 {
                     if (bombSprite.GetComponent<BubbleEle>().newGridX % 2 == 0)	//偶数行
                     {
-                        RemoveList.Add(ExsitBubble[i - 1][j]);
-                        RemoveList.Add(ExsitBubble[i][j + 1]);
-                        RemoveList.Add(ExsitBubble[i + 1][j]);
+                        nearBubbles.Add(ExsitBubble[row - 1][col]);
+                        nearBubbles.Add(ExsitBubble[row][col + 1]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col]);
                         if (bombSprite.GetComponent<BubbleEle>().newGridX > 1)
                         {
-                            RemoveList.Add(ExsitBubble[i - 2][j]);
-                            RemoveList.Add(ExsitBubble[i - 2][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row - 2][col]);
+                            nearBubbles.Add(ExsitBubble[row - 2][col + 1]);
                         }
                         if (bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE - 2)
                         {
-                            RemoveList.Add(ExsitBubble[i + 2][j]);
-                            RemoveList.Add(ExsitBubble[i + 2][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row + 2][col]);
+                            nearBubbles.Add(ExsitBubble[row + 2][col + 1]);
                         }
-                        RemoveList.Add(ExsitBubble[i][j + 2]);
-                        RemoveList.Add(ExsitBubble[i - 1][j + 1]);
-                        RemoveList.Add(ExsitBubble[i + 1][j + 1]);
+                        nearBubbles.Add(ExsitBubble[row][col + 2]);
+                        nearBubbles.Add(ExsitBubble[row - 1][col + 1]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col + 1]);
                     }
                     else
                     {
-                        RemoveList.Add(ExsitBubble[i - 1][j]);
-                        RemoveList.Add(ExsitBubble[i - 1][j + 1]);
-                        RemoveList.Add(ExsitBubble[i][j + 1]);
-                        RemoveList.Add(ExsitBubble[i + 1][j]);
-                        RemoveList.Add(ExsitBubble[i + 1][j + 1]);
+                        nearBubbles.Add(ExsitBubble[row - 1][col]);
+                        nearBubbles.Add(ExsitBubble[row - 1][col + 1]);
+                        nearBubbles.Add(ExsitBubble[row][col + 1]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col + 1]);
                         if (bombSprite.GetComponent<BubbleEle>().newGridX > 1)
                         {
-                            RemoveList.Add(ExsitBubble[i - 2][j]);
-                            RemoveList.Add(ExsitBubble[i - 2][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row - 2][col]);
+                            nearBubbles.Add(ExsitBubble[row - 2][col + 1]);
                         }
 
                         if (bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE - 2)
                         {
-                            RemoveList.Add(ExsitBubble[i + 2][j]);
-                            RemoveList.Add(ExsitBubble[i + 2][j + 1]);
+                            nearBubbles.Add(ExsitBubble[row + 2][col]);
+                            nearBubbles.Add(ExsitBubble[row + 2][col + 1]);
                         }
-                        RemoveList.Add(ExsitBubble[i][j + 2]);
-                        RemoveList.Add(ExsitBubble[i - 1][j + 2]);
-                        RemoveList.Add(ExsitBubble[i + 1][j + 2]);
+                        nearBubbles.Add(ExsitBubble[row][col + 2]);
+                        nearBubbles.Add(ExsitBubble[row - 1][col + 2]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col + 2]);
                     }
                 }
             }
@@ -431,87 +431,87 @@ namespace Assets.Scripts.Component.Page
             {
                 if (bombSprite.GetComponent<BubbleEle>().gridY > 0 && bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE)
                 {
-                    RemoveList.Add(ExsitBubble[i][j - 1]);
+                    nearBubbles.Add(ExsitBubble[row][col - 1]);
                     if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                     {
-                        RemoveList.Add(ExsitBubble[i][j + 1]);
+                        nearBubbles.Add(ExsitBubble[row][col + 1]);
                     }
-                    RemoveList.Add(ExsitBubble[i + 1][j - 1]);
-                    RemoveList.Add(ExsitBubble[i + 1][j]);
-                    RemoveList.Add(ExsitBubble[i + 2][j - 1]);
-                    RemoveList.Add(ExsitBubble[i + 2][j]);
+                    nearBubbles.Add(ExsitBubble[row + 1][col - 1]);
+                    nearBubbles.Add(ExsitBubble[row + 1][col]);
+                    nearBubbles.Add(ExsitBubble[row + 2][col - 1]);
+                    nearBubbles.Add(ExsitBubble[row + 2][col]);
                     if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                     {
-                        RemoveList.Add(ExsitBubble[i + 2][j + 1]);
+                        nearBubbles.Add(ExsitBubble[row + 2][col + 1]);
                     }
 
                     if (bombSprite.GetComponent<BubbleEle>().gridY > 1)
                     {
-                        RemoveList.Add(ExsitBubble[i][j - 2]);
-                        RemoveList.Add(ExsitBubble[i + 1][j - 2]);
+                        nearBubbles.Add(ExsitBubble[row][col - 2]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col - 2]);
                     }
                     if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 2)
                     {
-                        RemoveList.Add(ExsitBubble[i][j + 2]);
+                        nearBubbles.Add(ExsitBubble[row][col + 2]);
                     }
 
                     if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                     {
-                        RemoveList.Add(ExsitBubble[i + 1][j + 1]);
+                        nearBubbles.Add(ExsitBubble[row + 1][col + 1]);
                     }
                 }
                 else
                 {
-                    RemoveList.Add(ExsitBubble[i][j + 1]);
-                    RemoveList.Add(ExsitBubble[i + 1][j]);
-                    RemoveList.Add(ExsitBubble[i][j + 2]);
-                    RemoveList.Add(ExsitBubble[i + 1][j + 1]);
-                    RemoveList.Add(ExsitBubble[i + 2][j]);
-                    RemoveList.Add(ExsitBubble[i + 2][j + 1]);
+                    nearBubbles.Add(ExsitBubble[row][col + 1]);
+                    nearBubbles.Add(ExsitBubble[row + 1][col]);
+                    nearBubbles.Add(ExsitBubble[row][col + 2]);
+                    nearBubbles.Add(ExsitBubble[row + 1][col + 1]);
+                    nearBubbles.Add(ExsitBubble[row + 2][col]);
+                    nearBubbles.Add(ExsitBubble[row + 2][col + 1]);
                 }
             }
             else if (bombSprite.GetComponent<BubbleEle>().gridY > 0 && bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE)
             {
-                RemoveList.Add(ExsitBubble[i][j - 1]);
+                nearBubbles.Add(ExsitBubble[row][col - 1]);
                 if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                 {
-                    RemoveList.Add(ExsitBubble[i][j + 1]);
+                    nearBubbles.Add(ExsitBubble[row][col + 1]);
                 }
-                RemoveList.Add(ExsitBubble[i - 1][j - 1]);
-                RemoveList.Add(ExsitBubble[i - 1][j]);
-                RemoveList.Add(ExsitBubble[i - 2][j - 1]);
-                RemoveList.Add(ExsitBubble[i - 2][j]);
+                nearBubbles.Add(ExsitBubble[row - 1][col - 1]);
+                nearBubbles.Add(ExsitBubble[row - 1][col]);
+                nearBubbles.Add(ExsitBubble[row - 2][col - 1]);
+                nearBubbles.Add(ExsitBubble[row - 2][col]);
                 if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                 {
-                    RemoveList.Add(ExsitBubble[i - 2][j + 1]);
+                    nearBubbles.Add(ExsitBubble[row - 2][col + 1]);
                 }
                 if (bombSprite.GetComponent<BubbleEle>().gridY > 1)
                 {
-                    RemoveList.Add(ExsitBubble[i][j - 2]);
-                    RemoveList.Add(ExsitBubble[i - 1][j - 2]);
+                    nearBubbles.Add(ExsitBubble[row][col - 2]);
+                    nearBubbles.Add(ExsitBubble[row - 1][col - 2]);
                 }
                 if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 2)
                 {
-                    RemoveList.Add(ExsitBubble[i][j + 2]);
+                    nearBubbles.Add(ExsitBubble[row][col + 2]);
                 }
 
                 if (bombSprite.GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1)
                 {
-                    RemoveList.Add(ExsitBubble[i - 1][j + 1]);
+                    nearBubbles.Add(ExsitBubble[row - 1][col + 1]);
 
                 }
             }
             else
             {
-                RemoveList.Add(ExsitBubble[i][j + 1]);
-                RemoveList.Add(ExsitBubble[i - 1][j]);
-                RemoveList.Add(ExsitBubble[i][j + 2]);
-                RemoveList.Add(ExsitBubble[i - 1][j + 1]);
-                RemoveList.Add(ExsitBubble[i - 2][j]);
-                RemoveList.Add(ExsitBubble[i - 2][j + 1]);
+                nearBubbles.Add(ExsitBubble[row][col + 1]);
+                nearBubbles.Add(ExsitBubble[row - 1][col]);
+                nearBubbles.Add(ExsitBubble[row][col + 2]);
+                nearBubbles.Add(ExsitBubble[row - 1][col + 1]);
+                nearBubbles.Add(ExsitBubble[row - 2][col]);
+                nearBubbles.Add(ExsitBubble[row - 2][col + 1]);
             }
-            RemoveList.Add(ExsitBubble[i][j]);
-            return RemoveList;
+            nearBubbles.Add(ExsitBubble[row][col]);
+            return nearBubbles;
         }
 
         private void AddBubbleEffect()
