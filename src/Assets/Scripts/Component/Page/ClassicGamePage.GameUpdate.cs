@@ -122,7 +122,6 @@ namespace Assets.Scripts.Component.Page
                 if (playerSprite == null && nextSprite == null)
                 {
                     playerSprite = Instantiate(Res.GameObjects["Bubble"]);
-                    playerSprite.GetComponent<BubbleEle>();
                     playerSprite.GetComponent<BubbleEle>().Initialize(-1, -1, currentKind);
                     batteryAndBubbleGo.gameObject.AddGo(playerSprite, "Bubble_Cur");
                     playerSprite.transform.localPosition = BubbleEle.curBublePosition;
@@ -152,7 +151,6 @@ namespace Assets.Scripts.Component.Page
                         playerSprite.gameObject.SetActive(false);
                         Destroy(playerSprite.gameObject);
                         playerSprite = Instantiate(Res.GameObjects["Bubble"]);
-                        playerSprite.GetComponent<BubbleEle>();
                         playerSprite.GetComponent<BubbleEle>().Initialize(-1, -1, GetBubbleKind());
                         batteryAndBubbleGo.gameObject.AddGo(playerSprite, "Bubble_Cur");
                         playerSprite.transform.localPosition = BubbleEle.curBublePosition;
@@ -174,7 +172,6 @@ namespace Assets.Scripts.Component.Page
                         nextSprite.gameObject.SetActive(false);
                         Destroy(nextSprite.gameObject);
                         nextSprite = Instantiate(Res.GameObjects["Bubble"]);
-                        nextSprite.GetComponent<BubbleEle>();
                         nextSprite.GetComponent<BubbleEle>().Initialize(-1, -1, GetBubbleKind());
                         batteryAndBubbleGo.AddGo(nextSprite, "Bubble_Sec");
                         nextSprite.transform.localPosition = BubbleEle.secBublePosition;
@@ -186,7 +183,6 @@ namespace Assets.Scripts.Component.Page
                 {
                     nextKind = GetBubbleKind();
                     nextSprite = Instantiate(Res.GameObjects["Bubble"]);
-                    nextSprite.GetComponent<BubbleEle>();
                     nextSprite.GetComponent<BubbleEle>().Initialize(-2, -2, GetBubbleKind());
                     batteryAndBubbleGo.AddGo(nextSprite, "Bubble_Sec");
                     nextSprite.transform.localPosition = BubbleEle.secBublePosition;
@@ -247,22 +243,22 @@ namespace Assets.Scripts.Component.Page
                                             newBubble.GetComponent<BubbleEle>().gridY);
                                     for (int i = 0; i < _neighbors.Count; i++)
                                     {
-                                        GameObject _go = _neighbors[i];
-                                        if (_go.GetComponent<BubbleEle>().kind == BubbleKind.Special)
+                                        GameObject neighbor = _neighbors[i];
+                                        if (neighbor.GetComponent<BubbleEle>().kind == BubbleKind.Special)
                                         {
                                             if (newBubble.GetComponent<BubbleEle>().kind != BubbleKind.Special)
                                             {
                                                 List<GameObject> _sameKindNeighbors =
-                                                    GetSameKindNeighbors(_go,
+                                                    GetSameKindNeighbors(neighbor,
                                                         newBubble.GetComponent<BubbleEle>().kind);
                                                 if (_sameKindNeighbors.Count > 2)
                                                 {
                                                     for (int j = 0; j < _sameKindNeighbors.Count; j++)
                                                     {
-                                                        GameObject _goj = _sameKindNeighbors[j];
-                                                        if (!sameKindNeighbors.Contains(_goj))
+                                                        GameObject bubble = _sameKindNeighbors[j];
+                                                        if (!sameKindNeighbors.Contains(bubble))
                                                         {
-                                                            sameKindNeighbors.Add(_goj);
+                                                            sameKindNeighbors.Add(bubble);
                                                         }
                                                     }
 
@@ -271,69 +267,69 @@ namespace Assets.Scripts.Component.Page
                                             }
                                             else
                                             {
-                                                BubbleKind _kind = BubbleKind.Null;
-                                                List<GameObject> _neighborsj =
+                                                BubbleKind matchKind = BubbleKind.Null;
+                                                List<GameObject> kindNeighbors =
                                                     GetNeighbors(
-                                                        _go.GetComponent<BubbleEle>().newGridX,
-                                                        _go.GetComponent<BubbleEle>().gridY);
-                                                for (int j = 0; j < _neighborsj.Count; j++)
+                                                        neighbor.GetComponent<BubbleEle>().newGridX,
+                                                        neighbor.GetComponent<BubbleEle>().gridY);
+                                                for (int j = 0; j < kindNeighbors.Count; j++)
                                                 {
-                                                    GameObject _goj = _neighborsj[j];
-                                                    if (_goj.GetComponent<BubbleEle>().kind !=
+                                                    GameObject bubble = kindNeighbors[j];
+                                                    if (bubble.GetComponent<BubbleEle>().kind !=
                                                         BubbleKind.Special)
                                                     {
-                                                        _kind = _goj.GetComponent<BubbleEle>().kind;
+                                                        matchKind = bubble.GetComponent<BubbleEle>().kind;
                                                         break;
                                                     }
                                                 }
 
-                                                _neighborsj =
+                                                kindNeighbors =
                                                     GetNeighbors(
-                                                        _go.GetComponent<BubbleEle>().newGridX,
-                                                        _go.GetComponent<BubbleEle>().gridY);
-                                                if (_neighborsj.Count > 1)
+                                                        neighbor.GetComponent<BubbleEle>().newGridX,
+                                                        neighbor.GetComponent<BubbleEle>().gridY);
+                                                if (kindNeighbors.Count > 1)
                                                 {
-                                                    for (int j = 0; j < _neighborsj.Count; j++)
+                                                    for (int j = 0; j < kindNeighbors.Count; j++)
                                                     {
-                                                        GameObject _goj = _neighborsj[j];
-                                                        if (_goj.GetComponent<BubbleEle>().kind !=
+                                                        GameObject bubble = kindNeighbors[j];
+                                                        if (bubble.GetComponent<BubbleEle>().kind !=
                                                             BubbleKind.Special)
                                                         {
-                                                            _kind = _goj.GetComponent<BubbleEle>().kind;
+                                                            matchKind = bubble.GetComponent<BubbleEle>().kind;
                                                             break;
                                                         }
                                                     }
                                                 }
 
-                                                _neighborsj =
+                                                kindNeighbors =
                                                     GetNeighbors(
                                                         newBubble.GetComponent<BubbleEle>().newGridX,
                                                         newBubble.GetComponent<BubbleEle>().gridY);
-                                                if (_neighborsj.Count > 1)
+                                                if (kindNeighbors.Count > 1)
                                                 {
-                                                    for (int j = 0; j < _neighborsj.Count; j++)
+                                                    for (int j = 0; j < kindNeighbors.Count; j++)
                                                     {
-                                                        GameObject _goj = _neighborsj[j];
-                                                        if (_goj.GetComponent<BubbleEle>().kind !=
+                                                        GameObject bubble = kindNeighbors[j];
+                                                        if (bubble.GetComponent<BubbleEle>().kind !=
                                                             BubbleKind.Special)
                                                         {
-                                                            _kind = _goj.GetComponent<BubbleEle>().kind;
+                                                            matchKind = bubble.GetComponent<BubbleEle>().kind;
                                                             break;
                                                         }
                                                     }
                                                 }
 
                                                 List<GameObject> _sameKindNeighbors =
-                                                    GetSameKindNeighbors(_go,
-                                                        _kind);
+                                                    GetSameKindNeighbors(neighbor,
+                                                        matchKind);
                                                 if (_sameKindNeighbors.Count > 2)
                                                 {
                                                     for (int j = 0; j < _sameKindNeighbors.Count; j++)
                                                     {
-                                                        GameObject _goj = _sameKindNeighbors[j];
-                                                        if (!sameKindNeighbors.Contains(_goj))
+                                                        GameObject bubble = _sameKindNeighbors[j];
+                                                        if (!sameKindNeighbors.Contains(bubble))
                                                         {
-                                                            sameKindNeighbors.Add(_goj);
+                                                            sameKindNeighbors.Add(bubble);
                                                         }
                                                     }
 
@@ -343,15 +339,15 @@ namespace Assets.Scripts.Component.Page
                                         }
                                         else
                                         {
-                                            List<GameObject> _sameKindNeighbors = GetSameKindNeighbors(_go);
+                                            List<GameObject> _sameKindNeighbors = GetSameKindNeighbors(neighbor);
                                             if (_sameKindNeighbors.Count > 2)
                                             {
                                                 for (int j = 0; j < _sameKindNeighbors.Count; j++)
                                                 {
-                                                    GameObject _goj = _sameKindNeighbors[j];
-                                                    if (!sameKindNeighbors.Contains(_goj))
+                                                    GameObject bubble = _sameKindNeighbors[j];
+                                                    if (!sameKindNeighbors.Contains(bubble))
                                                     {
-                                                        sameKindNeighbors.Add(_goj);
+                                                        sameKindNeighbors.Add(bubble);
                                                     }
                                                 }
 
@@ -838,8 +834,8 @@ namespace Assets.Scripts.Component.Page
                                                                 newBubble.GetComponent<BubbleEle>().gridY);
                                                         for (int i = 0; i < _neighbors.Count; i++)
                                                         {
-                                                            GameObject _go = _neighbors[i];
-                                                            if (_go.GetComponent<BubbleEle>().kind ==
+                                                            GameObject neighbor = _neighbors[i];
+                                                            if (neighbor.GetComponent<BubbleEle>().kind ==
                                                                 BubbleKind.Special)
                                                             {
                                                                 if (newBubble.GetComponent<BubbleEle>()
@@ -847,7 +843,7 @@ namespace Assets.Scripts.Component.Page
                                                                     BubbleKind.Special)
                                                                 {
                                                                     List<GameObject> _sameKindNeighbors =
-                                                                        GetSameKindNeighbors(_go,
+                                                                        GetSameKindNeighbors(neighbor,
                                                                             newBubble.GetComponent<BubbleEle>()
                                                                                 .kind);
                                                                     if (_sameKindNeighbors.Count > 2)
@@ -856,10 +852,10 @@ namespace Assets.Scripts.Component.Page
                                                                             j < _sameKindNeighbors.Count;
                                                                             j++)
                                                                         {
-                                                                            GameObject _goj = _sameKindNeighbors[j];
-                                                                            if (!sameKindNeighbors.Contains(_goj))
+                                                                            GameObject bubble = _sameKindNeighbors[j];
+                                                                            if (!sameKindNeighbors.Contains(bubble))
                                                                             {
-                                                                                sameKindNeighbors.Add(_goj);
+                                                                                sameKindNeighbors.Add(bubble);
                                                                             }
                                                                         }
 
@@ -868,65 +864,65 @@ namespace Assets.Scripts.Component.Page
                                                                 }
                                                                 else
                                                                 {
-                                                                    BubbleKind _kind = BubbleKind.Null;
-                                                                    List<GameObject> _neighborsj =
+                                                                    BubbleKind matchKind = BubbleKind.Null;
+                                                                    List<GameObject> kindNeighbors =
                                                                         GetNeighbors(
-                                                                            _go.GetComponent<BubbleEle>()
+                                                                            neighbor.GetComponent<BubbleEle>()
                                                                                 .newGridX,
-                                                                            _go.GetComponent<BubbleEle>()
+                                                                            neighbor.GetComponent<BubbleEle>()
                                                                                 .gridY);
-                                                                    for (int j = 0; j < _neighborsj.Count; j++)
+                                                                    for (int j = 0; j < kindNeighbors.Count; j++)
                                                                     {
-                                                                        GameObject _goj = _neighborsj[j];
-                                                                        if (_goj.GetComponent<BubbleEle>()
+                                                                        GameObject bubble = kindNeighbors[j];
+                                                                        if (bubble.GetComponent<BubbleEle>()
                                                                                 .kind !=
                                                                             BubbleKind.Special)
                                                                         {
-                                                                            _kind = _goj.GetComponent<BubbleEle>()
+                                                                            matchKind = bubble.GetComponent<BubbleEle>()
                                                                                 .kind;
                                                                             break;
                                                                         }
                                                                     }
 
-                                                                    _neighborsj =
+                                                                    kindNeighbors =
                                                                         GetNeighbors(
-                                                                            _go.GetComponent<BubbleEle>()
+                                                                            neighbor.GetComponent<BubbleEle>()
                                                                                 .newGridX,
-                                                                            _go.GetComponent<BubbleEle>()
+                                                                            neighbor.GetComponent<BubbleEle>()
                                                                                 .gridY);
-                                                                    if (_neighborsj.Count > 1)
+                                                                    if (kindNeighbors.Count > 1)
                                                                     {
-                                                                        for (int j = 0; j < _neighborsj.Count; j++)
+                                                                        for (int j = 0; j < kindNeighbors.Count; j++)
                                                                         {
-                                                                            GameObject _goj = _neighborsj[j];
-                                                                            if (_goj.GetComponent<BubbleEle>()
+                                                                            GameObject bubble = kindNeighbors[j];
+                                                                            if (bubble.GetComponent<BubbleEle>()
                                                                                     .kind !=
                                                                                 BubbleKind.Special)
                                                                             {
-                                                                                _kind =
-                                                                                    _goj.GetComponent<BubbleEle>()
+                                                                                matchKind =
+                                                                                    bubble.GetComponent<BubbleEle>()
                                                                                         .kind;
                                                                                 break;
                                                                             }
                                                                         }
                                                                     }
 
-                                                                    _neighborsj =
+                                                                    kindNeighbors =
                                                                         GetNeighbors(
                                                                             newBubble.GetComponent<BubbleEle>()
                                                                                 .newGridX,
                                                                             newBubble.GetComponent<BubbleEle>()
                                                                                 .gridY);
-                                                                    if (_neighborsj.Count > 1)
+                                                                    if (kindNeighbors.Count > 1)
                                                                     {
-                                                                        for (int j = 0; j < _neighborsj.Count; j++)
+                                                                        for (int j = 0; j < kindNeighbors.Count; j++)
                                                                         {
-                                                                            GameObject _goj = _neighborsj[j];
-                                                                            if (_goj.GetComponent<BubbleEle>()
+                                                                            GameObject bubble = kindNeighbors[j];
+                                                                            if (bubble.GetComponent<BubbleEle>()
                                                                                     .kind !=
                                                                                 BubbleKind.Special)
                                                                             {
-                                                                                _kind = _goj.GetComponent<BubbleEle>()
+                                                                                matchKind = bubble.GetComponent<BubbleEle>()
                                                                                         .kind
                                                                                     ;
                                                                                 break;
@@ -935,18 +931,18 @@ namespace Assets.Scripts.Component.Page
                                                                     }
 
                                                                     List<GameObject> _sameKindNeighbors =
-                                                                        GetSameKindNeighbors(_go,
-                                                                            _kind);
+                                                                        GetSameKindNeighbors(neighbor,
+                                                                            matchKind);
                                                                     if (_sameKindNeighbors.Count > 2)
                                                                     {
                                                                         for (int j = 0;
                                                                             j < _sameKindNeighbors.Count;
                                                                             j++)
                                                                         {
-                                                                            GameObject _goj = _sameKindNeighbors[j];
-                                                                            if (!sameKindNeighbors.Contains(_goj))
+                                                                            GameObject bubble = _sameKindNeighbors[j];
+                                                                            if (!sameKindNeighbors.Contains(bubble))
                                                                             {
-                                                                                sameKindNeighbors.Add(_goj);
+                                                                                sameKindNeighbors.Add(bubble);
                                                                             }
                                                                         }
 
@@ -957,15 +953,15 @@ namespace Assets.Scripts.Component.Page
                                                             else
                                                             {
                                                                 List<GameObject> _sameKindNeighbors =
-                                                                    GetSameKindNeighbors(_go);
+                                                                    GetSameKindNeighbors(neighbor);
                                                                 if (_sameKindNeighbors.Count > 2)
                                                                 {
                                                                     for (int j = 0; j < _sameKindNeighbors.Count; j++)
                                                                     {
-                                                                        GameObject _goj = _sameKindNeighbors[j];
-                                                                        if (!sameKindNeighbors.Contains(_goj))
+                                                                        GameObject bubble = _sameKindNeighbors[j];
+                                                                        if (!sameKindNeighbors.Contains(bubble))
                                                                         {
-                                                                            sameKindNeighbors.Add(_goj);
+                                                                            sameKindNeighbors.Add(bubble);
                                                                         }
                                                                     }
 
@@ -1118,13 +1114,13 @@ namespace Assets.Scripts.Component.Page
                                                                     .gridY);
                                                         for (int i = 0; i < _neighbors.Count; i++)
                                                         {
-                                                            GameObject _go = _neighbors[i];
-                                                            if (_go != null &&
-                                                                _go.GetComponent<BubbleEle>()
+                                                            GameObject neighbor = _neighbors[i];
+                                                            if (neighbor != null &&
+                                                                neighbor.GetComponent<BubbleEle>()
                                                                     .kind == BubbleKind.ElectricEffect)
                                                             {
                                                                 isElectricEffect = true;
-                                                                collisionBubbleSprite = _go;
+                                                                collisionBubbleSprite = neighbor;
                                                                 break;
                                                             }
                                                         }
