@@ -67,26 +67,26 @@ namespace Assets.Scripts.Component.Page
         /// </summary>
         private void AddLeaveBubble()
         {
-            float[] tem = new float[GRID_X_SIZE];
+            float[] distances = new float[GRID_X_SIZE];
 
             for (int i = 0; i < GRID_X_SIZE; i++)
             {
-                tem[i] = ExsitBubble[0][i] != null ? float.MaxValue : Vector2.Distance(new Vector2(-197 + i * 44, 0), new Vector2(localPositionNext.x, 0));
+                distances[i] = ExsitBubble[0][i] != null ? float.MaxValue : Vector2.Distance(new Vector2(-197 + i * 44, 0), new Vector2(localPositionNext.x, 0));
             }
 
             int index = -1;
-            float value = 0;
+            float minDistance = 0;
 
-            for (int i = 0; i < tem.Length; i++)
+            for (int i = 0; i < distances.Length; i++)
             {
                 if (i == 0)
                 {
                     index = 0;
-                    value = tem[0];
+                    minDistance = distances[0];
                 }
-                else if (tem[i] < value)
+                else if (distances[i] < minDistance)
                 {
-                    value = tem[i];
+                    minDistance = distances[i];
                     index = i;
                 }
             }
