@@ -147,7 +147,7 @@ namespace Assets.Scripts.Component.Page
 									Res.SpriteGet("PlayScreen", "btn_pause"));
 	            btnPause.OnRelease += OnPauseRelease;
 				
-	            roleGo = (GameObject)GameObject.Instantiate(Res.GameObjects["Role"]);
+	            roleGo = GameObject.Instantiate(Res.GameObjects["Role"]);
 				rolePlayEle = roleGo.GetComponent<RolePlayEle>();
 				rolePlayEle.Intial();
 				rolePlayEle.SetRole(RoleType.Roundy);

@@ -21,7 +21,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY], (newBubbleEle.newGridX - 1) + "_" + newBubbleEle.gridY);
 
                                 ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -31,7 +31,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
 
                                 ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -42,7 +42,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY], (newBubbleEle.newGridX - 1) + "_" + newBubbleEle.gridY);
 
                             ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -53,7 +53,7 @@ namespace Assets.Scripts.Component.Page
                     }
                     else if (newBubbleEle.newGridX >= 1 && newBubbleEle.gridY >= 1 && ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                         gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX - 1) + "_" + (newBubbleEle.gridY - 1));
 
                         ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -69,7 +69,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX - 1) + "_" + (newBubbleEle.gridY + 1));
 
                                 ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -79,7 +79,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (newBubbleEle.gridY < GRID_X_SIZE - 2 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
 
                                 ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -90,7 +90,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX - 1) + "_" + (newBubbleEle.gridY + 1));
 
                             ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -101,7 +101,7 @@ namespace Assets.Scripts.Component.Page
                     }
                     else if (newBubbleEle.newGridX >= 1 && newBubbleEle.gridY < GRID_X_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                         gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY], (newBubbleEle.newGridX - 1) + "_" + newBubbleEle.gridY);
 
                         ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -117,7 +117,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
 
                                 ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -131,7 +131,7 @@ namespace Assets.Scripts.Component.Page
                                 {
                                     if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
                                     {
-                                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                                         gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
 
                                         ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -142,7 +142,7 @@ namespace Assets.Scripts.Component.Page
                                 }
                                 else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                    ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                                     gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                                     ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -155,7 +155,7 @@ namespace Assets.Scripts.Component.Page
                     }
                     else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                         gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                         ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -171,7 +171,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
 
                                 ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -181,7 +181,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -192,7 +192,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
 
                             ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -207,7 +207,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
 
                                 ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -217,7 +217,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -228,7 +228,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
 
                             ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -245,7 +245,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -257,7 +257,7 @@ namespace Assets.Scripts.Component.Page
                             {
                                 if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                                     gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
 
                                     ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -268,7 +268,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -279,7 +279,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (newBubbleEle.gridY > 0 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
 
                             ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -294,7 +294,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -304,7 +304,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
 
                                 ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -314,7 +314,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -325,7 +325,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
 
                             ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -336,7 +336,7 @@ namespace Assets.Scripts.Component.Page
                     }
                     else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                         gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                         ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -352,7 +352,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -364,7 +364,7 @@ namespace Assets.Scripts.Component.Page
                             {
                                 if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                     gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
 
                                     ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -375,7 +375,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -386,7 +386,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (newBubbleEle.gridY < GRID_X_SIZE - 2 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
 
                             ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -401,7 +401,7 @@ namespace Assets.Scripts.Component.Page
                         {
                             if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
@@ -413,7 +413,7 @@ namespace Assets.Scripts.Component.Page
                             {
                                 if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                                     gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
 
                                     ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -424,7 +424,7 @@ namespace Assets.Scripts.Component.Page
                             }
                             else if (newBubbleEle.gridY > 0 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                                 gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
 
                                 ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -435,7 +435,7 @@ namespace Assets.Scripts.Component.Page
                         }
                         else if (newBubbleEle.gridY > 0 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
                             gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
 
                             ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
@@ -446,7 +446,7 @@ namespace Assets.Scripts.Component.Page
                     }
                     else if (newBubbleEle.gridY < GRID_X_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                        ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
                         gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
 
                         ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);

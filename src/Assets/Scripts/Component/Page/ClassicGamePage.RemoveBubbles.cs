@@ -554,7 +554,7 @@ namespace Assets.Scripts.Component.Page
             {
                 if (nextSprite.GetComponent<BubbleEle>().effectPlayOver || nextSprite.GetComponent<BubbleEle>().state == BubbleState.Return)
                 {
-                    playerSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                    playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                     BubbleEle bubbleEle = playerSprite.GetComponent<BubbleEle>();
                     bubbleEle.Initialize(-1, -1, nextSprite.GetComponent<BubbleEle>().kind);
 

@@ -578,13 +578,13 @@ namespace Assets.Scripts.Component.Page
                                 nextSprite.gameObject.SetActive(false);
                                 Destroy(nextSprite);
 
-                                playerSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                                 var bubbleEle = playerSprite.GetComponent<BubbleEle>();
                                 bubbleEle.Initialize(-1, -1, BubbleKind_2);
                                 batteryAndBubbleGo.gameObject.AddGo(playerSprite, "Bubble_Cur");
                                 playerSprite.transform.localPosition = BubbleEle.curBublePosition;
 
-                                nextSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                                nextSprite = Instantiate(Res.GameObjects["Bubble"]);
                                 var nextbubbleEle = nextSprite.GetComponent<BubbleEle>();
                                 nextbubbleEle.Initialize(-1, -1, BubbleKind_1);
                                 batteryAndBubbleGo.gameObject.AddGo(nextSprite, "Bubble_Sec");
@@ -689,7 +689,7 @@ namespace Assets.Scripts.Component.Page
             {
                 playerSprite.gameObject.SetActive(false);
                 Destroy(playerSprite);
-                playerSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                 var bubbleEle = playerSprite.GetComponent<BubbleEle>();
                 bubbleEle.Initialize(-1, -1, BubbleKind.Bomb);
                 playerSprite.GetComponent<BubbleEle>().MoveAngle = angle;
