@@ -25,7 +25,6 @@ namespace Assets.Scripts.Component.Page
             {
                 var gridX = newBubble.GetComponent<BubbleEle>().newGridX;
                 var gridY = newBubble.GetComponent<BubbleEle>().gridY;
-                var brethIndex = index;
 
                 if (ExsitBubble[gridX][gridY] != null)
                 {
