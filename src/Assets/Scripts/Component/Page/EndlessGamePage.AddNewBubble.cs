@@ -27,7 +27,7 @@ namespace Assets.Scripts.Component.Page
 								if (ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] == null)
 								{
 
-									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY],
 															_collisionBubbleSprite.newGridX - 1 + "_" + _collisionBubbleSprite.gridY);
 									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -41,7 +41,7 @@ namespace Assets.Scripts.Component.Page
 								else if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] == null)
 								{
 
-									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1],
 														   _collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY - 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -57,7 +57,7 @@ namespace Assets.Scripts.Component.Page
 								if (ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] == null)
 								{
 
-									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY],
 															_collisionBubbleSprite.newGridX - 1 + "_" + _collisionBubbleSprite.gridY);
 									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -77,7 +77,7 @@ namespace Assets.Scripts.Component.Page
 								if (ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY - 1] == null)
 								{
 
-									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY - 1],
 															_collisionBubbleSprite.newGridX - 1 + "_" + (_collisionBubbleSprite.gridY - 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -100,7 +100,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1],
 															_collisionBubbleSprite.newGridX - 1 + "_" + (_collisionBubbleSprite.gridY + 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -115,7 +115,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY + 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -131,7 +131,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1],
 															_collisionBubbleSprite.newGridX - 1 + "_" + (_collisionBubbleSprite.gridY + 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -150,7 +150,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY],
 															_collisionBubbleSprite.newGridX - 1 + "_" + (_collisionBubbleSprite.gridY));
 									ExsitBubble[_collisionBubbleSprite.newGridX - 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -174,7 +174,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1],
 															_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY - 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -190,7 +190,7 @@ namespace Assets.Scripts.Component.Page
 									{
 										if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] == null)
 										{
-											ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+											ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 											gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1],
 																	_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY - 1));
 											ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -206,7 +206,7 @@ namespace Assets.Scripts.Component.Page
 									{
 										if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 										{
-											ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+											ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 											gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 																	_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 											ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -226,7 +226,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 															_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -250,7 +250,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1],
 															_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY + 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -265,7 +265,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY + 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -284,7 +284,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY + 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -304,7 +304,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1],
 															_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY + 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -319,7 +319,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -338,7 +338,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY - 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -362,7 +362,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 															_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -377,7 +377,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY - 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -390,7 +390,7 @@ namespace Assets.Scripts.Component.Page
 								}
 								else if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1],
 															_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY + 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -408,7 +408,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY - 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -429,7 +429,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY - 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -442,7 +442,7 @@ namespace Assets.Scripts.Component.Page
 									}
 									else if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY - 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -454,7 +454,7 @@ namespace Assets.Scripts.Component.Page
 									}
 									else if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -468,7 +468,7 @@ namespace Assets.Scripts.Component.Page
 								}
 								else if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1],
 															_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY - 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -485,7 +485,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -509,7 +509,7 @@ namespace Assets.Scripts.Component.Page
 							{
 								if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1],
 															_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY + 1));
 									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -524,7 +524,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY + 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -537,7 +537,7 @@ namespace Assets.Scripts.Component.Page
 								}
 								else if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 								{
-									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 									gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 															_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 									ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -555,7 +555,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY + 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -576,7 +576,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY].GetComponent<Element.BubbleEle>().Initialize(
@@ -589,7 +589,7 @@ namespace Assets.Scripts.Component.Page
 									}
 									else if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY + 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -604,7 +604,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1],
 																_collisionBubbleSprite.newGridX + 1 + "_" + (_collisionBubbleSprite.gridY - 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX + 1][_collisionBubbleSprite.gridY - 1].GetComponent<Element.BubbleEle>().Initialize(
@@ -623,7 +623,7 @@ namespace Assets.Scripts.Component.Page
 								{
 									if (ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] == null)
 									{
-										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = (GameObject)Instantiate(Util.Res.GameObjects["Bubble"]);
+										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1] = Instantiate(Util.Res.GameObjects["Bubble"]);
 										gameObjContainer.AddGo(ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1],
 																_collisionBubbleSprite.newGridX + "_" + (_collisionBubbleSprite.gridY + 1));
 										ExsitBubble[_collisionBubbleSprite.newGridX][_collisionBubbleSprite.gridY + 1].GetComponent<Element.BubbleEle>().Initialize(

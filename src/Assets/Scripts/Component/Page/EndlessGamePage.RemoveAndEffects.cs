@@ -181,7 +181,7 @@ namespace Assets.Scripts.Component.Page
 		private List<GameObject> RemoveNearBombBubble (GameObject bombSprite)
 		{
 			List<GameObject> removeList = new List<GameObject>();
-			int curGridX = (int)bombSprite.GetComponent<BubbleEle>().newGridX;
+			int curGridX = bombSprite.GetComponent<BubbleEle>().newGridX;
 			int curGridY = bombSprite.GetComponent<BubbleEle>().gridY;
 			
 			if (bombSprite.GetComponent<BubbleEle>().newGridX > 0 && bombSprite.GetComponent<BubbleEle>().newGridX < GRID_Y_SIZE) {//x小于矩阵的长宽
@@ -451,7 +451,7 @@ namespace Assets.Scripts.Component.Page
 			if (playAddEffect) {
 				if (nextSprite.GetComponent<BubbleEle>().effectPlayOver || nextSprite.GetComponent<BubbleEle>().state == BubbleState.def) {
 					
-					playerSprite = (GameObject)GameObject.Instantiate(Res.GameObjects["Bubble"]);
+					playerSprite = GameObject.Instantiate(Res.GameObjects["Bubble"]);
 					BubbleEle bubbleEle = playerSprite.GetComponent<BubbleEle>();
 					bubbleEle.Initialize(-1, -1, nextSprite.GetComponent<BubbleEle>().kind); 
 					
