@@ -22,7 +22,7 @@ namespace Assets.Scripts.Component.Page
 
         void UpDifficult()
         {
-            if (shootNum >= 20)
+            if (shootNum >= EndlessGameConfig.UpDifficult)
             {
                 shootNum = 0;
                 ++EndlessGameConfig.Difficult;
@@ -39,8 +39,7 @@ namespace Assets.Scripts.Component.Page
                     if (downSpeed + 3 * 0.1f < 9) downSpeed += 3 * 0.1f;
                     else downSpeed = 9;
                 }
-                int tarAir = EndlessGameConfig.probabilityAir;
-                if (tarAir > 3 && (EndlessGameConfig.Difficult + 1) % 4 == 0) EndlessGameConfig.probabilityAir -= 1;
+                if (EndlessGameConfig.probabilityAir > 3 && (EndlessGameConfig.Difficult + 1) % 4 == 0) EndlessGameConfig.probabilityAir -= 1;
                 if ((EndlessGameConfig.Difficult + 1) % 3 == 0 && EndlessGameConfig.bubbleTypeColor < 9) ++EndlessGameConfig.bubbleTypeColor;
                 if ((EndlessGameConfig.Difficult + 1) % 3 == 0 && EndlessGameConfig.probabilityWood < 5) ++EndlessGameConfig.probabilityWood;
             }

@@ -13,7 +13,7 @@ namespace Assets.Scripts.Component.Page
         #region Layout
         //水平，垂直数目
         //下沉系数
-        private float downSpeed = 3.6f;
+        private float downSpeed = EndlessGameConfig.DownSpeed;
         private static EndlessGamePage _instance;
         private UI2DSprite top;
         private NumberEle moneyEle;
@@ -197,9 +197,9 @@ namespace Assets.Scripts.Component.Page
 
             bobmoNum = 0;
             propBobmoGo = frontContainer.gameObject.AddGo("propBobmoGo", string.Empty);
-            PropBtnEle propBtnBomboEle1 = propBobmoGo.AddComponent<PropBtnEle>();
-            propBtnBomboEle1.Intial(1, propGoLocalPosition[0]);
-            propBtnBomboEle1.PressAction = BobmoUsed;
+            PropBtnEle propBtnBomboEle = propBobmoGo.AddComponent<PropBtnEle>();
+            propBtnBomboEle.Intial(1, propGoLocalPosition[0]);
+            propBtnBomboEle.PressAction = BobmoUsed;
             propBobmoGo.gameObject.SetActive(false);
 
             baidaNum = 0;
@@ -221,8 +221,7 @@ namespace Assets.Scripts.Component.Page
             jgEle.Initialize();
             jgEle.transform.localPosition = new Vector3(0,-196,0);
 
-            UI2DSprite sp = frontContainer.gameObject.AddUISprite("ReadyGo", "TRoot", "go", 1, new Vector2(0f, 100f), true);
-            ReadyGo = sp.gameObject;
+            ReadyGo = frontContainer.gameObject.AddUISprite("ReadyGo", "TRoot", "go", 1, new Vector2(0f, 100f), true).gameObject;
 
         }
 
@@ -470,13 +469,13 @@ namespace Assets.Scripts.Component.Page
                             nextSprite.gameObject.SetActive(false);
                             Destroy(nextSprite);
 
-                            playerSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                             BubbleEle playerEle = playerSprite.GetComponent<BubbleEle>();
                             playerEle.Initialize(-1, -1, BubbleKind_2);
                             gameContainer.gameObject.AddGo(playerSprite, "Bubble_Cur", string.Empty);
                             playerSprite.transform.localPosition = BubbleEle.curBublePosition;
 
-                            nextSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                            nextSprite = Instantiate(Res.GameObjects["Bubble"]);
                             BubbleEle nextEle = nextSprite.GetComponent<BubbleEle>();
                             nextEle.Initialize(-1, -1, BubbleKind_1);
                             gameContainer.gameObject.AddGo(nextSprite, "Bubble_Sec", string.Empty);
@@ -582,7 +581,7 @@ namespace Assets.Scripts.Component.Page
                     playerSprite.gameObject.SetActive(false);
                     Destroy(playerSprite);
 
-                    playerSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                    playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                     BubbleEle playerEle = playerSprite.GetComponent<BubbleEle>();
                     playerEle.Initialize(-1, -1, BubbleKind.Bomb);
                     playerSprite.GetComponent<BubbleEle>().MoveAngle = angle;
@@ -613,7 +612,7 @@ namespace Assets.Scripts.Component.Page
                     playerSprite.gameObject.SetActive(false);
                     Destroy(playerSprite);
 
-                    playerSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                    playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                     BubbleEle playerEle = playerSprite.GetComponent<BubbleEle>();
                     playerEle.Initialize(-1, -1, BubbleKind.Special);
                     playerSprite.GetComponent<BubbleEle>().MoveAngle = angle;
@@ -644,7 +643,7 @@ namespace Assets.Scripts.Component.Page
                     playerSprite.gameObject.SetActive(false);
                     Destroy(playerSprite);
 
-                    playerSprite = (GameObject)Instantiate(Res.GameObjects["Bubble"]);
+                    playerSprite = Instantiate(Res.GameObjects["Bubble"]);
                     BubbleEle playerEle = playerSprite.GetComponent<BubbleEle>();
                     playerEle.Initialize(-1, -1, BubbleKind.ElectricEffect);
                     playerSprite.GetComponent<BubbleEle>().MoveAngle = angle;
