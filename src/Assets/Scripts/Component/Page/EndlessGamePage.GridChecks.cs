@@ -10,7 +10,7 @@ namespace Assets.Scripts.Component.Page
     {
         private List<BubbleKind> CountBoardBubbles(int num)
         {
-            List<BubbleKind> list1 = new List<BubbleKind>();
+            List<BubbleKind> kinds = new List<BubbleKind>();
             var height = 400;
             if (num == -1)
             {
@@ -24,43 +24,43 @@ namespace Assets.Scripts.Component.Page
             {
                 for (var j = 0; j < GRID_X_SIZE; j++)
                 {
-                    var gameObject = ExsitBubble[i][j];
-                    if (gameObject != null)
+                    var bubble = ExsitBubble[i][j];
+                    if (bubble != null)
                     {
-                        var bubbleEle = gameObject.GetComponent<BubbleEle>();
+                        var bubbleEle = bubble.GetComponent<BubbleEle>();
                         if(bubbleEle.transform.localPosition.y + gameObjContainer.transform.localPosition.y > height)
                         {
                             continue;
                         }
-                        if (gameObject.GetComponent<BubbleEle>().kind == BubbleKind.ElectricEffect
-                            || gameObject.GetComponent<BubbleEle>().kind == BubbleKind.Bomb
-                            || gameObject.GetComponent<BubbleEle>().kind == BubbleKind.Money
-                            || gameObject.GetComponent<BubbleEle>().kind == BubbleKind.Air
-                            || gameObject.GetComponent<BubbleEle>().kind == BubbleKind.Wood)
+                        if (bubble.GetComponent<BubbleEle>().kind == BubbleKind.ElectricEffect
+                            || bubble.GetComponent<BubbleEle>().kind == BubbleKind.Bomb
+                            || bubble.GetComponent<BubbleEle>().kind == BubbleKind.Money
+                            || bubble.GetComponent<BubbleEle>().kind == BubbleKind.Air
+                            || bubble.GetComponent<BubbleEle>().kind == BubbleKind.Wood)
                         {
                             continue;
                         }
-                        if (!list1.Contains(gameObject.GetComponent<BubbleEle>().kind))
+                        if (!kinds.Contains(bubble.GetComponent<BubbleEle>().kind))
                         {
-                            list1.Add(gameObject.GetComponent<BubbleEle>().kind);
+                            kinds.Add(bubble.GetComponent<BubbleEle>().kind);
                         }
                     }
                 }
             }
-            return list1;
+            return kinds;
         }
 
         private BubbleKind GetBubbleKind()
         {
-            List<BubbleKind> CountNum = CountBoardBubbles(-1);
-            if(CountNum.Count != 0)
+            List<BubbleKind> kinds = CountBoardBubbles(-1);
+            if(kinds.Count != 0)
             {
-                return CountNum[UnityEngine.Random.Range(0, CountNum.Count)];
+                return kinds[UnityEngine.Random.Range(0, kinds.Count)];
             }
-            CountNum = CountBoardBubbles(-2);
-            if (CountNum.Count != 0)
+            kinds = CountBoardBubbles(-2);
+            if (kinds.Count != 0)
             {
-                return CountNum[UnityEngine.Random.Range(0, CountNum.Count)];
+                return kinds[UnityEngine.Random.Range(0, kinds.Count)];
             }
             return BubbleKind.Null;
         }
@@ -115,31 +115,31 @@ namespace Assets.Scripts.Component.Page
 
         public void GetSameKindNeighbors(List<GameObject> SameKindNeighbors, int newGridX, int gridY, BubbleKind Kind, int OrderIndex)
         {
-            var num = OrderIndex;
+            var specialOrderIndex = OrderIndex;
             var Neighbors = GetNeighbors(newGridX, gridY);
             for (var i = 0; i < Neighbors.Count; ++i)
             {
-                var gameObject = Neighbors[i];
-                if (gameObject != null && !gameObject.GetComponent<BubbleEle>().destroyChecked)
+                var neighbor = Neighbors[i];
+                if (neighbor != null && !neighbor.GetComponent<BubbleEle>().destroyChecked)
                 {
-                    gameObject.GetComponent<BubbleEle>().destroyChecked = true;
-                    if (gameObject.GetComponent<BubbleEle>().kind == Kind)
+                    neighbor.GetComponent<BubbleEle>().destroyChecked = true;
+                    if (neighbor.GetComponent<BubbleEle>().kind == Kind)
                     {
-                        gameObject.GetComponent<BubbleEle>().orderIndex = OrderIndex;
-                        SameKindNeighbors.Add(gameObject);
-                        var newGridX1 = (short)gameObject.GetComponent<BubbleEle>().newGridX;
-                        var gridY1 = (short)gameObject.GetComponent<BubbleEle>().gridY;
+                        neighbor.GetComponent<BubbleEle>().orderIndex = OrderIndex;
+                        SameKindNeighbors.Add(neighbor);
+                        var newGridX1 = neighbor.GetComponent<BubbleEle>().newGridX;
+                        var gridY1 = neighbor.GetComponent<BubbleEle>().gridY;
                         ++OrderIndex;
-                        GetSameKindNeighbors(SameKindNeighbors, newGridX1, gridY1, gameObject.GetComponent<BubbleEle>().kind, OrderIndex);
+                        GetSameKindNeighbors(SameKindNeighbors, newGridX1, gridY1, neighbor.GetComponent<BubbleEle>().kind, OrderIndex);
                     }
-                    else if(gameObject.GetComponent<BubbleEle>().kind == BubbleKind.Special)
+                    else if(neighbor.GetComponent<BubbleEle>().kind == BubbleKind.Special)
                     {
-                        gameObject.GetComponent<BubbleEle>().orderIndex = OrderIndex;
-                        SameKindNeighbors.Add(gameObject);
-                        var newGridX1 = (short)gameObject.GetComponent<BubbleEle>().newGridX;
-                        var gridY1 = (short)gameObject.GetComponent<BubbleEle>().gridY;
-                        num++;
-                        GetSameKindNeighbors(SameKindNeighbors, newGridX1, gridY1, Kind, num);
+                        neighbor.GetComponent<BubbleEle>().orderIndex = OrderIndex;
+                        SameKindNeighbors.Add(neighbor);
+                        var newGridX1 = neighbor.GetComponent<BubbleEle>().newGridX;
+                        var gridY1 = neighbor.GetComponent<BubbleEle>().gridY;
+                        specialOrderIndex++;
+                        GetSameKindNeighbors(SameKindNeighbors, newGridX1, gridY1, Kind, specialOrderIndex);
                     }
                 }
             }
@@ -216,58 +216,58 @@ namespace Assets.Scripts.Component.Page
 
         private Vector2[] getNearPos(Vector2 bubblePos)
         {
-            var vectorArray = new Vector2[6];
-            vectorArray[0] = new Vector2((float)(bubblePos.x - (double)(Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y + (double)(Radius * 2f) * Math.Sin(1.0471975511965976)));
-            vectorArray[1] = new Vector2((float)(bubblePos.x + (double)(Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y + (double)(Radius * 2f) * Math.Sin(1.0471975511965976)));
-            vectorArray[2] = new Vector2(bubblePos.x - Radius * 2f, bubblePos.y);
-            vectorArray[3] = new Vector2(bubblePos.x + Radius * 2f, bubblePos.y);
-            vectorArray[4] = new Vector2((float)(bubblePos.x - (double)(Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y - (double)(Radius * 2f) * Math.Sin(1.0471975511965976)));
-            vectorArray[5] = new Vector2((float)(bubblePos.x + (double)(Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y - (double)(Radius * 2f) * Math.Sin(1.0471975511965976)));
-            return vectorArray;
+            var nearPositions = new Vector2[6];
+            nearPositions[0] = new Vector2((float)(bubblePos.x - (Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y + (Radius * 2f) * Math.Sin(1.0471975511965976)));
+            nearPositions[1] = new Vector2((float)(bubblePos.x + (Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y + (Radius * 2f) * Math.Sin(1.0471975511965976)));
+            nearPositions[2] = new Vector2(bubblePos.x - Radius * 2f, bubblePos.y);
+            nearPositions[3] = new Vector2(bubblePos.x + Radius * 2f, bubblePos.y);
+            nearPositions[4] = new Vector2((float)(bubblePos.x - (Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y - (Radius * 2f) * Math.Sin(1.0471975511965976)));
+            nearPositions[5] = new Vector2((float)(bubblePos.x + (Radius * 2f) * Math.Cos(1.0471975511965976)), (float)(bubblePos.y - (Radius * 2f) * Math.Sin(1.0471975511965976)));
+            return nearPositions;
         }
 
         private int Correctionbits(BubbleEle shootBubble, BubbleEle collBubble)
         {
-            var singleArray = new float[6];
-            var vector2Array = getNearPos(collBubble.transform.localPosition);
-            for (var index = 0; index < singleArray.Length; ++index)
+            var distances = new float[6];
+            var nearPositions = getNearPos(collBubble.transform.localPosition);
+            for (var index = 0; index < distances.Length; ++index)
             {
-                singleArray[index] = Vector2.Distance(shootBubble.transform.localPosition, vector2Array[index]);
+                distances[index] = Vector2.Distance(shootBubble.transform.localPosition, nearPositions[index]);
             }
-            var index1 = -1;
-            float num1 = 0.0f;
-            for (var index2 = 0; index2 < singleArray.Length; ++index2)
+            var nearestIndex = -1;
+            float nearestDistance = 0.0f;
+            for (var index2 = 0; index2 < distances.Length; ++index2)
             {
                 if (index2 == 0)
                 {
-                    index1 = 0;
-                    num1 = singleArray[0];
+                    nearestIndex = 0;
+                    nearestDistance = distances[0];
                 }
-                else if (singleArray[index2] < (double)num1)
+                else if (distances[index2] < nearestDistance)
                 {
-                    num1 = singleArray[index2];
-                    index1 = index2;
+                    nearestDistance = distances[index2];
+                    nearestIndex = index2;
                 }
             }
-            if (index1 == 0)
+            if (nearestIndex == 0)
             {
                 if (collBubble.gridY == 0)
                 {
-                    index1 = collBubble.newGridX % 2 == 0 ? 5 : 4;
+                    nearestIndex = collBubble.newGridX % 2 == 0 ? 5 : 4;
                 }
             }
-            else if (index1 == 1)
+            else if (nearestIndex == 1)
             {
                 if (collBubble.gridY == 9)
                 {
-                    index1 = 4;
+                    nearestIndex = 4;
                 }
                 else if (collBubble.gridY == 8)
                 {
-                    index1 = 5;
+                    nearestIndex = 5;
                 }
             }
-            return index1;
+            return nearestIndex;
         }
 
         private List<GameObject> CheckFallBobble()
@@ -330,12 +330,12 @@ namespace Assets.Scripts.Component.Page
                 if (nextMoveLocalPosition.x > 240 - width / 2 - offsetDis)
                 {
                     checkBubble.transform.localPosition = new Vector2(240 - width / 2 - offsetDis, nextMoveLocalPosition.y - ((nextMoveLocalPosition.x - (240 - width / 2 - offsetDis)) * (float)Math.Tan(angle)));
-                    checkBubble.GetComponent<BubbleEle>().MoveAngle = Math.Abs(3.141592653589793 - checkBubble.GetComponent<BubbleEle>().MoveAngle);
+                    checkBubble.GetComponent<BubbleEle>().MoveAngle = Math.Abs(Math.PI - checkBubble.GetComponent<BubbleEle>().MoveAngle);
                 }
                 else if (nextMoveLocalPosition.x < -240 + width / 2 + offsetDis)
                 {
                     checkBubble.transform.localPosition = new Vector2(-240 + width / 2 + offsetDis, nextMoveLocalPosition.y + ((-240 + width / 2 + offsetDis - nextMoveLocalPosition.x) * (float)Math.Tan(angle)));
-                    checkBubble.GetComponent<BubbleEle>().MoveAngle = Math.Abs(3.141592653589793 - checkBubble.GetComponent<BubbleEle>().MoveAngle);
+                    checkBubble.GetComponent<BubbleEle>().MoveAngle = Math.Abs(Math.PI - checkBubble.GetComponent<BubbleEle>().MoveAngle);
                 }
             }
         }
@@ -351,7 +351,7 @@ namespace Assets.Scripts.Component.Page
             {
                 var bobbleSprite = ExistSprite[i];
                 localPositionNext = Sprite.GetComponent<BubbleEle>().GetNextMoveLocalPosition();
-                if (Vector2.Distance((Vector2)localPositionNext, (Vector2)bobbleSprite.transform.localPosition) <= Radius * 2f + offset)
+                if (Vector2.Distance(localPositionNext, bobbleSprite.transform.localPosition) <= Radius * 2f + offset)
                 {
                     collisionBubbleSprite = bobbleSprite;
                     return true;
