@@ -102,8 +102,6 @@ namespace Assets.Scripts.Component.Page
 			nameLabel.transform.localPosition = new Vector3(-18, -39f, 0);
 			nameLabel.text = PlayerData.Instance.Name;
 
-			GameObject tmpgo = nameLabel.gameObject;
-
 			btnMenu = gameObject.AddGo("btnMenu", "").AddComponent<ButtonEle>();
 			btnMenu.Initialize (12, new Vector2 (-120, -184), Res.SpriteGet("gameover", "btn_menu"));
 			btnMenu.OnRelease += OnMenuBackRelease;
@@ -136,10 +134,10 @@ namespace Assets.Scripts.Component.Page
 
 				List<Sprite> sprites=new List<Sprite>();
 				sprites.Add(Res.SpriteGet("TRoot","time_star"));
-				ParticleEleContainer PEC=gameObject.AddGo("ParticleEleContainer","").AddComponent<ParticleEleContainer>();
-				PEC.gameObject.transform.position=newRecordGo.transform.position;
-				PEC.Initialize(ParticleEleContainerData.ParticleEleContainerDatas["NewRecord"],sprites);
-				PEC.AddParticles(new Vector3(0,0));
+				ParticleEleContainer particleEleContainer=gameObject.AddGo("ParticleEleContainer","").AddComponent<ParticleEleContainer>();
+				particleEleContainer.gameObject.transform.position=newRecordGo.transform.position;
+				particleEleContainer.Initialize(ParticleEleContainerData.ParticleEleContainerDatas["NewRecord"],sprites);
+				particleEleContainer.AddParticles(new Vector3(0,0));
 
 				if(PlayerData.Instance.HighScore>150000&&!CommonSetting.Instance.IsRateScreenSkip&&!CommonSetting.Instance.IsRated){
 					if(System.DateTime.Now.Subtract(CommonSetting.Instance.LastRateScreenShowTime).TotalDays>=3){
