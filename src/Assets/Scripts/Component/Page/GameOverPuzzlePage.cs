@@ -706,7 +706,7 @@ namespace Assets.Scripts.Component.Page
                 CurSceneData.SceneName == ClassicGameConfig.SceneName[3] ||
                 CurSceneData.SceneName == ClassicGameConfig.SceneName[4])
             {
-                if (CurSceneLevelData.LevelSerial < 80)
+                if (CurSceneLevelData.LevelSerial < ClassicGameConfig.MaxLevel)
                 {
                     curSceneSerial = CurSceneData.SceneSerial;
                     curLevelSerial = CurSceneLevelData.LevelSerial + 1;
@@ -740,10 +740,10 @@ namespace Assets.Scripts.Component.Page
                 go_adnative = GameObject.Find("AdControllerNative(Clone)");
                 if (go_adnative != null)
                 {
-                    AdControllerNative component = go_adnative.GetComponent<AdControllerNative>();
-                    bool temp = component.IsRequesting;
-                    component.OnClick(0);
-                    if (!temp) return;
+                    AdControllerNative adNative = go_adnative.GetComponent<AdControllerNative>();
+                    bool isRequesting = adNative.IsRequesting;
+                    adNative.OnClick(0);
+                    if (!isRequesting) return;
                 }
 
                 if (GameRoot.Instance != null && GameRoot.Instance.CurLayer == "UI")
