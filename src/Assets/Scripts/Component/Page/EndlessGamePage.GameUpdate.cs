@@ -46,7 +46,7 @@ namespace Assets.Scripts.Component.Page
                 //player and next show
                 if (playerSprite == null && nextSprite == null)
                 {
-                    playerSprite = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Assets.Scripts.Util.Res.GameObjects["Bubble"]);
+                    playerSprite = UnityEngine.Object.Instantiate(Assets.Scripts.Util.Res.GameObjects["Bubble"]);
                     playerSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>();
                     playerSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().Initialize(-1, -1, currentKind);
                     gameContainer.gameObject.AddGo(playerSprite, "Bubble_Cur");
@@ -70,7 +70,7 @@ namespace Assets.Scripts.Component.Page
                 if (GetBubbleKind() != Assets.Scripts.Component.Element.BubbleKind.Null && nextSprite == null)
                 {
                     nextKind = GetBubbleKind();
-                    nextSprite = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Assets.Scripts.Util.Res.GameObjects["Bubble"]);
+                    nextSprite = UnityEngine.Object.Instantiate(Assets.Scripts.Util.Res.GameObjects["Bubble"]);
                     nextSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().Initialize(-2, -2, GetBubbleKind());
                     gameContainer.gameObject.AddGo(nextSprite, "Bubble_Sec");
                     nextSprite.transform.localPosition = Assets.Scripts.Component.Element.BubbleEle.secBublePosition;
@@ -88,12 +88,12 @@ namespace Assets.Scripts.Component.Page
                             UnityEngine.Object.Destroy(checkBubble);
                             checkBubble = null;
                         }
-                        checkBubble = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Assets.Scripts.Util.Res.GameObjects["Bubble"]);
-                        Assets.Scripts.Component.Element.BubbleEle component = checkBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>();
-                        component.Initialize(-1, -1, playerSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind);
-                        component.ChangeState(Assets.Scripts.Component.Element.BubbleState.Move);
-                        component.MoveAngle = angle;
-                        component.IsFire = true;
+                        checkBubble = UnityEngine.Object.Instantiate(Assets.Scripts.Util.Res.GameObjects["Bubble"]);
+                        Assets.Scripts.Component.Element.BubbleEle checkBubbleEle = checkBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>();
+                        checkBubbleEle.Initialize(-1, -1, playerSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind);
+                        checkBubbleEle.ChangeState(Assets.Scripts.Component.Element.BubbleState.Move);
+                        checkBubbleEle.MoveAngle = angle;
+                        checkBubbleEle.IsFire = true;
                         gameObjContainer.gameObject.AddGo(checkBubble, "B_-1_-1");
                         checkBubble.transform.position = playerSprite.transform.position;
                         playerSprite.SetActive(false);
@@ -144,12 +144,12 @@ namespace Assets.Scripts.Component.Page
                                 {
                                     for (int j = 0; j < fallKindNeighbors.Count; j++)
                                     {
-                                        int newGridX2 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                        int gridY2 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                        if (ExsitBubble[newGridX2][gridY2] != null)
+                                        int fallGridX = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                        int fallGridY = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                        if (ExsitBubble[fallGridX][fallGridY] != null)
                                         {
-                                            FallList.Add(ExsitBubble[newGridX2][gridY2]);
-                                            ExsitBubble[newGridX2][gridY2] = null;
+                                            FallList.Add(ExsitBubble[fallGridX][fallGridY]);
+                                            ExsitBubble[fallGridX][fallGridY] = null;
                                         }
                                     }
                                     totalFallCount = totalFallCount + fallKindNeighbors.Count;
@@ -168,9 +168,9 @@ namespace Assets.Scripts.Component.Page
                                 {
                                     UnityEngine.AudioSource.PlayClipAtPoint(Assets.Scripts.Util.Res.AudioClips["get_money"], collisionBubbleSprite.transform.position);
                                 }
-                                Assets.Scripts.Component.Element.GoldCoinEle item = frontContainer.gameObject.AddGo("GoldCoin").AddComponent<Assets.Scripts.Component.Element.GoldCoinEle>();
-                                item.Initialize(collisionBubbleSprite.transform.position, new UnityEngine.Vector3(-211, 373, 0f));
-                                item.CompleteAction = GetCoin;
+                                Assets.Scripts.Component.Element.GoldCoinEle goldCoin = frontContainer.gameObject.AddGo("GoldCoin").AddComponent<Assets.Scripts.Component.Element.GoldCoinEle>();
+                                goldCoin.Initialize(collisionBubbleSprite.transform.position, new UnityEngine.Vector3(-211, 373, 0f));
+                                goldCoin.CompleteAction = GetCoin;
                                 ExsitBubble[collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX][collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
                                 ExsitBubble[collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX][collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY].SetActive(false);
                                 UnityEngine.Object.Destroy(ExsitBubble[collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX][collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY]);
@@ -235,13 +235,13 @@ namespace Assets.Scripts.Component.Page
                                         {
                                             if (fallKindNeighbors[j] != null)
                                             {
-                                                int newGridX2 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                                int gridY2 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                                if (ExsitBubble[newGridX2][gridY2] != null)
+                                                int fallGridX = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                                int fallGridY = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                                if (ExsitBubble[fallGridX][fallGridY] != null)
                                                 {
-                                                    ExsitBubble[newGridX2][gridY2].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
-                                                    FallList.Add(ExsitBubble[newGridX2][gridY2]);
-                                                    ExsitBubble[newGridX2][gridY2] = null;
+                                                    ExsitBubble[fallGridX][fallGridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
+                                                    FallList.Add(ExsitBubble[fallGridX][fallGridY]);
+                                                    ExsitBubble[fallGridX][fallGridY] = null;
                                                 }
                                             }
                                         }
@@ -292,12 +292,12 @@ namespace Assets.Scripts.Component.Page
                                         System.Collections.Generic.List<UnityEngine.GameObject> neighbors = GetNeighbors(newBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX, newBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY);
                                         for (int i = 0; i < neighbors.Count; i++)
                                         {
-                                            UnityEngine.GameObject gameObject = neighbors[i];
-                                            if (gameObject.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind == Assets.Scripts.Component.Element.BubbleKind.Special)
+                                            UnityEngine.GameObject neighbor = neighbors[i];
+                                            if (neighbor.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind == Assets.Scripts.Component.Element.BubbleKind.Special)
                                             {
                                                 if (newBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind != Assets.Scripts.Component.Element.BubbleKind.Special)
                                                 {
-                                                    System.Collections.Generic.List<UnityEngine.GameObject> tempList = GetSameKindNeighbors(gameObject, newBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind);
+                                                    System.Collections.Generic.List<UnityEngine.GameObject> tempList = GetSameKindNeighbors(neighbor, newBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind);
                                                     if (tempList.Count > 2)
                                                     {
                                                         for (int j = 0; j < tempList.Count; j++)
@@ -314,7 +314,7 @@ namespace Assets.Scripts.Component.Page
                                                 else
                                                 {
                                                     Assets.Scripts.Component.Element.BubbleKind sameKind = Assets.Scripts.Component.Element.BubbleKind.Null;
-                                                    System.Collections.Generic.List<UnityEngine.GameObject> second = GetNeighbors(gameObject.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX, gameObject.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY);
+                                                    System.Collections.Generic.List<UnityEngine.GameObject> second = GetNeighbors(neighbor.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX, neighbor.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY);
                                                     for (int j = 0; j < second.Count; j++)
                                                     {
                                                         UnityEngine.GameObject item2 = second[j];
@@ -324,7 +324,7 @@ namespace Assets.Scripts.Component.Page
                                                             break;
                                                         }
                                                     }
-                                                    second = GetNeighbors(gameObject.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX, gameObject.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY);
+                                                    second = GetNeighbors(neighbor.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX, neighbor.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY);
                                                     if (second.Count > 1)
                                                     {
                                                         for (int j = 0; j < second.Count; j++)
@@ -351,7 +351,7 @@ namespace Assets.Scripts.Component.Page
                                                         }
                                                     }
 
-                                                    second = GetSameKindNeighbors(gameObject, sameKind);
+                                                    second = GetSameKindNeighbors(neighbor, sameKind);
                                                     if (second.Count > 2)
                                                     {
                                                         for (int j = 0; j < second.Count; j++)
@@ -368,7 +368,7 @@ namespace Assets.Scripts.Component.Page
                                             }
                                             else
                                             {
-                                                System.Collections.Generic.List<UnityEngine.GameObject> tempList = GetSameKindNeighbors(gameObject);
+                                                System.Collections.Generic.List<UnityEngine.GameObject> tempList = GetSameKindNeighbors(neighbor);
                                                 if (tempList.Count > 2)
                                                 {
                                                     for (int j = 0; j < tempList.Count; j++)
@@ -396,14 +396,14 @@ namespace Assets.Scripts.Component.Page
                                         }
                                         for (int j = 0; j < sameKindNeighbors.Count; j++)
                                         {
-                                            int newGridX4 = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                            int gridY4 = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                            if (ExsitBubble[newGridX4][gridY4] != null)
+                                            int removeGridX = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                            int removeGridY = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                            if (ExsitBubble[removeGridX][removeGridY] != null)
                                             {
-                                                ExsitBubble[newGridX4][gridY4].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
-                                                ExsitBubble[newGridX4][gridY4].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
-                                                RemoveList.Add(ExsitBubble[newGridX4][gridY4]);
-                                                ExsitBubble[newGridX4][gridY4] = null;
+                                                ExsitBubble[removeGridX][removeGridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
+                                                ExsitBubble[removeGridX][removeGridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
+                                                RemoveList.Add(ExsitBubble[removeGridX][removeGridY]);
+                                                ExsitBubble[removeGridX][removeGridY] = null;
                                             }
 
                                         }
@@ -425,13 +425,13 @@ namespace Assets.Scripts.Component.Page
 
                                         for (int j = 0; j < fallKindNeighbors.Count; j++)
                                         {
-                                            int newGridX5 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                            int gridY5 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                            if (ExsitBubble[newGridX5][gridY5] != null)
+                                            int fallGridX = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                            int fallGridY = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                            if (ExsitBubble[fallGridX][fallGridY] != null)
                                             {
-                                                ExsitBubble[newGridX5][gridY5].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
-                                                FallList.Add(ExsitBubble[newGridX5][gridY5]);
-                                                ExsitBubble[newGridX5][gridY5] = null;
+                                                ExsitBubble[fallGridX][fallGridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
+                                                FallList.Add(ExsitBubble[fallGridX][fallGridY]);
+                                                ExsitBubble[fallGridX][fallGridY] = null;
                                             }
 
                                         }
@@ -452,14 +452,14 @@ namespace Assets.Scripts.Component.Page
                                     {
                                         UnityEngine.AudioSource.PlayClipAtPoint(Assets.Scripts.Util.Res.AudioClips["ele"], gameContainer.transform.position);
                                     }
-                                    int newGridX6 = collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                    int newGridX = collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
                                     for (int j = 0; j < GRID_X_SIZE; j++)
                                     {
-                                        if (ExsitBubble[newGridX6][j] != null)
+                                        if (ExsitBubble[newGridX][j] != null)
                                         {
-                                            ExsitBubble[newGridX6][j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
-                                            RemoveList.Add(ExsitBubble[newGridX6][j]);
-                                            ExsitBubble[newGridX6][j] = null;
+                                            ExsitBubble[newGridX][j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
+                                            RemoveList.Add(ExsitBubble[newGridX][j]);
+                                            ExsitBubble[newGridX][j] = null;
                                         }
                                     }
 
@@ -469,12 +469,12 @@ namespace Assets.Scripts.Component.Page
                                     {
                                         for (int j = 0; j < fallKindNeighbors.Count; j++)
                                         {
-                                            int newGridX7 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                            int gridY6 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                            if (ExsitBubble[newGridX7][gridY6] != null)
+                                            int fallGridX = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                            int fallGridY = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                            if (ExsitBubble[fallGridX][fallGridY] != null)
                                             {
-                                                FallList.Add(ExsitBubble[newGridX7][gridY6]);
-                                                ExsitBubble[newGridX7][gridY6] = null;
+                                                FallList.Add(ExsitBubble[fallGridX][fallGridY]);
+                                                ExsitBubble[fallGridX][fallGridY] = null;
                                             }
                                         }
                                         totalFallCount = totalFallCount + fallKindNeighbors.Count;
@@ -502,14 +502,14 @@ namespace Assets.Scripts.Component.Page
                                         System.Collections.Generic.List<UnityEngine.GameObject> neighbors = GetNeighbors(newBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX, newBubble.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY);
                                         for (int i = 0; i < neighbors.Count; i++)
                                         {
-                                            UnityEngine.GameObject gameObject = neighbors[i];
-                                            if (gameObject != null)
+                                            UnityEngine.GameObject neighbor = neighbors[i];
+                                            if (neighbor != null)
                                             {
-                                                if (gameObject.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind == Assets.Scripts.Component.Element.BubbleKind.ElectricEffect)
+                                                if (neighbor.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().kind == Assets.Scripts.Component.Element.BubbleKind.ElectricEffect)
                                                 {
                                                     elecollision = true;
                                                     //collision ele
-                                                    collisionBubbleSprite = gameObject;
+                                                    collisionBubbleSprite = neighbor;
                                                     break;
                                                 }
                                             }
@@ -534,14 +534,14 @@ namespace Assets.Scripts.Component.Page
                                                 Assets.Scripts.Data.EndlessGameConfig.Combo++;
                                                 for (int j = 0; j < sameKindNeighbors.Count; j++)
                                                 {
-                                                    int newGridX8 = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                                    int gridY7 = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                                    if (ExsitBubble[newGridX8][gridY7] != null)
+                                                    int removeGridX = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                                    int removeGridY = sameKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                                    if (ExsitBubble[removeGridX][removeGridY] != null)
                                                     {
-                                                        ExsitBubble[newGridX8][gridY7].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
-                                                        ExsitBubble[newGridX8][gridY7].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
-                                                        RemoveList.Add(ExsitBubble[newGridX8][gridY7]);
-                                                        ExsitBubble[newGridX8][gridY7] = null;
+                                                        ExsitBubble[removeGridX][removeGridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
+                                                        ExsitBubble[removeGridX][removeGridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
+                                                        RemoveList.Add(ExsitBubble[removeGridX][removeGridY]);
+                                                        ExsitBubble[removeGridX][removeGridY] = null;
                                                     }
                                                 }
 
@@ -562,13 +562,13 @@ namespace Assets.Scripts.Component.Page
                                             {
                                                 for (int j = 0; j < fallKindNeighbors.Count; j++)
                                                 {
-                                                    int newGridX9 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                                    int gridY8 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                                    if (ExsitBubble[newGridX9][gridY8] != null)
+                                                    int fallGridX = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                                    int fallGridY = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                                    if (ExsitBubble[fallGridX][fallGridY] != null)
                                                     {
-                                                        ExsitBubble[newGridX9][gridY8].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
-                                                        FallList.Add(ExsitBubble[newGridX9][gridY8]);
-                                                        ExsitBubble[newGridX9][gridY8] = null;
+                                                        ExsitBubble[fallGridX][fallGridY].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().state = Assets.Scripts.Component.Element.BubbleState.WillFall;
+                                                        FallList.Add(ExsitBubble[fallGridX][fallGridY]);
+                                                        ExsitBubble[fallGridX][fallGridY] = null;
                                                     }
                                                 }
                                                 totalFallCount = fallKindNeighbors.Count;
@@ -586,14 +586,14 @@ namespace Assets.Scripts.Component.Page
                                         {
                                             UnityEngine.AudioSource.PlayClipAtPoint(Assets.Scripts.Util.Res.AudioClips["ele"], gameContainer.transform.position);
                                         }
-                                        int newGridX10 = collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                        int newGridX = collisionBubbleSprite.GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
                                         for (int j = 0; j < GRID_X_SIZE; j++)
                                         {
-                                            if (ExsitBubble[newGridX10][j] != null)
+                                            if (ExsitBubble[newGridX][j] != null)
                                             {
-                                                ExsitBubble[newGridX10][j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
-                                                RemoveList.Add(ExsitBubble[newGridX10][j]);
-                                                ExsitBubble[newGridX10][j] = null;
+                                                ExsitBubble[newGridX][j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().effect = true;
+                                                RemoveList.Add(ExsitBubble[newGridX][j]);
+                                                ExsitBubble[newGridX][j] = null;
                                             }
                                         }
 
@@ -603,12 +603,12 @@ namespace Assets.Scripts.Component.Page
                                         {
                                             for (int j = 0; j < fallKindNeighbors.Count; j++)
                                             {
-                                                int newGridX11 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
-                                                int gridY9 = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
-                                                if (ExsitBubble[newGridX11][gridY9] != null)
+                                                int fallGridX = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().newGridX;
+                                                int fallGridY = fallKindNeighbors[j].GetComponent<Assets.Scripts.Component.Element.BubbleEle>().gridY;
+                                                if (ExsitBubble[fallGridX][fallGridY] != null)
                                                 {
-                                                    FallList.Add(ExsitBubble[newGridX11][gridY9]);
-                                                    ExsitBubble[newGridX11][gridY9] = null;
+                                                    FallList.Add(ExsitBubble[fallGridX][fallGridY]);
+                                                    ExsitBubble[fallGridX][fallGridY] = null;
                                                 }
                                             }
                                             totalFallCount = totalFallCount + fallKindNeighbors.Count;
