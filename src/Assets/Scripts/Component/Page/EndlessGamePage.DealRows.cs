@@ -153,8 +153,8 @@ namespace Assets.Scripts.Component.Page
                     if (fallList[i].GetComponent<BubbleEle>().newGridX < 1) continue;
                     if (fallList[i].GetComponent<BubbleEle>().newGridX % 2 == 0)
                     {
-                        if ((ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY] != null && CheckInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY], fallList))
-                            || (fallList[i].GetComponent<BubbleEle>().gridY >= 1 && ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY - 1] != null && CheckInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY - 1], fallList)))
+                        if ((ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY] != null && IsNotInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY], fallList))
+                            || (fallList[i].GetComponent<BubbleEle>().gridY >= 1 && ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY - 1] != null && IsNotInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY - 1], fallList)))
                         {
                             isCon = true;
                             break;
@@ -162,8 +162,8 @@ namespace Assets.Scripts.Component.Page
                     }
                     else
                     {
-                        if ((ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY] != null && CheckInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY], fallList))
-                            || (fallList[i].GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1 && ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY + 1] != null && CheckInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY + 1], fallList)))
+                        if ((ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY] != null && IsNotInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY], fallList))
+                            || (fallList[i].GetComponent<BubbleEle>().gridY < GRID_X_SIZE - 1 && ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY + 1] != null && IsNotInFallList(ExsitBubble[fallList[i].GetComponent<BubbleEle>().newGridX - 1][fallList[i].GetComponent<BubbleEle>().gridY + 1], fallList)))
                         {
                             isCon = true;
                             break;
@@ -251,7 +251,7 @@ namespace Assets.Scripts.Component.Page
             newBubble = null;
         }
 
-        private bool CheckInFallList(GameObject bubble, List<GameObject> FallList)
+        private bool IsNotInFallList(GameObject bubble, List<GameObject> FallList)
         {
             for (int i = 0; i < FallList.Count; i++)
             {
