@@ -125,7 +125,7 @@ namespace Assets.Scripts.Component.Page
             classicLevelItemWidth = 115f;
             classicLevelItemHeight = 146f;
             Vector3 tempClassicLevelItemPosition = classicLevelItemTopLeftPosition;
-            for (int i = 0; i < 80; i++)
+            for (int i = 0; i < ClassicGameConfig.MaxLevel; i++)
             {
                 ClassicLevelEle sceneLevelEle = sceneListPanel.gameObject.AddGo("Item").AddComponent<ClassicLevelEle>();
                 sceneLevelEle.Initialize(i + 1);
@@ -169,9 +169,9 @@ namespace Assets.Scripts.Component.Page
 
             CurSceneData.TotalStarNumRefresh();
             #region 关卡列表
-            starLabel.text = string.Format("{0}/{1}", CurSceneData.TotalStarNum, 80 * 3);
+            starLabel.text = string.Format("{0}/{1}", CurSceneData.TotalStarNum, ClassicGameConfig.MaxLevel * 3);
             classicLevelGo.GetComponent<UIScrollView>().ResetPosition();
-            for (int i = 0; i < 80; i++)
+            for (int i = 0; i < ClassicGameConfig.MaxLevel; i++)
             {
                 ClassicLevelEle ele = classicLevelEleList[i];
                 SceneLevelData preSlData = null;
@@ -260,9 +260,9 @@ namespace Assets.Scripts.Component.Page
             TipsPhysicalValuePop.Instance.Show(CurSceneData.SceneName);
         }
 
-        private void Vungle_adPlayableEvent(object sender, ADEventArgs obj)
+        private void Vungle_adPlayableEvent(object sender, ADEventArgs args)
         {
-            if (obj.Result)
+            if (args.Result)
             {//视频可播放时
                 if (PlayerData.Instance.GetFreeHeartTime.Date != DateTime.Today)
                 {//看视频后获得免费的体力每天限领一次
@@ -304,11 +304,11 @@ namespace Assets.Scripts.Component.Page
                 });
             }
         }
-        private void Vungle_onAdFinishedEvent(object sender, ADEventArgs obj)
+        private void Vungle_onAdFinishedEvent(object sender, ADEventArgs args)
         {
             Loom.QueueOnMainThread(() =>
             {
-                if (obj.Result)
+                if (args.Result)
                 {
                     ADFinished(true);
                 }
