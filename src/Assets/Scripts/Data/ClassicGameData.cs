@@ -74,7 +74,7 @@ namespace Assets.Scripts.Data
 				}
 				sceneData.IsPayUnlock = false;
 				sceneData.SceneLevelDataList = new List<SceneLevelData>();
-				for (int j = 1; j <= 80; j++)
+				for (int j = 1; j <= ClassicGameConfig.MaxLevel; j++)
 				{
 					SceneLevelData sceneLevelData = new SceneLevelData();
 					sceneLevelData.LevelSerial = j;
@@ -112,14 +112,14 @@ namespace Assets.Scripts.Data
 			{
 				SceneData sceneData = this.SceneDataList[i];
 				sceneData.TotalStarNumRefresh();
-				SceneData sceneData2 = null;
+				SceneData nextSceneData = null;
 				if (sceneData.SceneSerial <= 4)
 				{
-					sceneData2 = this.SceneDataGet(sceneData.SceneSerial + 1);
+					nextSceneData = this.SceneDataGet(sceneData.SceneSerial + 1);
 				}
-				if (sceneData2 != null && sceneData.TotalStarNum >= 120 && sceneData2.IsLocked)
+				if (nextSceneData != null && sceneData.TotalStarNum >= ClassicGameConfig.UnlockStarNum && nextSceneData.IsLocked)
 				{
-					sceneData2.IsLocked = false;
+					nextSceneData.IsLocked = false;
 				}
 			}
 		}

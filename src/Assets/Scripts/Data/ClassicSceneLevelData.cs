@@ -76,7 +76,7 @@ namespace Assets.Scripts.Data
 			{
 				return result;
 			}
-			if (inLevelSerial < 1 || inLevelSerial > 80)
+			if (inLevelSerial < 1 || inLevelSerial > ClassicGameConfig.MaxLevel)
 			{
 				return result;
 			}
