@@ -67,16 +67,16 @@ namespace Assets.Scripts.Data
 
 		public static void Intial()
 		{
-			EndlessGameConfig.bubbleTypeColor = 5;
-			EndlessGameConfig.maxRow = 30;
+			EndlessGameConfig.bubbleTypeColor = EndlessGameConfig.BubbleType;
+			EndlessGameConfig.maxRow = EndlessGameConfig.EndLessMaxRow;
 			EndlessGameConfig.probabilitySame = EndlessGameConfig.SameBubblePro;
 			EndlessGameConfig.probabilityNoHand = EndlessGameConfig.NoHandPro;
-			EndlessGameConfig.oneRowWoodMaxNum = 2;
+			EndlessGameConfig.oneRowWoodMaxNum = EndlessGameConfig.OneLineHandWoodMaxNum;
 			EndlessGameConfig.probabilityBubble = EndlessGameConfig.BubblePro;
-			EndlessGameConfig.probabilityEle = 1;
-			EndlessGameConfig.probabilityAir = 5;
-			EndlessGameConfig.probabilityCoin = 3;
-			EndlessGameConfig.probabilityWood = 1;
+			EndlessGameConfig.probabilityEle = EndlessGameConfig.ElePro;
+			EndlessGameConfig.probabilityAir = EndlessGameConfig.AirPro;
+			EndlessGameConfig.probabilityCoin = EndlessGameConfig.CoinPro;
+			EndlessGameConfig.probabilityWood = EndlessGameConfig.WoodPro;
 		}
 
 		public static void GameIntial()

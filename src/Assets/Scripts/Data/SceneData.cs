@@ -77,7 +77,7 @@ namespace Assets.Scripts.Data
 
                 this.TotalStarNum += sd.MaxStarNum;
             }
-            this.PayUnlockNeed = (120 - this.TotalStarNum) * 100;
+            this.PayUnlockNeed = (ClassicGameConfig.UnlockStarNum - this.TotalStarNum) * 100;
             if (this.PayUnlockNeed < 0)
             {
                 this.PayUnlockNeed = 0;
