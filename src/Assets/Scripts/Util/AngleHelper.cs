@@ -15,13 +15,10 @@ namespace Assets.Scripts.Util
 
         public static AngleHelper DeltaXYFromAngle(double Distance, double Angle)
         {
-            double tmpdx, tmpdy;
-            AngleHelper a = new AngleHelper();
-            tmpdx = Distance * Math.Cos(Angle);
-            tmpdy = Distance * Math.Sin(Angle);
-            a.X = tmpdx;
-            a.Y = tmpdy;
-            return a;
+            AngleHelper delta = new AngleHelper();
+            delta.X = Distance * Math.Cos(Angle);
+            delta.Y = Distance * Math.Sin(Angle);
+            return delta;
         }
     }
 }

@@ -5,9 +5,9 @@ namespace Assets.Scripts.Util
 {
     public static class BezierHelper
     {
-        public static float AAA(int n, int m, float t)
+        public static float Bernstein(int n, int m, float t)
         {       
-            return (float)(BBB(n, m) * System.Math.Pow(t, n) * System.Math.Pow(1 - t, m - n));
+            return (float)(Combination(n, m) * System.Math.Pow(t, n) * System.Math.Pow(1 - t, m - n));
         }
 
         /// <summary>
@@ -16,16 +16,16 @@ namespace Assets.Scripts.Util
         /// <param name="n"></param>
         /// <param name="m"></param>
         /// <returns></returns>
-        private static double BBB(int n, int m)
+        private static double Combination(int n, int m)
         {
-            double j = 1;
-            double q = 1;
+            double numerator = 1;
+            double denominator = 1;
             for (int i = 0; i < n; i++)
             {
-                j *= (m - i);
-                q *= (i + 1);
+                numerator *= (m - i);
+                denominator *= (i + 1);
             }
-            return j / q;
+            return numerator / denominator;
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Assets.Scripts.Util
             Vector2 point = Vector2.zero;
             for (int i = 0; i < Vector2s.Count; i++)
             {
-                point += AAA(i, Vector2s.Count - 1, t) * Vector2s[i];
+                point += Bernstein(i, Vector2s.Count - 1, t) * Vector2s[i];
             }
             return point;
         }

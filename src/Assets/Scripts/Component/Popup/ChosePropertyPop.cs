@@ -603,7 +603,7 @@ namespace Assets.Scripts.Component.Popup
 
                 for (int i = 0; i < Vector2s.Count; i++)
                 {
-                    flyHeart.transform.localPosition += BezierHelper.AAA(i, Vector2s.Count - 1, toPlayTime) * Vector2s[i];
+                    flyHeart.transform.localPosition += BezierHelper.Bernstein(i, Vector2s.Count - 1, toPlayTime) * Vector2s[i];
                 }
 
                 toPlayTime += toPlayRiseTime * toPlayAddSpeed;
