@@ -30,14 +30,14 @@ namespace Assets.Scripts.Util
                 SetLayer(t.GetChild(i), layer);
         }
 
-        public static UI2DSprite AddUISprite(this GameObject go, string name, string atlas, string sprite, int depth = 0, Vector2 pos = default(Vector2), bool flag = false)
+        public static UI2DSprite AddUISprite(this GameObject go, string name, string atlas, string sprite, int depth = 0, Vector2 pos = default(Vector2), bool localized = false)
         {
-            return go.AddUISprite(name, atlas.SpriteGet(sprite, flag), depth, pos);
+            return go.AddUISprite(name, atlas.SpriteGet(sprite, localized), depth, pos);
         }
 
-        public static UI2DSprite AddUISprite(this GameObject go, string name, string atlas, string sprite, int depth, Vector2 pos, Vector4 border, Vector2 size, bool flag = false)
+        public static UI2DSprite AddUISprite(this GameObject go, string name, string atlas, string sprite, int depth, Vector2 pos, Vector4 border, Vector2 size, bool localized = false)
         {
-            UI2DSprite ui2DSprite = go.AddUISprite(name, atlas, sprite, depth, pos, flag);
+            UI2DSprite ui2DSprite = go.AddUISprite(name, atlas, sprite, depth, pos, localized);
             ui2DSprite.type = UIBasicSprite.Type.Sliced;
             ui2DSprite.border = border;
             ui2DSprite.width = (int)size.x;

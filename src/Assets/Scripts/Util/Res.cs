@@ -93,20 +93,20 @@ namespace Assets.Scripts.Util
 
         /// <summary>
         /// The sprite <paramref name="name"/> of the atlas <paramref name="atlas"/> (Resources/Atlas/atlas/name).
-        /// <paramref name="flag"/> is set on sprites that carry text, so it would pick the localized
+        /// <paramref name="localized"/> is set on sprites that carry text, so it would pick the localized
         /// variant; the game ships English only, so it returns the same sprite either way.
         /// </summary>
-        public static Sprite SpriteGet(this string atlas, string name, bool flag = false)
+        public static Sprite SpriteGet(this string atlas, string name, bool localized = false)
         {
             return Resources.Load<Sprite>("Atlas/" + atlas + "/" + name);
         }
 
         /// <summary>
         /// The text of <paramref name="key"/> in the text table <paramref name="file"/> (a TextAsset of
-        /// KEY=text lines, where "\n" stands for a new line). <paramref name="flag"/> asks for the text
+        /// KEY=text lines, where "\n" stands for a new line). <paramref name="upperCase"/> asks for the text
         /// in capitals (the "NEW" badge passes true). A missing key gives the key itself.
         /// </summary>
-        public static string WordsGet(string file, string key, bool flag = false)
+        public static string WordsGet(string file, string key, bool upperCase = false)
         {
             Dictionary<string, string> table;
             if (!Words.TryGetValue(file, out table))
@@ -119,7 +119,7 @@ namespace Assets.Scripts.Util
             {
                 text = key;
             }
-            return flag ? text.ToUpperInvariant() : text;
+            return upperCase ? text.ToUpperInvariant() : text;
         }
 
         private static Dictionary<string, string> ParseWords(TextAsset asset)
