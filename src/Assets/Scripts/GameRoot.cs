@@ -102,30 +102,30 @@ namespace Assets.Scripts
                 if (error != null || string.IsNullOrEmpty(content))
                     return;
 
-                string[] arr = content.Split(',');
-                if (arr.Length != 4)
+                string[] parts = content.Split(',');
+                if (parts.Length != 4)
                     return;
 
-                if (int.TryParse(arr[0], out int pauseInterval))
+                if (int.TryParse(parts[0], out int pauseInterval))
                 {
                     PauseAdInterval = Math.Min(pauseInterval, 3);
                 }
 
                 int delay = 0;
 
-                if (int.TryParse(arr[1], out delay))
+                if (int.TryParse(parts[1], out delay))
                 {
-                    PauseAdDelay = Math.Min(delay, 2000) / (float)1000;
+                    PauseAdDelay = Math.Min(delay, 2000) / 1000f;
                 }
 
-                if (int.TryParse(arr[2], out int propInterval))
+                if (int.TryParse(parts[2], out int propInterval))
                 {
                     PropAdInterval = Math.Min(propInterval, 9);
                 }
 
-                if (int.TryParse(arr[3], out delay))
+                if (int.TryParse(parts[3], out delay))
                 {
-                    PropAdDelay = Math.Min(delay, 2000) / (float)1000;
+                    PropAdDelay = Math.Min(delay, 2000) / 1000f;
                 }
 
             });
