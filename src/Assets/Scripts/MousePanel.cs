@@ -98,11 +98,11 @@ public class MousePanel : MonoBehaviour
 
     private ADFbNative native_ad;
 
-    private void NativeFailed(NativeType nativeType, string s)
+    private void NativeFailed(NativeType nativeType, string msg)
     {
         isDelay = false;
         loading.gameObject.SetActive(false);
-        if (s == "request")
+        if (msg == "request")
         {
             native_ad.ForceShowError(nativeType);
         }

@@ -35,8 +35,8 @@ public class MouseScript:MonoBehaviour {
 	public void OnClick()
 	{
 		AudioSource.PlayClipAtPoint (Res.AudioClips ["mouseclick"], Vector3.one);
-		GameObject obj=Instantiate(Resources.Load("Prefabs/MousePanel")) as GameObject;
-		obj.transform.SetParent(this.transform.parent,false);
+		GameObject panel=Instantiate(Resources.Load("Prefabs/MousePanel")) as GameObject;
+		panel.transform.SetParent(this.transform.parent,false);
 		mTransform.DOKill(false);
 		mTransform.DOAnchorPosY(-97, 0.15f).SetDelay(0.2f).SetUpdate(true);
 		discoverTime = showTime;
@@ -44,7 +44,7 @@ public class MouseScript:MonoBehaviour {
 	}
 
 	WWW www;
-	bool lockWWWW;
+	bool networkCheckDue;
 	private void Init()
 	{
 		mTransform.anchoredPosition=new Vector2(UnityEngine.Random.Range(-180,180),mTransform.anchoredPosition.y);
@@ -78,11 +78,11 @@ public class MouseScript:MonoBehaviour {
 		if (state == MouseState.None)
 		{
 			state = MouseState.UnDiscover;
-			lockWWWW = true;
+			networkCheckDue = true;
 		}
 		else if (state == MouseState.UnDiscover)
 		{
-			if(lockWWWW)
+			if(networkCheckDue)
 				StartCoroutine(CheckNetwork());
 
 		}
@@ -116,7 +116,7 @@ public class MouseScript:MonoBehaviour {
 	}
 	IEnumerator CheckNetwork()
 	{
-		lockWWWW = false;
+		networkCheckDue = false;
 		using (www = new WWW("http://m.facebook.com/login"))
 		{
 			yield return www;
