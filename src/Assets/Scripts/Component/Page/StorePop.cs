@@ -88,13 +88,13 @@ namespace Assets.Scripts.Component.Page
             _itemPanel = itemListObj.AddScrollView(ItemPanelSize,Panel.depth+8);
             for (int i = 0; i < IAPCOUNT.Length; i++)
             {
-                var go = _itemPanel.gameObject.AddGo(IAPID[i]);
-                go.transform.localPosition = ItemStartPosition + ItemLineHeight*i;
-                go.gameObject.AddUISprite("item", "Store", "coins_" + IAPCOUNT[i]);
-                var sprite=go.gameObject.AddUISprite("bubble", "homepage", "paopao",1);
+                var item = _itemPanel.gameObject.AddGo(IAPID[i]);
+                item.transform.localPosition = ItemStartPosition + ItemLineHeight*i;
+                item.AddUISprite("item", "Store", "coins_" + IAPCOUNT[i]);
+                var sprite=item.AddUISprite("bubble", "homepage", "paopao",1);
                 sprite.alpha = 0.7f;
                 sprite.transform.localScale=new Vector3(0.42f,0.42f);
-                go.AddComponent<UpDownEff>().Intial(ItemStartPosition + ItemLineHeight * i, UnityEngine.Random.Range(8, 12), UnityEngine.Random.Range(4, 8), UnityEngine.Random.Range(-3, 3), 1);
+                item.AddComponent<UpDownEff>().Intial(ItemStartPosition + ItemLineHeight * i, UnityEngine.Random.Range(8, 12), UnityEngine.Random.Range(4, 8), UnityEngine.Random.Range(-3, 3), 1);
                 var nameLabel = _itemPanel.gameObject.AddTTLabel("name", Res.Arial, 22f, new Vector2());
                 nameLabel.spacingX = 1;
                 nameLabel.spacingY = 4;
@@ -188,9 +188,9 @@ namespace Assets.Scripts.Component.Page
             VungleScript.Init.adPlayableEvent -= Vungle_adPlayableEvent;
         }
 
-        private void Vungle_adPlayableEvent(object sender, ADEventArgs obj)
+        private void Vungle_adPlayableEvent(object sender, ADEventArgs args)
         {
-            if (obj.Result && VungleScript.Init.PlayableTime > 30f)
+            if (args.Result && VungleScript.Init.PlayableTime > 30f)
             {
                 if (PlayerData.Instance.GetFreeCoinTime.Date != DateTime.Today)
                 {
@@ -236,11 +236,11 @@ namespace Assets.Scripts.Component.Page
             }
         }
 
-        private void Vungle_onAdFinishedEvent(object sender, ADEventArgs obj)
+        private void Vungle_onAdFinishedEvent(object sender, ADEventArgs args)
         {
             Loom.QueueOnMainThread(delegate
             {
-                if (obj.Result)
+                if (args.Result)
                 {
                     ADFinished(true);
                 }
