@@ -118,12 +118,12 @@ namespace Assets.Scripts.Component.Popup
 
 		private void OnWorseRelease(GameObject go)
 		{
-			string subString = string.Format("PuzzleGame.{0}.support:{1}-{2}-{3}",
+			string subject = string.Format("PuzzleGame.{0}.support:{1}-{2}-{3}",
 			                                      SystemInfo.operatingSystem.Replace(" ", "."),
 			                                      SystemInfo.deviceUniqueIdentifier.Replace(" ", "."),
 			                                      string.Empty,
 			                                      "1.3.0.0");
-			Application.OpenURL(string.Format("mailto:support@puzzlegame.example?subject={0}&body={1}", subString, string.Empty));
+			Application.OpenURL(string.Format("mailto:support@puzzlegame.example?subject={0}&body={1}", subject, string.Empty));
 		}
 
 		private void OnSkipRelease(GameObject go)
