@@ -16,13 +16,13 @@ namespace Assets.Scripts.Component.Popup
 
 		public void Intial()
 		{
-			((UI2DSprite) base.gameObject.AddUISprite("bgMask", "TRoot", "white10_10", 2, new Vector2(0f, 0f), new Vector4(2f, 2f, 2f, 2f), new Vector2((float) UIRoot.list[0].manualWidth, (float) UIRoot.list[0].manualHeight), false)).color = new Color(0f, 0f, 0f, 0.7f);
+			base.gameObject.AddUISprite("bgMask", "TRoot", "white10_10", 2, new Vector2(0f, 0f), new Vector4(2f, 2f, 2f, 2f), new Vector2(UIRoot.list[0].manualWidth, UIRoot.list[0].manualHeight), false).color = new Color(0f, 0f, 0f, 0.7f);
 		}
 
 		public override void Show(bool autoClose = false)
 		{
 			base.Show(autoClose);
-			UnityWebViewManager.CloseAction = new Action(this.OnClose);
+			UnityWebViewManager.CloseAction = this.OnClose;
 			UnityWebViewManager.Instance.Show();
 		}
 
