@@ -44,18 +44,18 @@ namespace Assets.Scripts.Component.Popup
             var bgMask = Container.gameObject.AddUISprite("bgMask", "TRoot", "white10_10", 0, new Vector2(0, 0), new Vector4(2, 2, 2, 2), new Vector2(UIRoot.list[0].manualWidth, UIRoot.list[0].manualHeight), false);
             bgMask.color = new UnityEngine.Color(0, 0, 0, 0.5f);
             bgMask.AddClickTrigger(new EventDelegate(BtnCloseRelease));
-            var tip = Container.gameObject.AddGo("btnSaveMe").AddComponent<ButtonEle>();
-            tip.Initialize(2, new Vector2(0, -70.6f), Res.SpriteGet("TRoot","btn_saveme"));
-            tip.OnRelease += this.OnBtnSaveMeRelease;
-            SaveMeCostLabel = tip._backSprite.gameObject.AddTTLabel("SaveMeCostLabel", Res.Arial, 26f, new Vector2(0, -2));
+            var btnSaveMe = Container.gameObject.AddGo("btnSaveMe").AddComponent<ButtonEle>();
+            btnSaveMe.Initialize(2, new Vector2(0, -70.6f), Res.SpriteGet("TRoot","btn_saveme"));
+            btnSaveMe.OnRelease += this.OnBtnSaveMeRelease;
+            SaveMeCostLabel = btnSaveMe._backSprite.gameObject.AddTTLabel("SaveMeCostLabel", Res.Arial, 26f, new Vector2(0, -2));
             SaveMeCostLabel.fontStyle = FontStyle.Bold;
             SaveMeCostLabel.pivot = UIWidget.Pivot.Center;
             SaveMeCostLabel.color = Color.yellow;
             SaveMeCostLabel.spacingX = 2;
             SaveMeCostLabel.spacingY = 2;
-            SaveMeCostLabel.text = (100).ToString();
+            SaveMeCostLabel.text = GameConfig.SaveMeCost.ToString();
             SaveMeCostLabel.transform.localPosition=new Vector3(-6f, -27.3f);
-            SaveMeTimeLabel = tip._backSprite.gameObject.AddTTLabel("SaveMeTimeLabel", Res.Arial, 28f, new Vector2(0, -2));
+            SaveMeTimeLabel = btnSaveMe._backSprite.gameObject.AddTTLabel("SaveMeTimeLabel", Res.Arial, 28f, new Vector2(0, -2));
             SaveMeTimeLabel.fontStyle = FontStyle.Bold;
             SaveMeTimeLabel.pivot = UIWidget.Pivot.Center;
             SaveMeTimeLabel.color = Color.white;
@@ -74,8 +74,8 @@ namespace Assets.Scripts.Component.Popup
             }
             else
             {
-                SaveMeCostLabel.text = (100 * ClassicGameConfig.useSaveTime).ToString();
-                Cost = 100 * ClassicGameConfig.useSaveTime;
+                SaveMeCostLabel.text = (GameConfig.SaveMeCost * ClassicGameConfig.useSaveTime).ToString();
+                Cost = GameConfig.SaveMeCost * ClassicGameConfig.useSaveTime;
             }
             leftTimeEnable = true;
             leftTime = 5;
