@@ -103,7 +103,7 @@ namespace Assets.Scripts.Component.Popup
             coinLabel.color = Color.yellow;
             coinLabel.spacingX = 2;
             coinLabel.spacingY = 4;
-            coinLabel.text = 100.ToString();
+            coinLabel.text = GameConfig.RefillPhysicalValuesCost.ToString();
             coinLabel.transform.localPosition = new Vector3(112.5f, -17.7f, 0);
 
             var sp_heart1 = BuyMoreContainer.AddUISprite("heart1", "TRoot", "tili_1");
@@ -151,9 +151,9 @@ namespace Assets.Scripts.Component.Popup
             }
             else
             {
-                if (CurCoins >= 100)
+                if (CurCoins >= GameConfig.RefillPhysicalValuesCost)
                 {
-                    PlayerData.Instance.Coins -= 100;
+                    PlayerData.Instance.Coins -= GameConfig.RefillPhysicalValuesCost;
                     PlayerData.Instance.PhysicalValues = 5;
                     PhysicalValueBonusData.Instance.PhysicalValueBonusDataTime = DateTime.Now;
                     if (PhysicalValueRefreshAction != null)
