@@ -43,7 +43,7 @@ namespace Assets.Scripts.Component.Popup
         Vector3 topItemLeftPosition;
         float topItemWidth;
 
-        private List<Vector3> Vector2s = new List<Vector3>();
+        private List<Vector3> flyHeartPath = new List<Vector3>();
 
         private float toPlayAddSpeed = 0.05f;
 
@@ -183,10 +183,10 @@ namespace Assets.Scripts.Component.Popup
             flyHeart.transform.localPosition = new Vector3(69f, 105f, 0f);
             flyHeart.gameObject.SetActive(false);
 
-            Vector2s.Add(new Vector2(69f, 105f));
-            Vector2s.Add(new Vector2(-27f, 37f));
-            Vector2s.Add(new Vector2(-53f, -65f));
-            Vector2s.Add(new Vector2(68f, -185f));
+            flyHeartPath.Add(new Vector2(69f, 105f));
+            flyHeartPath.Add(new Vector2(-27f, 37f));
+            flyHeartPath.Add(new Vector2(-53f, -65f));
+            flyHeartPath.Add(new Vector2(68f, -185f));
             delayGo = gameObject.AddGo("delayGo");
 
             IAPInterface.Init.OnPurchaseFailed += onPurchaseFailed;
@@ -459,26 +459,26 @@ namespace Assets.Scripts.Component.Popup
                 return;
             }
 
-            int reminderCoin = 0;
+            int propsCost = 0;
 
             //购买道具的总值
             for (int i = 0; i < topItemList.Count; i++)
             {
-                GameObject propItemGo1 = topItemList[i];
-                PropUpEle propUpEle = propItemGo1.GetComponent<PropUpEle>();
+                GameObject propItemGo = topItemList[i];
+                PropUpEle propUpEle = propItemGo.GetComponent<PropUpEle>();
 
                 if (propUpEle.PropIndex >= 1 || propUpEle.PropIndex <=3 )
                 {
                     if (propUpEle.PropCount > 0)
                     {
-                        reminderCoin = reminderCoin + GameConfig.proTakePrice[propUpEle.PropIndex - 1] * propUpEle.PropCount;
+                        propsCost = propsCost + GameConfig.proTakePrice[propUpEle.PropIndex - 1] * propUpEle.PropCount;
 
                     }
                 }
             }
 
             //当前余额
-            nowCoin = PlayerData.Instance.Coins - reminderCoin;
+            nowCoin = PlayerData.Instance.Coins - propsCost;
             coinNumberEle.tarNumber = nowCoin;
 
             if (nowCoin < 0)
@@ -503,8 +503,8 @@ namespace Assets.Scripts.Component.Popup
                 {
                     for (int i = 0; i < topItemList.Count; i++)
                     {
-                        GameObject propItemGo1 = topItemList[i];
-                        PropUpEle propUpEle = propItemGo1.GetComponent<PropUpEle>();
+                        GameObject propItemGo = topItemList[i];
+                        PropUpEle propUpEle = propItemGo.GetComponent<PropUpEle>();
 
                         if (propUpEle.PropIndex >= 1 || propUpEle.PropIndex <=3)
                         {
@@ -567,8 +567,8 @@ namespace Assets.Scripts.Component.Popup
                 {
                     for (int i = 0; i < topItemList.Count; i++)
                     {
-                        GameObject propItemGo1 = topItemList[i];
-                        PropUpEle propUpEle = propItemGo1.GetComponent<PropUpEle>();
+                        GameObject propItemGo = topItemList[i];
+                        PropUpEle propUpEle = propItemGo.GetComponent<PropUpEle>();
 
                         if (propUpEle.PropIndex >= 1 || propUpEle.PropIndex <=12)
                         {
@@ -601,9 +601,9 @@ namespace Assets.Scripts.Component.Popup
 
                 flyHeart.transform.localPosition = Vector2.zero;
 
-                for (int i = 0; i < Vector2s.Count; i++)
+                for (int i = 0; i < flyHeartPath.Count; i++)
                 {
-                    flyHeart.transform.localPosition += BezierHelper.Bernstein(i, Vector2s.Count - 1, toPlayTime) * Vector2s[i];
+                    flyHeart.transform.localPosition += BezierHelper.Bernstein(i, flyHeartPath.Count - 1, toPlayTime) * flyHeartPath[i];
                 }
 
                 toPlayTime += toPlayRiseTime * toPlayAddSpeed;
