@@ -45,7 +45,7 @@ namespace Assets.Scripts.Component.Page
             earthEle.transform.localPosition = new Vector3(0, -10, 0);
             #endregion
             #region Earth Hint
-            UILabel earthHintLabel = gameObject.gameObject.AddTTLabel("earthHintLabel", Res.Arial, 30, new Vector2(0f, 0f), 100, UILabel.Overflow.ResizeFreely, NGUIText.Alignment.Automatic, UIWidget.Pivot.Center);
+            UILabel earthHintLabel = gameObject.AddTTLabel("earthHintLabel", Res.Arial, 30, new Vector2(0f, 0f), 100, UILabel.Overflow.ResizeFreely, NGUIText.Alignment.Automatic, UIWidget.Pivot.Center);
             earthHintLabel.color = new Color(0.627461f, 149 / 255f, 51 / 255f);
             earthHintLabel.fontStyle = FontStyle.Bold;
             earthHintLabel.effectStyle = UILabel.Effect.Shadow;

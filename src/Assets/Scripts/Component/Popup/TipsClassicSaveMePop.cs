@@ -41,10 +41,10 @@ namespace Assets.Scripts.Component.Popup
             base.Initialize();
             Container = gameObject.AddGo("Container");       
             //遮罩
-            var bgMask = Container.gameObject.AddUISprite("bgMask", "TRoot", "white10_10", 0, new Vector2(0, 0), new Vector4(2, 2, 2, 2), new Vector2(UIRoot.list[0].manualWidth, UIRoot.list[0].manualHeight), false);
+            var bgMask = Container.AddUISprite("bgMask", "TRoot", "white10_10", 0, new Vector2(0, 0), new Vector4(2, 2, 2, 2), new Vector2(UIRoot.list[0].manualWidth, UIRoot.list[0].manualHeight), false);
             bgMask.color = new UnityEngine.Color(0, 0, 0, 0.5f);
             bgMask.AddClickTrigger(new EventDelegate(BtnCloseRelease));
-            var btnSaveMe = Container.gameObject.AddGo("btnSaveMe").AddComponent<ButtonEle>();
+            var btnSaveMe = Container.AddGo("btnSaveMe").AddComponent<ButtonEle>();
             btnSaveMe.Initialize(2, new Vector2(0, -70.6f), Res.SpriteGet("TRoot","btn_saveme"));
             btnSaveMe.OnRelease += this.OnBtnSaveMeRelease;
             SaveMeCostLabel = btnSaveMe._backSprite.gameObject.AddTTLabel("SaveMeCostLabel", Res.Arial, 26f, new Vector2(0, -2));

@@ -31,10 +31,10 @@ namespace Assets.Scripts.Component.Popup
             base.Initialize();
             Container = gameObject.AddGo("Container");       
             //遮罩
-            var bgMask = Container.gameObject.AddUISprite("bgMask", "TRoot", "white10_10", 0, new Vector2(0, 0), new Vector4(2, 2, 2, 2), new Vector2(UIRoot.list[0].manualWidth, UIRoot.list[0].manualHeight), false);
+            var bgMask = Container.AddUISprite("bgMask", "TRoot", "white10_10", 0, new Vector2(0, 0), new Vector4(2, 2, 2, 2), new Vector2(UIRoot.list[0].manualWidth, UIRoot.list[0].manualHeight), false);
             bgMask.color = new UnityEngine.Color(0, 0, 0, 0.5f);
             bgMask.AddClickTrigger(new EventDelegate());
-            bg = Container.gameObject.AddUISprite("bg", "choose_level", "unlock_scene_1");
+            bg = Container.AddUISprite("bg", "choose_level", "unlock_scene_1");
             this.contentLabel = bg.gameObject.AddTTLabel("contentLabel", Res.Arial, 22f,new Vector2(-160,-62));
             this.contentLabel.fontStyle = FontStyle.Bold;
             this.contentLabel.pivot = UIWidget.Pivot.Left;
