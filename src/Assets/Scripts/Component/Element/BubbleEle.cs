@@ -278,10 +278,10 @@ namespace Assets.Scripts.Component.Element
 
         public static float Bernstein(int n, int m, float t)
         {
-            return (float)(Binomial(n, m) * Math.Pow(t, n) * Math.Pow((1 - t), (m - n)));
+            return (float)(Combination(n, m) * Math.Pow(t, n) * Math.Pow((1 - t), (m - n)));
         }
 
-        private static int Binomial(int n, int m)
+        private static int Combination(int n, int m)
         {
             int f1 = 1;
             int f2 = 1;
