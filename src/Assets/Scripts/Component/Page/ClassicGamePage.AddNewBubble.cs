@@ -10,449 +10,449 @@ namespace Assets.Scripts.Component.Page
         {
             if (collisionBubbleSprite == null)
                 return;
-            BubbleEle newBubbleEle = collisionBubbleSprite.GetComponent<BubbleEle>();
+            BubbleEle collisionBubbleEle = collisionBubbleSprite.GetComponent<BubbleEle>();
 
             switch (index)
             {
                 case 0:
-                    if (newBubbleEle.newGridX % 2 != 0)
+                    if (collisionBubbleEle.newGridX % 2 != 0)
                     {
-                        if (newBubbleEle.gridY > 0)
+                        if (collisionBubbleEle.gridY > 0)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY], (newBubbleEle.newGridX - 1) + "_" + newBubbleEle.gridY);
+                                ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX - 1) + "_" + collisionBubbleEle.gridY);
 
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX - 1;
+                                ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX - 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX - 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY];
                             }
-                            else if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
+                            else if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY - 1));
 
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1];
                             }
                         }
-                        else if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] == null)
+                        else if (ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY], (newBubbleEle.newGridX - 1) + "_" + newBubbleEle.gridY);
+                            ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX - 1) + "_" + collisionBubbleEle.gridY);
 
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX - 1;
+                            ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX - 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX - 1;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY];
                         }
                     }
-                    else if (newBubbleEle.newGridX >= 1 && newBubbleEle.gridY >= 1 && ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1] == null)
+                    else if (collisionBubbleEle.newGridX >= 1 && collisionBubbleEle.gridY >= 1 && ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY - 1] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                        gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX - 1) + "_" + (newBubbleEle.gridY - 1));
+                        ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                        gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY - 1], (collisionBubbleEle.newGridX - 1) + "_" + (collisionBubbleEle.gridY - 1));
 
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX - 1;
+                        ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX - 1, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                        ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX - 1;
 
-                        newBubble = ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY - 1];
+                        newBubble = ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY - 1];
                     }
                     break;
                 case 1:
-                    if (newBubbleEle.newGridX % 2 != 0)
+                    if (collisionBubbleEle.newGridX % 2 != 0)
                     {
-                        if (newBubbleEle.gridY <= GRID_X_SIZE - 2)
+                        if (collisionBubbleEle.gridY <= GRID_X_SIZE - 2)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX - 1) + "_" + (newBubbleEle.gridY + 1));
+                                ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1], (collisionBubbleEle.newGridX - 1) + "_" + (collisionBubbleEle.gridY + 1));
 
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX - 1;
+                                ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX - 1, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX - 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1];
                             }
-                            else if (newBubbleEle.gridY < GRID_X_SIZE - 2 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
+                            else if (collisionBubbleEle.gridY < GRID_X_SIZE - 2 && ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY + 1));
 
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1];
                             }
                         }
-                        else if (ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] == null)
+                        else if (ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX - 1) + "_" + (newBubbleEle.gridY + 1));
+                            ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1], (collisionBubbleEle.newGridX - 1) + "_" + (collisionBubbleEle.gridY + 1));
 
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX - 1;
+                            ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX - 1, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX - 1;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY + 1];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY + 1];
                         }
                     }
-                    else if (newBubbleEle.newGridX >= 1 && newBubbleEle.gridY < GRID_X_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] == null)
+                    else if (collisionBubbleEle.newGridX >= 1 && collisionBubbleEle.gridY < GRID_X_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                        gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY], (newBubbleEle.newGridX - 1) + "_" + newBubbleEle.gridY);
+                        ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                        gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX - 1) + "_" + collisionBubbleEle.gridY);
 
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX - 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                        ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX - 1;
+                        ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX - 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                        ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX - 1;
 
-                        newBubble = ExsitBubble[newBubbleEle.newGridX - 1][newBubbleEle.gridY];
+                        newBubble = ExsitBubble[collisionBubbleEle.newGridX - 1][collisionBubbleEle.gridY];
                     }
                     break;
                 case 2:
-                    if (newBubbleEle.gridY > 0)
+                    if (collisionBubbleEle.gridY > 0)
                     {
-                        if (newBubbleEle.gridY < GRID_X_SIZE)
+                        if (collisionBubbleEle.gridY < GRID_X_SIZE)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY - 1));
 
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1];
                             }
-                            else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1)
+                            else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1)
                             {
-                                if (newBubbleEle.newGridX % 2 == 0)
+                                if (collisionBubbleEle.newGridX % 2 == 0)
                                 {
-                                    if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
+                                    if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] == null)
                                     {
-                                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                        gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
+                                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                        gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY - 1));
 
-                                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                        newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1];
+                                        newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1];
                                     }
                                 }
-                                else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                                else if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                                    gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                                    ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                                    gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                                    ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                                    ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                    ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                                    ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                    newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                                    newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                                 }
                             }
                         }
                     }
-                    else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                    else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                        gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                        gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                        newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                        newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                     }
                     break;
                 case 3:
-                    if (newBubbleEle.newGridX % 2 != 0)
+                    if (collisionBubbleEle.newGridX % 2 != 0)
                     {
-                        if (newBubbleEle.gridY < GRID_X_SIZE - 2)
+                        if (collisionBubbleEle.gridY < GRID_X_SIZE - 2)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY + 1));
 
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1];
                             }
-                            else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
+                            else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY + 1));
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1];
                             }
                         }
-                        else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
+                        else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY + 1));
 
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1];
                         }
                     }
                     else
                     {
-                        if (newBubbleEle.gridY < GRID_X_SIZE - 1)
+                        if (collisionBubbleEle.gridY < GRID_X_SIZE - 1)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY + 1));
 
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1];
                             }
-                            else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                            else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                             }
                         }
-                        else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
+                        else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY - 1));
 
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1];
                         }
                     }
                     break;
                 case 4:
-                    if (newBubbleEle.newGridX % 2 != 0)
+                    if (collisionBubbleEle.newGridX % 2 != 0)
                     {
-                        if (newBubbleEle.newGridX < GRID_Y_SIZE - 1)
+                        if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                             }
-                            else if (newBubbleEle.gridY > 0)
+                            else if (collisionBubbleEle.gridY > 0)
                             {
-                                if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
+                                if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                    gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                    gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY - 1));
 
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                    newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1];
+                                    newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1];
                                 }
                             }
-                            else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
+                            else if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY + 1));
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1];
                             }
                         }
-                        else if (newBubbleEle.gridY > 0 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
+                        else if (collisionBubbleEle.gridY > 0 && ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY - 1));
 
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1];
                         }
                     }
-                    else if (newBubbleEle.gridY > 0)
+                    else if (collisionBubbleEle.gridY > 0)
                     {
-                        if (newBubbleEle.newGridX < GRID_Y_SIZE - 1)
+                        if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY - 1));
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1];
                             }
-                            else if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
+                            else if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY - 1));
 
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1];
                             }
-                            else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                            else if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                             }
                         }
-                        else if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] == null)
+                        else if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY - 1));
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY - 1));
 
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY - 1];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY - 1];
                         }
                     }
-                    else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                    else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                        gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                        gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                        ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                        ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                        newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                        newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                     }
                     break;
                 case 5:
-                    if (newBubbleEle.newGridX % 2 != 0)
+                    if (collisionBubbleEle.newGridX % 2 != 0)
                     {
-                        if (newBubbleEle.newGridX < GRID_Y_SIZE - 1)
+                        if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY + 1));
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY + 1));
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY + 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY + 1];
                             }
-                            else if (newBubbleEle.gridY < GRID_X_SIZE - 2)
+                            else if (collisionBubbleEle.gridY < GRID_X_SIZE - 2)
                             {
-                                if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
+                                if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                    gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                    gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY + 1));
 
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                    newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1];
+                                    newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1];
                                 }
                             }
-                            else if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                            else if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                             }
                         }
-                        else if (newBubbleEle.gridY < GRID_X_SIZE - 2 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
+                        else if (collisionBubbleEle.gridY < GRID_X_SIZE - 2 && ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY + 1));
 
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1];
                         }
                     }
-                    else if (newBubbleEle.newGridX < GRID_Y_SIZE - 1)
+                    else if (collisionBubbleEle.newGridX < GRID_Y_SIZE - 1)
                     {
-                        if (newBubbleEle.gridY < GRID_X_SIZE - 1)
+                        if (collisionBubbleEle.gridY < GRID_X_SIZE - 1)
                         {
-                            if (ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] == null)
+                            if (ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY], (newBubbleEle.newGridX + 1) + "_" + newBubbleEle.gridY);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY], (collisionBubbleEle.newGridX + 1) + "_" + collisionBubbleEle.gridY);
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY];
                             }
-                            else if (newBubbleEle.gridY < GRID_X_SIZE - 1)
+                            else if (collisionBubbleEle.gridY < GRID_X_SIZE - 1)
                             {
-                                if (ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
+                                if (ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] == null)
                                 {
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                    gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                    gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY + 1));
 
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                    ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                    ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                                    newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1];
+                                    newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1];
                                 }
                             }
-                            else if (newBubbleEle.gridY > 0 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
+                            else if (collisionBubbleEle.gridY > 0 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] == null)
                             {
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                                gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                                gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY - 1));
 
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                                ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                                ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                                newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1];
+                                newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1];
                             }
                         }
-                        else if (newBubbleEle.gridY > 0 && ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] == null)
+                        else if (collisionBubbleEle.gridY > 0 && ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] == null)
                         {
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
-                            gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1], (newBubbleEle.newGridX + 1) + "_" + (newBubbleEle.gridY - 1));
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1] = Instantiate(Res.GameObjects["Bubble"]);
+                            gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1], (collisionBubbleEle.newGridX + 1) + "_" + (collisionBubbleEle.gridY - 1));
 
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX + 1, newBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
-                            ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX + 1;
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX + 1, collisionBubbleEle.gridY - 1, checkBubble.GetComponent<BubbleEle>().kind);
+                            ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX + 1;
 
-                            newBubble = ExsitBubble[newBubbleEle.newGridX + 1][newBubbleEle.gridY - 1];
+                            newBubble = ExsitBubble[collisionBubbleEle.newGridX + 1][collisionBubbleEle.gridY - 1];
                         }
                     }
-                    else if (newBubbleEle.gridY < GRID_X_SIZE - 1 && ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] == null)
+                    else if (collisionBubbleEle.gridY < GRID_X_SIZE - 1 && ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] == null)
                     {
-                        ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
-                        gameObjContainer.AddGo(ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1], newBubbleEle.newGridX + "_" + (newBubbleEle.gridY + 1));
+                        ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1] = Instantiate(Res.GameObjects["Bubble"]);
+                        gameObjContainer.AddGo(ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1], collisionBubbleEle.newGridX + "_" + (collisionBubbleEle.gridY + 1));
 
-                        ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(newBubbleEle.gridX, newBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
-                        ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = newBubbleEle.newGridX;
+                        ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().Initialize(collisionBubbleEle.gridX, collisionBubbleEle.gridY + 1, checkBubble.GetComponent<BubbleEle>().kind);
+                        ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1].GetComponent<BubbleEle>().newGridX = collisionBubbleEle.newGridX;
 
-                        newBubble = ExsitBubble[newBubbleEle.newGridX][newBubbleEle.gridY + 1];
+                        newBubble = ExsitBubble[collisionBubbleEle.newGridX][collisionBubbleEle.gridY + 1];
                     }
                     break;
             }
